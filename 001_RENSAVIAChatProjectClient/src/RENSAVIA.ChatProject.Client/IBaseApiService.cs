@@ -1,0 +1,14 @@
+using System.Threading.Tasks;
+
+namespace RENSAVIA.ChatProject.Client
+{
+    public interface IBaseApiService
+    {
+        Task<string> PostStringAsync(string url, object parameter, bool isJson = false);
+        Task<T> PostAsync<T>(string url, object parameter, bool isJson = false);
+
+        Task<T> GetAsync<T>(string url);
+
+        Task<string> GetStringAsync(string url);
+    }
+}

@@ -1,0 +1,12 @@
+using RENSAVIA.Shared.Views;
+using App.Droid.Modules.Common;
+
+namespace RENSAVIA.Shared.Utils
+{
+    public abstract class BaseChat
+    {
+        protected BaseChat()
+        {
+        }
+    }
+}

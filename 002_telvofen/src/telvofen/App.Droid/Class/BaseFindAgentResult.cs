@@ -1,0 +1,19 @@
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using App.Droid.LS;
+using Core.App.Domain;
+using Shared.UIControls;
+
+namespace Shared.UIControls
+{
+    public abstract class BaseFindAgentResult : BaseDialogFragment
+    {
+        #region Method
+
+        protected virtual void InitUI()
+        { 
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,21 @@
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using App.Droid.LS;
+using Core.App.Domain;
+using Shared.UIControls;
+
+namespace Shared.UIControls
+{
+    public abstract class BaseHDBTransactionResult : BaseDialogFragment
+    {
+        internal string[] validSort = new[] { "bathroom", "bedroom", "all", "psf" };
+
+        #region Method
+
+        protected virtual void InitUI()
+        {  
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,13 @@
+namespace Core.App.Service
+{
+    public class BaseClientService
+    {
+        public BaseClientService()
+        {
+
+        }
+
+        public static string APIURL = "http://portal.example/courseapi/";
+
+    }
+}

@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Core.App.Domain;
+using ServiceStack;
+
+namespace Core.App.Service
+{
+   public class CPDCourseService : ICPDCourseService
+    {
+
+        private readonly JsonServiceClient _service;
+
+
+        public CPDCourseService(string url)
+        {
+            _service = new JsonServiceClient(url);
+
+          
+            _service.Headers.Add("X-ApiKey", "YOUR_API_KEY");
+
+        }
+
+        public async Task<List<GetAllCourseByNRICResponse>> GetAllCourseForEncrollByNRIC(string _nric)
+        {
+           
+            try
+            {
+                List<GetAllCourseByNRICResponse> items = null;
+
+                var request = new GetCourseByNRICRequest()
+                {
+                    nric = _nric
+
+                };
+
+
+                items = await _service.GetAsync(request);
+
+                return await Task.Run(() => items);
+                
+
+            }
+            catch (Exception ex)
+            {
+                throw new NotImplementedException(ex.Message);
+            }
+        }
+
+
+        public async  Task<ResponseResult> RegisterCourseForAgent(decimal _course_id, string _agent_nric)
+        {
+            try
+
+            {
+                ResponseResult item = null;
+
+                var request = new CourseRegsiterRequest()
+                {
+                     course_id = _course_id, 
+                     nric  = _agent_nric 
+                };
+
+
+                item = await _service.PostAsync<ResponseResult>(request);
+
+                return await Task.Run(() => item);
+            }
+            catch (Exception ex)
+            {
+                throw new NotImplementedException(ex.Message);
+            }
+        }
+
+        public async Task<CPDCourseDTO> GetCPDCourseByID(decimal _course_id)
+        {
+           try
+            
+            {
+                var request = new CPDCourseByID()
+                {
+                   
+                    course_id = _course_id
+                };
+
+
+                CPDCourseDTO items = await _service.GetAsync(request);
+
+                return items;
+            }
+
+
+
+            catch (Exception ex)
+            {
+                throw new NotImplementedException(ex.Message);
+            }
+        }
+
+        public async Task<GetTotalFreeCourseAgent> GetTotalFeeAgent(string _nric)
+        {
+           try
+            {
+
+                var request = new GetCourseByNRICRequest()
+                {
+                    nric = _nric
+                };
+
+
+                GetTotalFreeCourseAgent items = await _service.PostAsync<GetTotalFreeCourseAgent>("cpdcourse/fee", request);
+
+                return items;
+
+
+            }
+            catch (Exception ex)
+            {
+                throw new NotImplementedException(ex.Message);
+            }
+        }
+
+
+        public async Task<bool> HaveFreeCPDCourse(string agent_nric)
+        {
+
+            try
+            {
+
+                var request = new HaveFreeCourseRequest()
+                {
+                    nric = agent_nric
+                };
+
+
+                bool items = await _service.GetAsync(request);
+
+                return items;
+
+
+            }
+            catch (Exception ex)
+            {
+                throw new NotImplementedException(ex.Message);
+            }
+        }
+    }
+
+
+}
