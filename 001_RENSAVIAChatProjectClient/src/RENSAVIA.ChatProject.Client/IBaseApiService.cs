@@ -4,8 +4,8 @@ namespace RENSAVIA.ChatProject.Client
 {
     public interface IBaseApiService
     {
-        Task<string> PostStringAsync(string url, object parameter, bool isJson = false);
-        Task<T> PostAsync<T>(string url, object parameter, bool isJson = false);
+        Task<string> PostStringAsync(string url, object parameter = null, bool isJson = false);
+        Task<T> PostAsync<T>(string url, object parameter = null, bool isJson = false);
 
         Task<T> GetAsync<T>(string url);
 

@@ -13,7 +13,7 @@ namespace RENSAVIA.ChatProject.Client
             try
             {
                 HttpContent content;
-                if (isJson)
+                if (isJson || parameter != null)
                 {
                     var requestString = JsonConvert.SerializeObject(parameter);
                     content = new StringContent(requestString, Encoding.UTF8, "application/json");

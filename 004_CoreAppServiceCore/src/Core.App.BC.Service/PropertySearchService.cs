@@ -1,5 +1,4 @@
 using Core.App.Domain;
-using Core.App.Domain.Constants;
 using ServiceStack;
 using ServiceStack.Text;
 using System.Collections.Generic;
@@ -84,7 +83,7 @@ namespace Core.App.Service
 
         public async Task<HDBResultUpdate> HDBTransactionSearchUpdate(HDBRequestUpdate critial)
         {
-            return await _service.GetAsync(critial);
+            return await _service.GetAsync<HDBResultUpdate>(critial);
         }
         public async Task<AgentsResponse> AgentSearch(AgentRequest critial)
         {

@@ -9,14 +9,5 @@ namespace Core.App.Service
 {
     public partial class PropertySearchService : IPropertySearchService
     {
-        public async Task<List<CPDCourseDTOC21>> GetListCPDCourseALTEMEX()
-        {
-            return await _service.GetAsync(new RegisterCPDCourseALTEMEX());
-        }
-
-        public async Task<MIHModuleDisableDTO> GetModuleMIH()
-        {
-            return await Task.Run(() => { return AppInit.GetModuleMIH(); });
-        }
     }
 }

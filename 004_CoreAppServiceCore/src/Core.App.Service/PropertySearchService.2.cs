@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using ServiceStack;
 using System;
 using Core.App.Domain;
-using Core.App.ViewModel;
-using Core.App.ViewModel.Search;
 using System.Threading.Tasks;
 
 namespace Core.App.Service {

@@ -86,10 +86,6 @@ namespace Core.App.Service
             return await _service.PostAsync<ListingsResponse>("listings/search2", critial);
         }
 
-        public async Task<ListingsResponse> SearchGPS(ListingGPSRequest critial)
-        {
-            return await _service.PutAsync<ListingsResponse>("listings/gps", critial);
-        }
         public async Task<CreateUpdateReponseListing> GetListing(decimal Id)
         {
             return await _service.GetAsync<CreateUpdateReponseListing>(string.Concat("listings/find/", Id));
@@ -112,7 +108,7 @@ namespace Core.App.Service
                 agencyName + "&notifyStatus=" + eStatus);
         }
 
-        public async Task<List<PushNotifySelectResponse>> PushNotifyGetAllMessage(string UserNameReceived, string agencyName, NotifyRequestEnum eStatus, string DateStart, Int32? page, Int32? size)
+        public async Task<List<PushNotifySelectResponse>> PushNotifyGetAllMessage(string UserNameReceived, string agencyName, NotifyRequestEnum eStatus = NotifyRequestEnum.All, string DateStart = null, Int32? page = null, Int32? size = null)
         {
             if (!page.HasValue || !size.HasValue)
             {

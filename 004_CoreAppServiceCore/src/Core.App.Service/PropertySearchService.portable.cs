@@ -42,53 +42,6 @@ namespace Core.App.Service
 		}
 		#endregion
 		#region Setting Push Notification
-		public async System.Threading.Tasks.Task<List<PushNotifySelectResponse>> PushNotifyGetAllMessage(
-		   string UserNameReceived, string agencyName, NotifyRequestEnum eStatus,
-		   string DateStart = null, int? page = null, int? size = null)
-		{
-			PushNotifyRequest request = new PushNotifyRequest();
-			request.UserNameSend = "";
-			request.Title = "";
-			request.MessageText = "";
-
-			if (!string.IsNullOrEmpty(UserNameReceived) && !string.IsNullOrEmpty(agencyName))
-			{
-				request.userNameReceive = UserNameReceived.Trim();
-				request.AgencyName = agencyName.Trim();
-				if (!string.IsNullOrEmpty(DateStart))
-					request.DateMessage = DateStart;
-
-				if (page != null && size != null)
-				{
-					request.Page = page;
-					request.Size = size;
-				}
-
-				if (eStatus == NotifyRequestEnum.All)
-				{
-					request.Status = 2;// All;
-				}
-				else
-				{
-					return null;
-				}
-
-				var result = await _service.PostAsync<string>("pushnotify", request);
-				var resultR = result;
-				var results = JsonSerializer.DeserializeFromString<List<PushNotifySelectResponse>>(resultR);
-
-				var items = await Task.Run<List<PushNotifySelectResponse>>(() =>
-				{
-					return results;
-				});
-
-				return items;
-			}
-			else
-			{
-				return null;
-			}
-		}
 		public async System.Threading.Tasks.Task<int> GetPushNotifyCount(string UserNameReceived, string agencyName
 			, int? page = null, int? size = null, bool isRead = false)
 		{

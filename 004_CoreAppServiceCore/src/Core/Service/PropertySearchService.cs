@@ -9,11 +9,6 @@ namespace Core.App.Service
 {
     public partial class PropertySearchService : IPropertySearchService
     {
-        public async Task<UserRegisterResponse> Register(UserRegisterRequest critial)
-        {
-            var Result = await _service.PostAsync<UserRegisterResponse>("user/register", critial);
-            return Result;
-        }
         public async Task<List<EstateName>> getEstateName()
         {
             var Result = await _service.GetAsync<List<EstateName>>("estatename");
@@ -53,12 +48,6 @@ namespace Core.App.Service
         public async Task<ListTranningResponse> getTranning(TranningRequest critial)
         {
             var Result = await _service.PostAsync<ListTranningResponse>("tranning", critial);
-            return Result;
-        }
-        public async Task<List<GetStreetName>> GetStreetNameByProjectName(string projectname)
-        {
-            StreetNameByProjectName critial = new StreetNameByProjectName { projectname = projectname };
-            var Result = await _service.PostAsync<List<GetStreetName>>("streetname/projectname", critial);
             return Result;
         }
         public async Task<List<FloorplanType>> getFloorPlanType()

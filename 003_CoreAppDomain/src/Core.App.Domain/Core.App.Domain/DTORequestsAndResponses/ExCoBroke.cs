@@ -22,6 +22,12 @@ namespace Core.App.Domain
         public string password { get; set; }
     }
 
+    public class ExCobrokeLogon
+    {
+        public string CEARegNo { get; set; }
+        public string Password { get; set; }
+    }
+
     public class ExTransaction
     {
         public decimal EcbId { get; set; } 
@@ -69,6 +75,9 @@ namespace Core.App.Domain
         public string CompanyName { get; set; }
         public DateTime? EndDate { get; set; }
         public string SMSCode { get; set; }
+        public string OTP { get; set; }
+        public string Name { get; set; }
+        public string PhoneNo { get; set; }
     }
 
     public class ExTransactionSearch : IReturn<ExTransactionResponse>
@@ -83,6 +92,11 @@ namespace Core.App.Domain
         public int?  Status { get; set; }
         public int ?  Page { get; set; }
         public int ? Size { get; set; }
+        public int? page { get; set; }
+        public int? submittedType { get; set; }
+        public string anBusinessDistrict { get; set; }
+        public string txtSearch { get; set; }
+        public int? sortByType { get; set; }
 }
 
 

@@ -103,7 +103,7 @@ namespace Core.App.Domain
         public List<FloorPlanBrochureResponse> FloorPlans { get; set; }
     }
 
-    public class GetListImage
+    public class GetListImage : IReturn<byte[]>
     {
         public int Id { get; set; }
         public int? height { get; set; }

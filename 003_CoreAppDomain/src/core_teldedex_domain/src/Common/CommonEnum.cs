@@ -10,7 +10,11 @@ public enum NotifyRequestEnum
 		Insert = 0,
 		Update = 1,
 		Select = 2,
-        Orthers = -1
+        Orthers = -1,
+        All = 3,
+        Read = 4,
+        SA_Approved = 5,
+        SA_Rejected = 6
 	}
 
     public enum TranPropReportTypeEnum
@@ -20,4 +24,9 @@ public enum NotifyRequestEnum
         ReportType = 2,
         Orthers = -1
     }
+}
+
+namespace Core.App.Domain.Common
+{
+    public enum StatusLoad { }
 }

@@ -33,6 +33,12 @@ namespace Core.App.Domain
         public int? Page { get; set; }
 
         public int? Size { get; set; }
+
+        public NotifyRequestEnum eStatus { get; set; }
+
+        public string agencyName { get; set; }
+
+        public string UserNameReceived { get; set; }
     }
     public class PushNotifySelectResponse
     {

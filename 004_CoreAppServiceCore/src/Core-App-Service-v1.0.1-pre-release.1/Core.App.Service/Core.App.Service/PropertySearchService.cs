@@ -160,12 +160,7 @@ namespace Core.App.Service
 
         public async Task<List<PropertyCat_ListingSG>> ListPropertyCat(GetListPrivateHdb request)
         {
-            string url = "property/cats?websiteType=" + request.websiteType;
-            if (request.sortByType.HasValue)
-                url += "&sortByType=" + request.sortByType;
-            if (!string.IsNullOrWhiteSpace(request.sortOrder))
-                url += "&sortOrder=" + request.sortOrder;
-            url += "&page=" + request.page + "&pageSize=" + request.pageSize;
+            string url = "property/cats?websiteType=" + request.CatName;
             return _service.Get<List<PropertyCat_ListingSG>>(url);
         }
 
@@ -189,17 +184,14 @@ namespace Core.App.Service
 
         public async Task<CoordinateClass> GetCoordinateByAddress(AddressRequest address)
         {
-            string url = "address/?address=" + address.address.UrlEncode() + "&loctype=" + address.loctype;
+            string url = "address/?address=" + address.Address.UrlEncode();
             return _service.Get<CoordinateClass>(url);
         }
 
         public async Task<bool> ListingImageAdd(AddListingImage request)
         {
-            string url = _service.BaseUri + "listings/" + request.ListingId + "/image/" + request.imageCode + "?brochureId=" + request.brochureId + "";
-            if (url.PostToUrlAsync(null) != null)
-                return true;
-            else
-                return false;
+            string url = _service.BaseUri + "listings/" + request.Listing_Id + "/image/";
+            return await _service.PostAsync<bool>(url, request.photo);
         }
 
         public async Task<List<RALRARIOProject>> GetAllRALRARIOProject()
@@ -263,21 +255,13 @@ namespace Core.App.Service
 
         public async Task<List<string>> AutoProjectNameList(AutoProjectName request)
         {
-            string url = _service.BaseUri + "autocomplete/project?q=" + request.q.UrlEncode();
-            if (request.district != null)
-                url += "&district=" + request.district;
+            string url = _service.BaseUri + "autocomplete/project?q=" + request.keyname.UrlEncode() + "&page=" + request.Page + "&size=" + request.Size;
             return _service.Get<List<string>>(url);
         }
 
         public async Task<List<string>> AutoStreetNameList(AutoStreetName request)
         {
-            string url = "autocomplete/street?";
-            if (request.project != null)
-                url += "project=" + request.project;
-            else if (request.district != null)
-                url += "q=" + request.q.UrlEncode() + "&district=" + request.district;
-            else if (request.q != null)
-                url += "q=" + request.q.UrlEncode();
+            string url = "autocomplete/street?q=" + request.keyname.UrlEncode() + "&page=" + request.Page + "&size=" + request.Size;
 
             return _service.Get<List<string>>(url);
         }

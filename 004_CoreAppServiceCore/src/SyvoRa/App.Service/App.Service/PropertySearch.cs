@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Core.App.Domain;
 using ServiceStack;
-using Core.App.Domain.GoogleMapClient.Request;
 using ServiceStack.Text;
 namespace Core.App.Service
 {

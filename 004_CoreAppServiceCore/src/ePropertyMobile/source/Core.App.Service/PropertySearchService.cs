@@ -68,19 +68,6 @@ namespace Core.App.Service
             return items;
         }
 
-        public async Task<string> GetCaptcha(string nricno)
-        {
-            try
-            {
-                return await Task.Run(() => _service.GetAsync<string>(new GetCaptchaDTO { NRICNo = nricno }));
-            }
-            catch (Exception ex)
-            {
-                throw;
-            }
-
-        }
-
         public async Task<bool> GetIdentityStatus(string nricno)
         {
             try

@@ -1,0 +1,134 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using RENSAVIA.ChatProject.Client.SignalRClients;
+using RENSAVIA.ChatProject.Core;
+using Xunit;
+
+namespace RENSAVIA.Tests.Chat
+{
+    public class ChatServicesTests : IClassFixture<ChatServerFixture>
+    {
+        private readonly ChatServerFixture _server;
+
+        public ChatServicesTests(ChatServerFixture server)
+        {
+            _server = server;
+        }
+
+        private async Task<ChatServices> Connected(string userName)
+        {
+            var user = _server.User(userName);
+            await user.HubStart();
+            await user.UserConnect();
+            return user;
+        }
+
+        private static async Task<T> Within<T>(TaskCompletionSource<T> source)
+        {
+            var done = await Task.WhenAny(source.Task, Task.Delay(TimeSpan.FromSeconds(10)));
+            Assert.True(done == source.Task, "nothing came from the hub within 10 s");
+            return source.Task.Result;
+        }
+
+        private static TaskCompletionSource<T> Waiter<T>()
+        {
+            return new TaskCompletionSource<T>(TaskCreationOptions.RunContinuationsAsynchronously);
+        }
+
+        [Fact]
+        public async Task MessageIsDeliveredConfirmedAndStored()
+        {
+            var alice = await Connected("alice");
+            var bob = await Connected("bob");
+            var received = Waiter<MessageTextModel>();
+            var confirmed = Waiter<string>();
+            bob.OnReceivedMessageUser += async (s, m) => { await bob.UpdatedMessageAsync(m.Code, m.UserNameFrom); received.TrySetResult(m); };
+            alice.OnReceivedMessageSuccess += (s, code) => confirmed.TrySetResult(code);
+
+            var sent = new MessageTextModel { Code = Guid.NewGuid().ToString("N"), UserNameFrom = "alice", UserNameTo = "bob", Message = "Is the flat still for sale?" };
+            Assert.True(await alice.SendMessageUserAsync(sent));
+
+            var got = await Within(received);
+            Assert.Equal(sent.Message, got.Message);
+            Assert.Equal(sent.Code, await Within(confirmed));
+            var stored = await bob.GetAllMessageAsync(null, null, "alice", "bob", true);
+            Assert.Equal(sent.Message, stored.Single(m => m.Code == sent.Code).Message);
+        }
+
+        [Fact]
+        public async Task MessageToUserNotConnectedFailsAndIsConfirmedWhenFetched()
+        {
+            var carol = await Connected("carol");
+            var failed = Waiter<string>();
+            var confirmed = Waiter<string>();
+            carol.OnReceivedMessageFail += (s, json) => failed.TrySetResult(json);
+            carol.OnReceivedMessageSuccess += (s, code) => confirmed.TrySetResult(code);
+
+            var sent = new MessageTextModel { Code = Guid.NewGuid().ToString("N"), UserNameFrom = "carol", UserNameTo = "dan", Message = "Hello?" };
+            Assert.True(await carol.SendMessageUserAsync(sent));
+            Assert.Contains(sent.Code, await Within(failed));
+
+            var dan = await Connected("dan");
+            var waiting = await dan.GetAllMessageAsync(null, null, "carol", "dan", null);
+
+            Assert.Equal(sent.Message, waiting.Single().Message);
+            Assert.Equal(sent.Code, await Within(confirmed));
+            Assert.Empty(await dan.GetAllMessageAsync(null, null, "carol", "dan", false));
+        }
+
+        [Fact]
+        public async Task DisconnectGoesOutToOthersAndIntoHistory()
+        {
+            var dave = await Connected("dave");
+            var erin = await Connected("erin");
+            var update = Waiter<UserUpdateModel>();
+            dave.OnReceivedUpdateUser += (s, u) => { if (u.ActionType == UserType.Offline) update.TrySetResult(u); };
+            Assert.Contains(await dave.GetAllUserActiveAsync("dave"), u => u.UserName == "erin");
+
+            await erin.UserDisconnect();
+
+            Assert.Equal("erin", (await Within(update)).UserName);
+            Assert.DoesNotContain(await dave.GetAllUserActiveAsync("dave"), u => u.UserName == "erin");
+            var history = (await dave.GetAllUserHistoryAsync("dave")).Where(h => h.UserName == "erin").Select(h => h.ActionType);
+            Assert.Equal(new[] { UserType.Online, UserType.Offline }, history);
+        }
+
+        [Fact]
+        public async Task DeviceRegistrationAnswersFromStoredDevices()
+        {
+            var chat = _server.User("frank");
+            var device = new RegisterDeviceModel("token-1", DeviceOS.Android, AppsID.ChatProject) { UserName = "frank", DeviceID = "phone-frank" };
+
+            Assert.False(await chat.UpdatedRegisterAsync(device));
+            Assert.True(await chat.RegisterDeviceAsync(device));
+            Assert.False(await chat.RegisterDeviceAsync(device));
+            device.Token = "token-2";
+            Assert.True(await chat.CreateOrUpdateDevice(device));
+        }
+
+        [Fact]
+        public async Task GroupMembershipIsStored()
+        {
+            var chat = _server.User("gina");
+            var member = new GroupModel { GroupName = "agents", UserName = "gina" };
+
+            Assert.True(await chat.AddUserToGroup(member));
+            Assert.False(await chat.AddUserToGroup(member));
+            Assert.True(await chat.DeleteUserFromGroup(member));
+            Assert.False(await chat.DeleteUserFromGroup(member));
+        }
+
+        [Fact]
+        public async Task RecentMessageOfAPairIsTheLastOne()
+        {
+            var chat = _server.User("hank");
+            Assert.True(await chat.AddMessageRecentAsync(new MessageRecentModel { UserNameFrom = "hank", UserNameTo = "ivy", Message = "first" }));
+            Assert.True(await chat.AddMessageRecentAsync(new MessageRecentModel { UserNameFrom = "ivy", UserNameTo = "hank", Message = "second" }));
+
+            var recent = await chat.GetAllMessageRecentAsync("hank");
+
+            Assert.Equal("second", Assert.Single(recent).Message);
+        }
+    }
+}
