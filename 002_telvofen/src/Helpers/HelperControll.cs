@@ -5,7 +5,7 @@ using Android.Telephony;
 using Android.Views;
 using Android.Widget;
 
-namespace Helpers
+namespace App.Droid.Helpers
 {
     /// <summary>
     ///     Helper for find view in the layout.

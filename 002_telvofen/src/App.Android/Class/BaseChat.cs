@@ -1,4 +1,3 @@
-using RENSAVIA.Shared.Views;
 using App.Droid.Modules.Common;
 
 namespace RENSAVIA.Shared.Utils

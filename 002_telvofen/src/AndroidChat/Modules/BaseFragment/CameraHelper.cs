@@ -7,7 +7,7 @@ using Android.Provider;
 using Android.Support.V4.Content;
 using Android.Support.V4.View;
 using App.Droid;
-using Helpers;
+using App.Droid.Helpers;
 using Java.IO;
 using Java.Lang;
 using Shared.UIControls;

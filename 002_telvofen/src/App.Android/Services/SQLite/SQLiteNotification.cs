@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using RENSAVIA.Shared.Extentions;
 using SQLite;
 
 namespace RENSAVIA.Shared.SQLite

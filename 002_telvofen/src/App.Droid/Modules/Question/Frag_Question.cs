@@ -10,7 +10,7 @@ using Shared.Helper.Activity;
 using Shared.UIControls;
 using App.Droid.Modules.Common;
 using System.IO;
-using Helpers;
+using App.Droid.Helpers;
 using Android.Content;
 using Android.Webkit;
 using Android.Net;

@@ -6,7 +6,7 @@ using Android.Runtime;
 using Android.Support.V4.App;
 using Android.Views;
 using Android.Widget;
-using Helpers;
+using App.Droid.Helpers;
 
 namespace App.Droid.Modules.SnapAndPost
 {

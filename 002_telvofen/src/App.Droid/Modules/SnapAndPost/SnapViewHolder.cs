@@ -6,7 +6,6 @@ using Android.Content;
 using Android.Views;
 using Android.Views.Animations;
 using App.Droid.Helpers;
-using Helpers;
 using App.Droid.Modules.Common;
 using Java.Lang;
 using Android.App;

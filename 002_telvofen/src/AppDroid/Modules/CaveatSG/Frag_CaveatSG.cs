@@ -18,7 +18,7 @@ using Shared.UIControls;
 using Shared.Helper;
 using App.Droid.Modules.Common.Adapters;
 using Shared.Models;
-using Helpers;
+using App.Droid.Helpers;
 using App.Droid.Modules.CaveatMrtLrt;
 
 namespace App.Droid.Modules.CaveatSG

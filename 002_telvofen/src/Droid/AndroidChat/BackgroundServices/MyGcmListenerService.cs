@@ -11,7 +11,7 @@ using Shared.Helper;
 
 using Core.App.Domain;
 using Core.App.Service;
-using Helpers;
+using App.Droid.Helpers;
 using Android.Util;
 using RENSAVIA.ChatProject.Core;
 

@@ -9,7 +9,7 @@ using RENSAVIA.ChatProject.Client.SignalRClients;
 using Shared.Helper.ServiceHelper;
 using Shared.Helper;
 using Shared.Models;
-using Helpers;
+using App.Droid.Helpers;
 using Xamarin;
 
 namespace App.Droid.BackgroundServices

@@ -161,8 +161,8 @@ namespace Shared.Helper
             }
         }
 
-        static string UrlGetAvataFindAgent = "https://ws.vendor.example/clientapi/image/listing/agent/{0}{1}{2}";
-        static string UrlGetAvata = "https://ws.vendor.example/clientapi/image/agent/{0}{1}{2}";
+        static string UrlGetAvataFindAgent = RENSAVIAService.OnHost("https://ws.vendor.example/clientapi/image/listing/agent/{0}{1}{2}");
+        static string UrlGetAvata = RENSAVIAService.OnHost("https://ws.vendor.example/clientapi/image/agent/{0}{1}{2}");
         public static string GetUrlAvataFindAgent(string ceaReg, int width, int height)
         {
             return FormatStringAvatar(UrlGetAvataFindAgent, ceaReg, width, height);
@@ -174,7 +174,7 @@ namespace Shared.Helper
             return FormatStringAvatar(UrlGetAvata, ceaReg, width, height);
         }
 
-        public async static Task<string> GetUrlAvata(string ceaNo, string userId, int width, int height)
+        public async static Task<string> GetUrlAvata(string ceaNo, string userId, int width = 0, int height = 0)
         {
 
             ceaNo = (ceaNo ?? "").Trim();
@@ -313,6 +313,15 @@ namespace Shared.Helper
             }
 
             return context.GetString(resourceId);
+        }
+
+        public delegate void DialogEventHandler(object sender, DialogEventArgs e);
+
+        public class DialogEventArgs : EventArgs
+        {
+            public string Text { get; set; }
+
+            public object Data { get; set; }
         }
 
       

@@ -9,24 +9,24 @@ using Android.OS;
 using Android.Runtime;
 using Android.Util;
 using Android.Widget;
+using App.Droid;
 using RENSAVIA.ChatProject.Client;
 using RENSAVIA.ChatProject.Core;
 using Core.App.Domain;
 using Core.App.Service;
 using ServiceStack;
-using ServiceStack.Configuration;
 using ResponseResult = Core.App.Domain.ResponseResult;
 
 namespace Shared.Helper
 {
 	public class RENSAVIAService : PropertySearchService, IAESService
     {
-        public const string SignalRBaseURL = "http://ws.vendor.example/chatmoapi/";
+        public static readonly string SignalRBaseURL = OnHost("http://ws.vendor.example/chatmoapi/");
         public const string SignalRHubName = "RENSAVIA.ChatHub";
         public const DeviceOS SignalRDeviceOS = DeviceOS.Android;
 
 
-        private const string URLNotification = "https://ws.vendor.example/clientapi/";
+        private static readonly string URLNotification = OnHost("https://ws.vendor.example/clientapi/");
         public const string URLLOGO_FORMAT = "http://ams3.vendor.example/ListingSGV2/Images/CEALogo/{0}.png";
         public const string OSType = "Android";
 
@@ -66,9 +66,23 @@ namespace Shared.Helper
             }
         }
 
-        public bool NetworkAvailable(bool isShowMessage)
+        public bool NetworkAvailable(bool showMessageError = false)
         {
-            return CheckNetworkConnection(isShowMessage);
+            return CheckNetworkConnection(showMessageError);
+        }
+
+        /// <summary>
+        ///     The url on the host that the RENSAVIA_HOST setting names (e.g. http://127.0.0.1:5080), else as written.
+        /// </summary>
+        public static string OnHost(string url)
+        {
+            var host = System.Environment.GetEnvironmentVariable("RENSAVIA_HOST");
+            if (string.IsNullOrEmpty(host))
+            {
+                return url;
+            }
+            var path = url.IndexOf('/', url.IndexOf("://", StringComparison.Ordinal) + 3);
+            return host.TrimEnd('/') + (path < 0 ? "" : url.Substring(path));
         }
 
         public async Task<List<double>> GetLocationFromAddressAsync(string strAdress)
@@ -182,7 +196,7 @@ namespace Shared.Helper
             return await CPDService.RegisterCourseForAgent(courseId, NRIC);
         }
 
-		public const string BaseUrl = "https://ws.vendor.example/clientapi/";
+		public static readonly string BaseUrl = OnHost("https://ws.vendor.example/clientapi/");
 
 		public const string LicenseNo = "L3010008E";
 

@@ -11,7 +11,6 @@ using Android.Support.V4.Content;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
-using Commons;
 using Java.IO;
 using Java.Lang;
 using System;
@@ -25,7 +24,7 @@ using Math = System.Math;
 using Orientation = Android.Media.Orientation;
 using Uri = Android.Net.Uri;
 
-namespace Helpers
+namespace App.Droid.Helpers
 {
     public static class HelperCommons
     {

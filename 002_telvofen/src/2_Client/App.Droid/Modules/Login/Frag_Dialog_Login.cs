@@ -13,7 +13,7 @@ using Shared.Common;
 using Shared.Common.Commons;
 using Shared.Menu;
 using Android.App;
-using Helpers;
+using App.Droid.Helpers;
 using Shared.UIControls;
 using Android.Runtime;
 using Android.Graphics;

@@ -2,7 +2,7 @@ using Android.App;
 using Android.Widget;
 using System.Collections.Generic;
 using Shared.Models.NotificationMessage;
-using Helpers;
+using App.Droid.Helpers;
 using Android.Graphics.Drawables;
 using Android.Graphics;
 using Java.Lang;

@@ -36,6 +36,7 @@ namespace App.Droid
 			public const int slide_out_up = 2130968585;
 			public const int slide_right_to_left = 2130968586;
 			public const int slide_up_dialog = 2130968587;
+			public const int grid_scale_animation = 2130968588;
 			
 			static Animation()
 			{
@@ -263,6 +264,14 @@ namespace App.Droid
 			public const int white_20 = 2131034123;
 			public const int white_50 = 2131034122;
 			public const int white_80 = 2131034121;
+			public const int color_Blue = 2131034284;
+			public const int color_Main = 2131034285;
+			public const int color_TextSort = 2131034286;
+			public const int color_TextSpinner = 2131034287;
+			public const int color_White = 2131034288;
+			public const int menu_blue = 2131034289;
+			public const int redColor = 2131034290;
+			public const int whiteColor = 2131034291;
 			
 			static Color()
 			{
@@ -988,6 +997,8 @@ namespace App.Droid
 			public const int spinner_item_selected = 2130837682;
 			public const int toggle_off = 2130837683;
 			public const int toggle_on = 2130837684;
+			public const int ic_logout = 2130837685;
+			public const int no_user = 2130837686;
 			
 			static Drawable()
 			{
@@ -1478,6 +1489,20 @@ namespace App.Droid
 			public const int zone_unitstack = 2131427472;
 			public const int zone_venue = 2131427776;
 			public const int zone_yourcredit = 2131427786;
+			public const int btnEmail = 2131427805;
+			public const int gridView = 2131427806;
+			public const int icIcon = 2131427807;
+			public const int imageview = 2131427808;
+			public const int imgPhoto = 2131427809;
+			public const int imgQRCore = 2131427810;
+			public const int innerLayout = 2131427811;
+			public const int listViewLeft = 2131427812;
+			public const int spinner_item2_Text = 2131427813;
+			public const int spinner_item_Text = 2131427814;
+			public const int tvTitle = 2131427815;
+			public const int txtAppVersion = 2131427816;
+			public const int txtCeaNo = 2131427817;
+			public const int txtUserNameLeft = 2131427818;
 			
 			static Id()
 			{
@@ -1574,6 +1599,16 @@ namespace App.Droid
 			public const int Tranning_ListView_Row = 2130903106;
 			public const int zxingscanneractivitylayout = 2130903107;
 			public const int zxingscannerfragmentlayout = 2130903108;
+			public const int PhotoGalleryAdapterLayout = 2130903109;
+			public const int PhotoGalleryDialogAdapterLayout = 2130903110;
+			public const int frag_menuleft = 2130903111;
+			public const int home_portrait = 2130903112;
+			public const int row_item_homepage = 2130903113;
+			public const int row_item_listview_menuleft = 2130903114;
+			public const int spinner_item = 2130903115;
+			public const int spinner_item2 = 2130903116;
+			public const int spinner_list_item = 2130903117;
+			public const int spinner_sort = 2130903118;
 			
 			static Layout()
 			{
@@ -2001,6 +2036,15 @@ namespace App.Droid
 			public const int validregister = 2131099746;
 			public const int web = 2131099942;
 			public const int yes = 2131099711;
+			public const int Home = 2131100048;
+			public const int NetworkRequired = 2131100049;
+			public const int Notification = 2131100050;
+			public const int and_str_Anonymous = 2131100051;
+			public const int and_str_ErrorConnection = 2131100052;
+			public const int and_str_LoginFailed = 2131100053;
+			public const int and_str_txtLogout = 2131100054;
+			public const int login = 2131100055;
+			public const int processing = 2131100056;
 			
 			static String()
 			{
@@ -2075,6 +2119,7 @@ namespace App.Droid
 			public const int tit_img_btn = 2131296274;
 			public const int tra_item_line_vertical = 2131296277;
 			public const int tra_item_row = 2131296276;
+			public const int ProgressDialogTheme = 2131296317;
 			
 			static Style()
 			{

@@ -20,7 +20,7 @@ using Shared.Helper;
 using Shared.Helper.ServiceHelper;
 using Shared.Models.Training;
 using RENSAVIA.ChatProject.Core.Common;
-using Helpers;
+using App.Droid.Helpers;
 
 namespace App.Droid.Modules.Training
 {

@@ -16,7 +16,7 @@ using ZXing.Mobile;
 using ZXing;
 using ZXing.Common;
 using Android.Graphics;
-using App.Droid.Modules.Chat;
+using Shared.Helper;
 using RENSAVIA.ChatProject.Core;
 using App.Droid.Modules.Common;
 using Core.App.Domain;
@@ -137,7 +137,7 @@ namespace App.Droid.Modules.Home
 		public void ListItemClicked (int position)
 		{
 			HomePage.DrawerLayout.CloseDrawer (HomePage.DrawerFragment);
-			if (HomePage.LastSelectedSection == position) {
+			if (HomePage.LastSelectedSection == HomePage.Sections [position].Id) {
 				return;
 			}
 			HomePage.NagativeContent ( HomePage.Sections [position]);
@@ -196,7 +196,7 @@ namespace App.Droid.Modules.Home
 				if (HomePage.LastSelectedSection == -1) {
 					HomePage.LastSelectedSection = 0;
 				}
-				int menuId = HomePage.Sections [HomePage.LastSelectedSection].Id;
+				int menuId = HomePage.LastSelectedSection;
 				if (menuId == 1) {
 					itemLogin = new Shared.Menu.MenuItem () { Id = 0, Name = "", IsRequiredLogin = true };
 				} else if (menuId == 0) {
@@ -267,7 +267,7 @@ namespace App.Droid.Modules.Home
 					                             Shared.Models.User.CurrentUser.LoginResponse.UserName,
 					Shared.Models.User.CurrentUser.LoginResponse.Mobile,
 					Shared.Models.User.CurrentUser.LoginResponse.MemberFID));
-				UrlImageViewHelper.SetUrlDrawable (iv, urlImage, Resource.Drawable.no_user, null, true);
+				UrlImageViewHelper.UrlImageViewHelper.SetUrlDrawable (iv, urlImage, Resource.Drawable.no_user, null, true);
 			}
 		}
 

@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Core.App.Domain;
-using telvofen.Shared.Views.Fragments;
 using Shared.UIControls;
 using Object = Java.Lang.Object;
 

@@ -11,7 +11,7 @@ using Shared.Commons;
 using Android.Content;
 using Core.App.Domain;
 using Shared.Helper;
-using Helpers;
+using App.Droid.Helpers;
 using Android.Text;
 
 namespace App.Droid.Modules.SnapAndPost

@@ -5,6 +5,7 @@ using System;
 
 namespace Shared.Models.NotificationMessage
 {
+    using Commons = Shared.Helper.Commons;
     public class NotificationModel
     {
         public NotificationModel()

@@ -5,6 +5,7 @@ using System.Linq;
 
 namespace Shared.Models.PropertySearch
 {
+    using Commons = Shared.Helper.Commons;
     public class PropertySearchModel
     {
         public PropertySearchModel()

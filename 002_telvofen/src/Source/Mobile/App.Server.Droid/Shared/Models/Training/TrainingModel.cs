@@ -5,6 +5,7 @@ using System.Linq;
 
 namespace Shared.Models.Training
 {
+    using Commons = Shared.Helper.Commons;
     public class TrainingModel
     {
         public TrainingModel(GetAllCourseByNRICResponse obj)

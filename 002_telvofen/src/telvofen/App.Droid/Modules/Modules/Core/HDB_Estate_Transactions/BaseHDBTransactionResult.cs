@@ -1,7 +1,6 @@
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using App.Droid.LS;
 using Core.App.Domain;
 using Shared.UIControls;
 

@@ -4,7 +4,6 @@ using Android.Support.V4.App;
 using Android.Views;
 using Android.Widget;
 using App.Droid;
-using App.Services;
 using Shared.Menu;
 namespace Shared.UIControls
 {

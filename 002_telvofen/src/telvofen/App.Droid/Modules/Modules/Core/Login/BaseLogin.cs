@@ -7,7 +7,6 @@ using Android.Widget;
 using Core.App.Domain;
 using Core.App.Service;
 using Shared.UIControls;
-using Core.Domain;
 
 namespace Shared.UIControls
 {

@@ -1,0 +1,8 @@
+namespace Shared.Helper
+{
+    public enum CurrencyFormatEnum
+    {
+        NoneDecimal,
+        TwoDecimal
+    }
+}
