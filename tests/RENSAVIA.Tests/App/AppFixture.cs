@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace RENSAVIA.Tests.App
 {
@@ -21,6 +23,19 @@ namespace RENSAVIA.Tests.App
             var dir = Path.Combine(Path.GetTempPath(), "rensavia-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             return dir;
+        }
+
+        /// <summary>
+        /// The commands that log in as a data.json user (its password from the server's users) through the drawer's
+        /// Login, as a user does from Home, followed by the commands given: app.Run(phone, app.LogIn("agent1", "screen")).
+        /// The login is saved on the phone, so a later Run on the same phone starts logged in.
+        /// </summary>
+        public string[] LogIn(string userName, params string[] then)
+        {
+            var user = Server.Services.GetRequiredService<global::Server.ServerData>().Table<global::Server.ClientApiLogin.LoginUser>("users")
+                .First(u => u.UserName == userName);
+            return new[] { "tap btnLogout", "wait", "type txtUserName " + userName, "type txtPassword " + user.Password, "tap btnLogin", "wait" }
+                .Concat(then).ToArray();
         }
 
         /// <summary>Starts the app on the phone whose data folder is given, types the commands, quits, and answers all it printed.</summary>

@@ -6,18 +6,14 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 using App.Droid.Modules.Common;
-using Shared.Common.Commons.Helper.TaskHelpers;
 using Shared.Helper;
 using Shared.Models;
-using Shared.Common;
-using Shared.Common.Commons;
 using Shared.Menu;
 using Android.App;
 using App.Droid.Helpers;
 using Shared.UIControls;
 using Android.Runtime;
 using Android.Graphics;
-using Shared.Common.Commons.Service.ModelBased;
 using ServiceStack.Text;
 using Java.Lang;
 using System.Runtime.CompilerServices;
@@ -137,7 +133,7 @@ namespace App.Droid.Modules.Login
             if (User.IsLogin)
             {
                 Dismiss();
-                Dismissed(this, new Shared.Common.Commons.DialogEventArgs()
+                Dismissed(this, new Commons.DialogEventArgs()
                 {
                     Data = nagativeContent,
                 });
@@ -180,7 +176,7 @@ namespace App.Droid.Modules.Login
 
         protected override void Login()
         {
-            new Home.Frag_MenuLeft.LoginHelper(Context, userLogin, HomePage.LeftMenu.LoginSuccessfull, need_reset_data: true).Execute();
+            new Home.Frag_MenuLeft.LoginHelper(Context, userLogin, HomePage.LeftMenu.LoginSuccessfull, pIsShowDialog: true).Execute();
         }
 
         protected override void GetRememberUser()
@@ -232,7 +228,7 @@ namespace App.Droid.Modules.Login
             if (string.IsNullOrEmpty(e))
             {
                 Dismiss();
-                Dismissed(this, new Shared.Common.Commons.DialogEventArgs()
+                Dismissed(this, new Commons.DialogEventArgs()
                 {
                     Data = nagativeContent,
                 });                

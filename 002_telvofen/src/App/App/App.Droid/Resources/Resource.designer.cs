@@ -1503,6 +1503,8 @@ namespace App.Droid
 			public const int txtAppVersion = 2131427816;
 			public const int txtCeaNo = 2131427817;
 			public const int txtUserNameLeft = 2131427818;
+			public const int btnClearPassword = 2131428218;
+			public const int btnForgetPassword = 2131428219;
 			
 			static Id()
 			{
@@ -1609,6 +1611,7 @@ namespace App.Droid
 			public const int spinner_item2 = 2130903116;
 			public const int spinner_list_item = 2130903117;
 			public const int spinner_sort = 2130903118;
+			public const int login = 2130903518;
 			
 			static Layout()
 			{
@@ -2045,6 +2048,7 @@ namespace App.Droid
 			public const int and_str_txtLogout = 2131100054;
 			public const int login = 2131100055;
 			public const int processing = 2131100056;
+			public const int mess_login_error_populate = 2131100456;
 			
 			static String()
 			{

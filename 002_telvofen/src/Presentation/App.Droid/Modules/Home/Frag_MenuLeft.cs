@@ -464,6 +464,9 @@ namespace App.Droid.Modules.Home
 					txtUserName.Text = context.GetString (Resource.String.and_str_Anonymous);
 					message = context.GetString (Resource.String.and_str_ErrorConnection);
 				}
+				if (message != "") {
+					txtUserName.Text = context.GetString (Resource.String.and_str_Anonymous);
+				}
 				_LoginIsBusy = false;
 				if (_LoginEventWait != null) {
 					_LoginEventWait (null, message);

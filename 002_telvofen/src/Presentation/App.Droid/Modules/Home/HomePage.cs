@@ -118,7 +118,17 @@ namespace App.Droid
 
             if (menuItem.IsRequiredLogin && !User.IsLogin)
             {
-                // the login dialog (Frag_Dialog_Login) comes in with its own job; until then the app stays as it is
+                // after a good login the dialog hands back the item asked for, and its section opens
+                var login = App.Droid.Modules.Login.Frag_Dialog_Login.NewInstance(menuItem);
+                login.Dismissed += (s, e) =>
+                {
+                    if (loginSuccess != null)
+                    {
+                        loginSuccess(s, e);
+                    }
+                    NagativeContent(e.Data as Shared.Menu.MenuItem);
+                };
+                login.Show(current.SupportFragmentManager, "login");
                 return;
             }
 

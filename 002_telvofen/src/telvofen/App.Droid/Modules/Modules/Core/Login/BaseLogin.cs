@@ -17,6 +17,8 @@ namespace Shared.UIControls
         protected abstract void ButtonLogin_Click<T>(object sender, T e) where T : EventArgs;
 
         protected abstract void Login();
+
+        protected abstract void GetRememberUser();
         #endregion
     }
 }
