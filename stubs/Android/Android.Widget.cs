@@ -293,6 +293,13 @@ namespace Android.Widget
             ImageBitmap = bm;
         }
 
+        internal ScaleType ImageScaleType { get; private set; }
+
+        public void SetScaleType(ScaleType scaleType)
+        {
+            ImageScaleType = scaleType;
+        }
+
         public virtual void SetImageDrawable(Android.Graphics.Drawables.Drawable drawable)
         {
             ImageBitmap = null;

@@ -12,15 +12,9 @@ using Android.App;
 using Shared.Helper;
 using Core.App.Domain;
 using Core.App.Service;
-using Shared.Helper.Activity;
 using Android.Graphics.Drawables;
-using RENSAVIA.ChatProject.Client.ConfigHelper;
-using RENSAVIA.ChatProject.Core.App.Domain;
-using App.Droid.Modules.ListingDetail;
 using Android.Util;
 using Android.Net;
-using App.Droid.Utilities;
-using ChatProject.Core.Helpers;
 using Android.Locations;
 using Android.OS;
 using Android.Media;
@@ -28,13 +22,11 @@ using Android.Webkit;
 using System.IO;
 using static Android.App.AlertDialog;
 using Java.IO;
-using RENSAVIA.ChatProject.Client;
 using Android.Support.V4.Content;
 using Android.Support.V4.App;
 using Android.Support.V4.Content.PM;
 using Android.Runtime;
 using Shared.Models;
-using Shared.Enums;
 
 
 namespace App.Droid.Modules.SnapAndPost

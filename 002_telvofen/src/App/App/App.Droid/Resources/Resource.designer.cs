@@ -37,6 +37,8 @@ namespace App.Droid
 			public const int slide_right_to_left = 2130968586;
 			public const int slide_up_dialog = 2130968587;
 			public const int grid_scale_animation = 2130968588;
+			public const int alpha_img = 2130969388;
+			public const int scale_up = 2130969389;
 			
 			static Animation()
 			{
@@ -272,6 +274,18 @@ namespace App.Droid
 			public const int menu_blue = 2131034289;
 			public const int redColor = 2131034290;
 			public const int whiteColor = 2131034291;
+			public const int Green = 2131035091;
+			public const int White = 2131035092;
+			public const int black_text = 2131035093;
+			public const int forrent_active_background = 2131035094;
+			public const int forrent_active_text = 2131035095;
+			public const int forsale_active_background = 2131035096;
+			public const int forsale_active_text = 2131035097;
+			public const int gray_dark = 2131035098;
+			public const int hdb_active_background = 2131035099;
+			public const int hdb_active_text = 2131035100;
+			public const int private_active_background = 2131035101;
+			public const int private_active_text = 2131035102;
 			
 			static Color()
 			{
@@ -999,6 +1013,24 @@ namespace App.Droid
 			public const int toggle_on = 2130837684;
 			public const int ic_logout = 2130837685;
 			public const int no_user = 2130837686;
+			public const int ActionBarBackArrow = 2130838486;
+			public const int ActionBarGallery = 2130838487;
+			public const int ActionBarGalleryGrey = 2130838488;
+			public const int ActionBarInformationReload = 2130838489;
+			public const int ActionBarInformationReloadGrey = 2130838490;
+			public const int ActionBarMap = 2130838491;
+			public const int ActionBarMapGrey = 2130838492;
+			public const int ActionBarNextDisable = 2130838493;
+			public const int ActionBarNextEnable = 2130838494;
+			public const int ActionBarSummary = 2130838495;
+			public const int ActionBarSummaryGrey = 2130838496;
+			public const int avata = 2130838497;
+			public const int ic_rent = 2130838498;
+			public const int ic_sale = 2130838499;
+			public const int more_back = 2130838500;
+			public const int rounded_squared_gray = 2130838501;
+			public const int sp_button_selected = 2130838502;
+			public const int sp_button_unselected = 2130838503;
 			
 			static Drawable()
 			{
@@ -1505,6 +1537,92 @@ namespace App.Droid
 			public const int txtUserNameLeft = 2131427818;
 			public const int btnClearPassword = 2131428218;
 			public const int btnForgetPassword = 2131428219;
+			public const int bathroomZone = 2131429019;
+			public const int bedroomZone = 2131429020;
+			public const int btnClearPostCode = 2131429021;
+			public const int btnClearPostCode_hdb = 2131429022;
+			public const int btnPostalInfo = 2131429023;
+			public const int btnSearchClear = 2131429024;
+			public const int btnZoneAddress = 2131429025;
+			public const int btnZoneGPS = 2131429026;
+			public const int buttonDelete = 2131429027;
+			public const int galleryImage2 = 2131429028;
+			public const int hdbZone = 2131429029;
+			public const int imagePhoto = 2131429030;
+			public const int landAreaZone = 2131429031;
+			public const int mapSummary = 2131429032;
+			public const int privateZone = 2131429033;
+			public const int progressHDBType = 2131429034;
+			public const int progressProjectName = 2131429035;
+			public const int progressPropertyType = 2131429036;
+			public const int progressStreetName = 2131429037;
+			public const int progressStreetName1 = 2131429038;
+			public const int progressbar = 2131429039;
+			public const int projectNameZone = 2131429040;
+			public const int sbBathRoom = 2131429041;
+			public const int sbBedRoom = 2131429042;
+			public const int snapAndPost_footer_tabgallery_img = 2131429043;
+			public const int snapAndPost_footer_tabmap_img = 2131429044;
+			public const int snapAndPost_footer_tabpropertyinfo_img = 2131429045;
+			public const int snapAndPost_footer_tabsummary_img = 2131429046;
+			public const int snapAndPost_layout_footer = 2131429047;
+			public const int snapAndPost_layout_gallery = 2131429048;
+			public const int snapAndPost_layout_info = 2131429049;
+			public const int snapAndPost_layout_map = 2131429050;
+			public const int snapAndPost_layout_summary = 2131429051;
+			public const int snapAndPost_scroll_gallery = 2131429052;
+			public const int snapAndPost_scroll_info = 2131429053;
+			public const int snapAndPost_scroll_summary = 2131429054;
+			public const int snapAndPost_title = 2131429055;
+			public const int spDistrictZonePrivate = 2131429056;
+			public const int spDistrictZonePrivate_req = 2131429057;
+			public const int spFloorArea = 2131429058;
+			public const int spHDBCat = 2131429059;
+			public const int spHDBCat_req = 2131429060;
+			public const int spHDBEstate = 2131429061;
+			public const int spHDBEstate_req = 2131429062;
+			public const int spHDBType = 2131429063;
+			public const int spHDBType_req = 2131429064;
+			public const int spLandArea = 2131429065;
+			public const int spProjectName = 2131429066;
+			public const int spProjectName_req = 2131429067;
+			public const int spPropertyCat = 2131429068;
+			public const int spPropertyCat_req = 2131429069;
+			public const int spPropertyType = 2131429070;
+			public const int spPropertyType_req = 2131429071;
+			public const int spStreetName = 2131429072;
+			public const int spStreetName1 = 2131429073;
+			public const int spStreetName1_req = 2131429074;
+			public const int spStreetName_req = 2131429075;
+			public const int spTenure = 2131429076;
+			public const int spTenure_req = 2131429077;
+			public const int text1 = 2131429078;
+			public const int textPost = 2131429079;
+			public const int txtAgentName = 2131429080;
+			public const int txtAskingPrice_req = 2131429081;
+			public const int txtAskingPricepsf = 2131429082;
+			public const int txtBathroom = 2131429083;
+			public const int txtBedroom = 2131429084;
+			public const int txtBlockNumber_req = 2131429085;
+			public const int txtCategoryFor = 2131429086;
+			public const int txtCeaLicense = 2131429087;
+			public const int txtCeaReg = 2131429088;
+			public const int txtCellPhone = 2131429089;
+			public const int txtCountImage = 2131429090;
+			public const int txtDescription_req = 2131429091;
+			public const int txtFloorArea_req = 2131429092;
+			public const int txtLandArea_req = 2131429093;
+			public const int txtNoPhoto = 2131429094;
+			public const int txtPostalHDB = 2131429095;
+			public const int txtPostalPRV = 2131429096;
+			public const int txtRemark = 2131429097;
+			public const int txtSearch = 2131429098;
+			public const int txtSearchGPS = 2131429099;
+			public const int txtSize = 2131429100;
+			public const int txtTenure = 2131429101;
+			public const int txtType = 2131429102;
+			public const int viewSearchBox = 2131429103;
+			public const int DialogLoading_Message = 2131428850;
 			
 			static Id()
 			{
@@ -1612,6 +1730,16 @@ namespace App.Droid
 			public const int spinner_list_item = 2130903117;
 			public const int spinner_sort = 2130903118;
 			public const int login = 2130903518;
+			public const int Frag_SaP = 2130904318;
+			public const int Frag_SnapAndPost_Footer = 2130904319;
+			public const int Frag_SnapAndPost_Info = 2130904320;
+			public const int fragment_snap_post_map = 2130904321;
+			public const int fragment_snap_post_summary = 2130904322;
+			public const int pager_image = 2130904323;
+			public const int popup_type_public = 2130904324;
+			public const int simple_dropdown_item_1line = 2130904325;
+			public const int slot_image = 2130904326;
+			public const int Dialog_Loading = 2130904122;
 			
 			static Layout()
 			{
@@ -2049,6 +2177,21 @@ namespace App.Droid
 			public const int login = 2131100055;
 			public const int processing = 2131100056;
 			public const int mess_login_error_populate = 2131100456;
+			public const int alert_cancel = 2131101256;
+			public const int alert_ok = 2131101257;
+			public const int menu_PostProperty = 2131101258;
+			public const int message_list_required_fields = 2131101259;
+			public const int message_postalcode = 2131101260;
+			public const int please_select_project_name = 2131101261;
+			public const int remove_image_confirm = 2131101262;
+			public const int select = 2131101263;
+			public const int select_hdb_type = 2131101264;
+			public const int select_property_type = 2131101265;
+			public const int select_street = 2131101266;
+			public const int select_street_name = 2131101267;
+			public const int tag_snap_fail = 2131101268;
+			public const int tag_snap_format_fail = 2131101269;
+			public const int tag_snap_successful = 2131101270;
 			
 			static String()
 			{
@@ -2124,6 +2267,7 @@ namespace App.Droid
 			public const int tra_item_line_vertical = 2131296277;
 			public const int tra_item_row = 2131296276;
 			public const int ProgressDialogTheme = 2131296317;
+			public const int dialog_animation = 2131297117;
 			
 			static Style()
 			{

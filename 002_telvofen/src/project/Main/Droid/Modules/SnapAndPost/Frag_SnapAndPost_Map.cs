@@ -16,7 +16,7 @@ using App.Droid.Modules.Common.Adapters;
 using Core.App.Domain;
 using Core.App.Service;
 using Shared.Helper;
-using Shared.Models.User;
+using static Shared.Models.User;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -12,7 +12,7 @@ using Android.Widget;
 using App.Droid.Helpers;
 using Core.App.Domain;
 using Shared.Helper;
-using Shared.Models.User;
+using static Shared.Models.User;
 using System;
 using System.Linq;
 using Newtonsoft.Json;
