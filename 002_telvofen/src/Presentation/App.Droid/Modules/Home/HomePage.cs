@@ -150,6 +150,8 @@ namespace App.Droid
             {
                 case MenuEnum.Home:
                     return Frag_Home.NewInstance();
+                case MenuEnum.SnapAndPost:
+                    return App.Droid.Modules.SnapAndPost.Frag_SnapAndPost.NewInstance();
                 default:
                     return null;
             }
