@@ -19,7 +19,6 @@ using Shared.Helper;
 using App.Droid.Modules.Common.Adapters;
 using Shared.Models;
 using App.Droid.Helpers;
-using App.Droid.Modules.CaveatMrtLrt;
 
 namespace App.Droid.Modules.CaveatSG
 {
@@ -474,8 +473,8 @@ namespace App.Droid.Modules.CaveatSG
         {
             var parameter = new CaveatRequest2
             {
-                NRICNo = User.CurrentUser.LoginResponse.UserId,
-                CeaRegNo = User.CurrentUser.LoginResponse.CeaNo,
+                NRICNo = User.CurrentUser.LoginResponse?.UserId,
+                CeaRegNo = User.CurrentUser.LoginResponse?.CeaNo,
                 Page = 1,
                 SortType = "DateDESC",
                 SizeUnit = "SQFT"

@@ -66,6 +66,10 @@ namespace Shared.UIControls
         {
 
         }
+
+        protected virtual void MenuSearch_Click<T>(object sender, T e) where T : EventArgs
+        {
+        }
         #endregion
     }
 }

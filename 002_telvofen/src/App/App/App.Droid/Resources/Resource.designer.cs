@@ -272,6 +272,8 @@ namespace App.Droid
 			public const int menu_blue = 2131034289;
 			public const int redColor = 2131034290;
 			public const int whiteColor = 2131034291;
+			public const int app_white_color = 2131034891;
+			public const int deep_blue_color = 2131034892;
 			
 			static Color()
 			{
@@ -1503,6 +1505,20 @@ namespace App.Droid
 			public const int txtAppVersion = 2131427816;
 			public const int txtCeaNo = 2131427817;
 			public const int txtUserNameLeft = 2131427818;
+			public const int btnAreaTypeFloor = 2131428418;
+			public const int btnAreaTypeLand = 2131428419;
+			public const int btnAreaUnitSqft = 2131428420;
+			public const int btnAreaUnitSqm = 2131428421;
+			public const int menu_search_project_name = 2131428422;
+			public const int menu_search_str_name = 2131428423;
+			public const int pb_loading_indicator = 2131428424;
+			public const int progressBarLanded = 2131428425;
+			public const int spDistrict = 2131428426;
+			public const int spPropertyCat = 2131428427;
+			public const int spPropertyType = 2131428428;
+			public const int spTenure = 2131428429;
+			public const int titlebarCaveat = 2131428430;
+			public const int txtSearch = 2131428431;
 			
 			static Id()
 			{
@@ -1609,6 +1625,7 @@ namespace App.Droid
 			public const int spinner_item2 = 2130903116;
 			public const int spinner_list_item = 2130903117;
 			public const int spinner_sort = 2130903118;
+			public const int pg_caveat_sg = 2130903718;
 			
 			static Layout()
 			{
@@ -1623,6 +1640,7 @@ namespace App.Droid
 		public class Menu
 		{
 			public const int menu_propertysearch = 2131361792;
+			public const int search_name = 2131362392;
 			
 			static Menu()
 			{
@@ -2045,6 +2063,11 @@ namespace App.Droid
 			public const int and_str_txtLogout = 2131100054;
 			public const int login = 2131100055;
 			public const int processing = 2131100056;
+			public const int MenuCaveat = 2131100656;
+			public const int app_all = 2131100657;
+			public const int caveat_result_title = 2131100658;
+			public const int hint_project_name = 2131100659;
+			public const int hint_street_name = 2131100660;
 			
 			static String()
 			{
@@ -2120,6 +2143,7 @@ namespace App.Droid
 			public const int tra_item_line_vertical = 2131296277;
 			public const int tra_item_row = 2131296276;
 			public const int ProgressDialogTheme = 2131296317;
+			public const int PopupMenu_Style = 2131296917;
 			
 			static Style()
 			{

@@ -140,6 +140,8 @@ namespace App.Droid
             {
                 case MenuEnum.Home:
                     return Frag_Home.NewInstance();
+                case MenuEnum.CaveatSG:
+                    return App.Droid.Modules.CaveatSG.Frag_CaveatSG.NewInstance();
                 default:
                     return null;
             }
