@@ -1505,6 +1505,8 @@ namespace App.Droid
 			public const int txtAppVersion = 2131427816;
 			public const int txtCeaNo = 2131427817;
 			public const int txtUserNameLeft = 2131427818;
+			public const int btnClearPassword = 2131428218;
+			public const int btnForgetPassword = 2131428219;
 			public const int btnAreaTypeFloor = 2131428418;
 			public const int btnAreaTypeLand = 2131428419;
 			public const int btnAreaUnitSqft = 2131428420;
@@ -1625,6 +1627,7 @@ namespace App.Droid
 			public const int spinner_item2 = 2130903116;
 			public const int spinner_list_item = 2130903117;
 			public const int spinner_sort = 2130903118;
+			public const int login = 2130903518;
 			public const int pg_caveat_sg = 2130903718;
 			
 			static Layout()
@@ -2063,6 +2066,7 @@ namespace App.Droid
 			public const int and_str_txtLogout = 2131100054;
 			public const int login = 2131100055;
 			public const int processing = 2131100056;
+			public const int mess_login_error_populate = 2131100456;
 			public const int MenuCaveat = 2131100656;
 			public const int app_all = 2131100657;
 			public const int caveat_result_title = 2131100658;
