@@ -1,5 +1,5 @@
 // The phone's screen as text: what a person would see of the app in the Android stand-in. Each visible view with
-// an id or a text is a line (its id's name from App.Droid.Resource.Id and its text), lists show their rows,
+// an id or a text is a line (its id's name from App.Droid.Resource.Id, its text and the picture it is drawn on), lists show their rows,
 // spinners their choice and options, and the open dialogs, toasts, notifications and other apps' screens follow.
 using System.Collections.Generic;
 using System.Globalization;
@@ -237,9 +237,14 @@ namespace Device
             {
                 value = ((AdapterView)view).Count == 0 ? "(no rows)" : "";
             }
-            else if (name == null || !Clickable(view))
+            else if ((name == null || !Clickable(view)) && Background(view) == null)
             {
                 return null;
+            }
+            var background = Background(view);
+            if (background != null)
+            {
+                value = string.IsNullOrEmpty(value) ? background : value + " " + background;
             }
             if (name == null && string.IsNullOrEmpty(value))
             {
@@ -265,6 +270,17 @@ namespace Device
         static string Quote(string value)
         {
             return "\"" + (value ?? "").Replace("\n", "\\n") + "\"";
+        }
+
+        /// <summary>The picture a view is drawn on (a drawable set as its background), e.g. a marked calendar day.</summary>
+        static string Background(View view)
+        {
+            var drawable = view.Background;
+            if (drawable == null || drawable.ResourceId == 0)
+            {
+                return null;
+            }
+            return "[" + (AppResources.Name("Drawable", drawable.ResourceId) ?? "image") + "]";
         }
 
         static string Image(ImageView view)

@@ -316,8 +316,8 @@ namespace App.Droid.Modules.EventCalendar
 			var request = new EventRequest
 			{
 				CurrentDate = Commons.ToStringFormatStandard(date, "dd-MMM-yyyy"),
-				NRICNo = User.CurrentUser.LoginResponse.UserId,
-				CeaRegNo = User.CurrentUser.LoginResponse.CeaNo,
+				NRICNo = User.CurrentUser.LoginResponse?.UserId,
+				CeaRegNo = User.CurrentUser.LoginResponse?.CeaNo,
 			};
 			EventsResponse response = null;
 			response = await TaskHelper.Get<EventsResponse>(ServiceHelper.Service.EventSearch(request));

@@ -37,6 +37,7 @@ namespace App.Droid
 			public const int slide_right_to_left = 2130968586;
 			public const int slide_up_dialog = 2130968587;
 			public const int grid_scale_animation = 2130968588;
+			public const int slide_up_down = 2130969488;
 			
 			static Animation()
 			{
@@ -272,6 +273,9 @@ namespace App.Droid
 			public const int menu_blue = 2131034289;
 			public const int redColor = 2131034290;
 			public const int whiteColor = 2131034291;
+			public const int calendar_gray = 2131035191;
+			public const int calendar_text_select = 2131035192;
+			public const int calendar_title = 2131035193;
 			
 			static Color()
 			{
@@ -999,6 +1003,9 @@ namespace App.Droid
 			public const int toggle_on = 2130837684;
 			public const int ic_logout = 2130837685;
 			public const int no_user = 2130837686;
+			public const int cal_box_event_day = 2130838586;
+			public const int cal_box_event_day_current = 2130838587;
+			public const int cal_box_gray = 2130838588;
 			
 			static Drawable()
 			{
@@ -1503,6 +1510,18 @@ namespace App.Droid
 			public const int txtAppVersion = 2131427816;
 			public const int txtCeaNo = 2131427817;
 			public const int txtUserNameLeft = 2131427818;
+			public const int calendarLoading = 2131428718;
+			public const int dateBackground = 2131428719;
+			public const int eventLoading = 2131428720;
+			public const int myEvent = 2131428721;
+			public const int noEvent = 2131428722;
+			public const int rLayout = 2131428723;
+			public const int title_bar = 2131428724;
+			public const int txtDate = 2131428725;
+			public const int txtDay = 2131428726;
+			public const int txtEventName = 2131428727;
+			public const int txtMonth = 2131428728;
+			public const int txtPlace = 2131428729;
 			
 			static Id()
 			{
@@ -1609,6 +1628,10 @@ namespace App.Droid
 			public const int spinner_item2 = 2130903116;
 			public const int spinner_list_item = 2130903117;
 			public const int spinner_sort = 2130903118;
+			public const int MainEventCalendar = 2130904018;
+			public const int item_calendar = 2130904019;
+			public const int item_event = 2130904020;
+			public const int popup_EventCalendarDetail = 2130904021;
 			
 			static Layout()
 			{
@@ -2045,6 +2068,7 @@ namespace App.Droid
 			public const int and_str_txtLogout = 2131100054;
 			public const int login = 2131100055;
 			public const int processing = 2131100056;
+			public const int sidemenu_event_calendar = 2131100956;
 			
 			static String()
 			{

@@ -140,6 +140,8 @@ namespace App.Droid
             {
                 case MenuEnum.Home:
                     return Frag_Home.NewInstance();
+                case MenuEnum.EventCalendar:
+                    return App.Droid.Modules.EventCalendar.Frag_EventCalendar.NewInstance();
                 default:
                     return null;
             }
