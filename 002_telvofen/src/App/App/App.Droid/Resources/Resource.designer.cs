@@ -1510,6 +1510,8 @@ namespace App.Droid
 			public const int txtAppVersion = 2131427816;
 			public const int txtCeaNo = 2131427817;
 			public const int txtUserNameLeft = 2131427818;
+			public const int btnClearPassword = 2131428218;
+			public const int btnForgetPassword = 2131428219;
 			public const int calendarLoading = 2131428718;
 			public const int dateBackground = 2131428719;
 			public const int eventLoading = 2131428720;
@@ -1628,6 +1630,7 @@ namespace App.Droid
 			public const int spinner_item2 = 2130903116;
 			public const int spinner_list_item = 2130903117;
 			public const int spinner_sort = 2130903118;
+			public const int login = 2130903518;
 			public const int MainEventCalendar = 2130904018;
 			public const int item_calendar = 2130904019;
 			public const int item_event = 2130904020;
@@ -2068,6 +2071,7 @@ namespace App.Droid
 			public const int and_str_txtLogout = 2131100054;
 			public const int login = 2131100055;
 			public const int processing = 2131100056;
+			public const int mess_login_error_populate = 2131100456;
 			public const int sidemenu_event_calendar = 2131100956;
 			
 			static String()
