@@ -29,6 +29,17 @@ namespace Android.Content
 
         public ContentResolver ContentResolver { get { return ContentResolver.Instance; } }
 
+        /// <summary>The cache folder: cache/ in the device's data folder.</summary>
+        public Java.IO.File CacheDir
+        {
+            get
+            {
+                var path = Path.Combine(Phone.DataDir, "cache");
+                Directory.CreateDirectory(path);
+                return new Java.IO.File(path);
+            }
+        }
+
         public string GetString(int resId)
         {
             return Resources.GetString(resId);

@@ -253,7 +253,7 @@ namespace App.Droid.Modules.HDBTransaction
                 SortingType = "DateDESC",
                 Page = 1,
 
-                NRICNo = User.CurrentUser.LoginResponse.UserId,
+                NRICNo = User.IsLogin ? User.CurrentUser.LoginResponse.UserId : "",
 
                 StackNo = txtUnitStack.Visibility == ViewStates.Visible? txtUnitStack.Text :"",
             };

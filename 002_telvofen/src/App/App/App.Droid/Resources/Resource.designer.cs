@@ -1503,6 +1503,22 @@ namespace App.Droid
 			public const int txtAppVersion = 2131427816;
 			public const int txtCeaNo = 2131427817;
 			public const int txtUserNameLeft = 2131427818;
+			public const int layoutTitle = 2131428518;
+			public const int layoutLoading = 2131428519;
+			public const int layoutScroll = 2131428520;
+			public const int cboFlatType = 2131428521;
+			public const int cboHDBEstate = 2131428522;
+			public const int cboStreetName = 2131428523;
+			public const int progressStreetName = 2131428524;
+			public const int cboStoreyRange = 2131428525;
+			public const int zoneStoreyRange = 2131428526;
+			public const int zoneExactUnitNo = 2131428527;
+			public const int cboResaleDate = 2131428528;
+			public const int txtTransPriceMin = 2131428529;
+			public const int txtTransPriceMax = 2131428530;
+			public const int btnSearch = 2131428531;
+			public const int txtTitleMessage = 2131428532;
+			public const int btnSubmit = 2131428533;
 			
 			static Id()
 			{
@@ -1609,6 +1625,8 @@ namespace App.Droid
 			public const int spinner_item2 = 2130903116;
 			public const int spinner_list_item = 2130903117;
 			public const int spinner_sort = 2130903118;
+			public const int frag_hdbtransaction = 2130903818;
+			public const int frag_confirm_captcha = 2130903819;
 			
 			static Layout()
 			{
@@ -2045,6 +2063,14 @@ namespace App.Droid
 			public const int and_str_txtLogout = 2131100054;
 			public const int login = 2131100055;
 			public const int processing = 2131100056;
+			public const int choose_least_parameter = 2131100756;
+			public const int select_one = 2131100757;
+			public const int select = 2131100758;
+			public const int select_hdbestate_name = 2131100759;
+			public const int filter_by = 2131100760;
+			public const int captcha_title = 2131100761;
+			public const int captcha_incorrect = 2131100762;
+			public const int hdb_transactions_total = 2131100763;
 			
 			static String()
 			{

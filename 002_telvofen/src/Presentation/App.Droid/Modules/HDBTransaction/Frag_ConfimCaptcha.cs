@@ -9,7 +9,6 @@ using Android.Support.V4.Content;
 using Android.Support.V4.App;
 using Android.Support.V4.Content;
 using Android.Preferences;
-using Shared.Chat;
 using Shared.Commons;
 using Shared.Helper;
 using Core.App.Service;

@@ -140,6 +140,8 @@ namespace App.Droid
             {
                 case MenuEnum.Home:
                     return Frag_Home.NewInstance();
+                case MenuEnum.HDBTransaction:
+                    return App.Droid.Modules.HDBTransaction.Frag_HDBTransaction.NewInstance();
                 default:
                     return null;
             }

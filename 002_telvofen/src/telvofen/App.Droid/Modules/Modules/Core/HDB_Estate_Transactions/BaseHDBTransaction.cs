@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
@@ -25,6 +26,10 @@ namespace Shared.UIControls
 
         protected virtual void GetStreets()
         {            
+        }
+
+        protected virtual async Task GetHDBEstate()
+        {
         }
         #endregion
 

@@ -1,0 +1,11 @@
+namespace App.Droid.Modules.Common
+{
+    /// <summary>
+    ///     The tags the screens show their fragments and dialogs under.
+    /// </summary>
+    public static class FragmentEnum
+    {
+        public const int HDBTransactions = (int)Shared.Menu.MenuEnum.HDBTransaction;
+        public const int HDBTransactionResult = 1006;
+    }
+}
