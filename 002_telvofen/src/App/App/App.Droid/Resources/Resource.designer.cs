@@ -1519,6 +1519,8 @@ namespace App.Droid
 			public const int btnSearch = 2131428531;
 			public const int txtTitleMessage = 2131428532;
 			public const int btnSubmit = 2131428533;
+			public const int btnClearPassword = 2131428218;
+			public const int btnForgetPassword = 2131428219;
 			
 			static Id()
 			{
@@ -1627,6 +1629,7 @@ namespace App.Droid
 			public const int spinner_sort = 2130903118;
 			public const int frag_hdbtransaction = 2130903818;
 			public const int frag_confirm_captcha = 2130903819;
+			public const int login = 2130903518;
 			
 			static Layout()
 			{
@@ -2071,6 +2074,7 @@ namespace App.Droid
 			public const int captcha_title = 2131100761;
 			public const int captcha_incorrect = 2131100762;
 			public const int hdb_transactions_total = 2131100763;
+			public const int mess_login_error_populate = 2131100456;
 			
 			static String()
 			{
