@@ -154,6 +154,8 @@ namespace App.Droid
                     return App.Droid.Modules.EventCalendar.Frag_EventCalendar.NewInstance();
                 case MenuEnum.CaveatSG:
                     return App.Droid.Modules.CaveatSG.Frag_CaveatSG.NewInstance();
+                case MenuEnum.HDBTransaction:
+                    return App.Droid.Modules.HDBTransaction.Frag_HDBTransaction.NewInstance();
                 default:
                     return null;
             }
