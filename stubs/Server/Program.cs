@@ -48,7 +48,10 @@ namespace Server
 
             // /clientapi/: each job's route file (ClientApi*.cs) is mapped here, e.g. clientApi.MapLogin();
             var clientApi = app.MapGroup("/clientapi");
+            clientApi.MapHDB();
             clientApi.MapLogin();
+            clientApi.MapEvent();
+            clientApi.MapCaveat();
 
             return app;
         }

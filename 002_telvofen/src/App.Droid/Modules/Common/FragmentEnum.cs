@@ -6,5 +6,8 @@ namespace App.Droid.Modules.Common
     public static class FragmentEnum
     {
         public const int HomePage = (int)Shared.Menu.MenuEnum.Home;
+        public const int CaveatSGResult = 1003;
+        public const int HDBTransactions = (int)Shared.Menu.MenuEnum.HDBTransaction;
+        public const int HDBTransactionResult = 1006;
     }
 }

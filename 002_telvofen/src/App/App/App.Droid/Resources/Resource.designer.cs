@@ -39,6 +39,7 @@ namespace App.Droid
 			public const int grid_scale_animation = 2130968588;
 			public const int alpha_img = 2130969388;
 			public const int scale_up = 2130969389;
+			public const int slide_up_down = 2130969488;
 			
 			static Animation()
 			{
@@ -286,6 +287,11 @@ namespace App.Droid
 			public const int hdb_active_text = 2131035100;
 			public const int private_active_background = 2131035101;
 			public const int private_active_text = 2131035102;
+			public const int calendar_gray = 2131035191;
+			public const int calendar_text_select = 2131035192;
+			public const int calendar_title = 2131035193;
+			public const int app_white_color = 2131034891;
+			public const int deep_blue_color = 2131034892;
 			
 			static Color()
 			{
@@ -1031,6 +1037,9 @@ namespace App.Droid
 			public const int rounded_squared_gray = 2130838501;
 			public const int sp_button_selected = 2130838502;
 			public const int sp_button_unselected = 2130838503;
+			public const int cal_box_event_day = 2130838586;
+			public const int cal_box_event_day_current = 2130838587;
+			public const int cal_box_gray = 2130838588;
 			
 			static Drawable()
 			{
@@ -1535,6 +1544,22 @@ namespace App.Droid
 			public const int txtAppVersion = 2131427816;
 			public const int txtCeaNo = 2131427817;
 			public const int txtUserNameLeft = 2131427818;
+			public const int layoutTitle = 2131428518;
+			public const int layoutLoading = 2131428519;
+			public const int layoutScroll = 2131428520;
+			public const int cboFlatType = 2131428521;
+			public const int cboHDBEstate = 2131428522;
+			public const int cboStreetName = 2131428523;
+			public const int progressStreetName = 2131428524;
+			public const int cboStoreyRange = 2131428525;
+			public const int zoneStoreyRange = 2131428526;
+			public const int zoneExactUnitNo = 2131428527;
+			public const int cboResaleDate = 2131428528;
+			public const int txtTransPriceMin = 2131428529;
+			public const int txtTransPriceMax = 2131428530;
+			public const int btnSearch = 2131428531;
+			public const int txtTitleMessage = 2131428532;
+			public const int btnSubmit = 2131428533;
 			public const int btnClearPassword = 2131428218;
 			public const int btnForgetPassword = 2131428219;
 			public const int bathroomZone = 2131429019;
@@ -1555,7 +1580,6 @@ namespace App.Droid
 			public const int progressHDBType = 2131429034;
 			public const int progressProjectName = 2131429035;
 			public const int progressPropertyType = 2131429036;
-			public const int progressStreetName = 2131429037;
 			public const int progressStreetName1 = 2131429038;
 			public const int progressbar = 2131429039;
 			public const int projectNameZone = 2131429040;
@@ -1586,15 +1610,12 @@ namespace App.Droid
 			public const int spLandArea = 2131429065;
 			public const int spProjectName = 2131429066;
 			public const int spProjectName_req = 2131429067;
-			public const int spPropertyCat = 2131429068;
 			public const int spPropertyCat_req = 2131429069;
-			public const int spPropertyType = 2131429070;
 			public const int spPropertyType_req = 2131429071;
 			public const int spStreetName = 2131429072;
 			public const int spStreetName1 = 2131429073;
 			public const int spStreetName1_req = 2131429074;
 			public const int spStreetName_req = 2131429075;
-			public const int spTenure = 2131429076;
 			public const int spTenure_req = 2131429077;
 			public const int text1 = 2131429078;
 			public const int textPost = 2131429079;
@@ -1616,13 +1637,38 @@ namespace App.Droid
 			public const int txtPostalHDB = 2131429095;
 			public const int txtPostalPRV = 2131429096;
 			public const int txtRemark = 2131429097;
-			public const int txtSearch = 2131429098;
 			public const int txtSearchGPS = 2131429099;
 			public const int txtSize = 2131429100;
 			public const int txtTenure = 2131429101;
 			public const int txtType = 2131429102;
 			public const int viewSearchBox = 2131429103;
 			public const int DialogLoading_Message = 2131428850;
+			public const int calendarLoading = 2131428718;
+			public const int dateBackground = 2131428719;
+			public const int eventLoading = 2131428720;
+			public const int myEvent = 2131428721;
+			public const int noEvent = 2131428722;
+			public const int rLayout = 2131428723;
+			public const int title_bar = 2131428724;
+			public const int txtDate = 2131428725;
+			public const int txtDay = 2131428726;
+			public const int txtEventName = 2131428727;
+			public const int txtMonth = 2131428728;
+			public const int txtPlace = 2131428729;
+			public const int btnAreaTypeFloor = 2131428418;
+			public const int btnAreaTypeLand = 2131428419;
+			public const int btnAreaUnitSqft = 2131428420;
+			public const int btnAreaUnitSqm = 2131428421;
+			public const int menu_search_project_name = 2131428422;
+			public const int menu_search_str_name = 2131428423;
+			public const int pb_loading_indicator = 2131428424;
+			public const int progressBarLanded = 2131428425;
+			public const int spDistrict = 2131428426;
+			public const int spPropertyCat = 2131428427;
+			public const int spPropertyType = 2131428428;
+			public const int spTenure = 2131428429;
+			public const int titlebarCaveat = 2131428430;
+			public const int txtSearch = 2131428431;
 			
 			static Id()
 			{
@@ -1729,6 +1775,8 @@ namespace App.Droid
 			public const int spinner_item2 = 2130903116;
 			public const int spinner_list_item = 2130903117;
 			public const int spinner_sort = 2130903118;
+			public const int frag_hdbtransaction = 2130903818;
+			public const int frag_confirm_captcha = 2130903819;
 			public const int login = 2130903518;
 			public const int Frag_SaP = 2130904318;
 			public const int Frag_SnapAndPost_Footer = 2130904319;
@@ -1740,6 +1788,11 @@ namespace App.Droid
 			public const int simple_dropdown_item_1line = 2130904325;
 			public const int slot_image = 2130904326;
 			public const int Dialog_Loading = 2130904122;
+			public const int MainEventCalendar = 2130904018;
+			public const int item_calendar = 2130904019;
+			public const int item_event = 2130904020;
+			public const int popup_EventCalendarDetail = 2130904021;
+			public const int pg_caveat_sg = 2130903718;
 			
 			static Layout()
 			{
@@ -1754,6 +1807,7 @@ namespace App.Droid
 		public class Menu
 		{
 			public const int menu_propertysearch = 2131361792;
+			public const int search_name = 2131362392;
 			
 			static Menu()
 			{
@@ -2176,6 +2230,14 @@ namespace App.Droid
 			public const int and_str_txtLogout = 2131100054;
 			public const int login = 2131100055;
 			public const int processing = 2131100056;
+			public const int choose_least_parameter = 2131100756;
+			public const int select_one = 2131100757;
+			public const int select = 2131100758;
+			public const int select_hdbestate_name = 2131100759;
+			public const int filter_by = 2131100760;
+			public const int captcha_title = 2131100761;
+			public const int captcha_incorrect = 2131100762;
+			public const int hdb_transactions_total = 2131100763;
 			public const int mess_login_error_populate = 2131100456;
 			public const int alert_cancel = 2131101256;
 			public const int alert_ok = 2131101257;
@@ -2184,7 +2246,6 @@ namespace App.Droid
 			public const int message_postalcode = 2131101260;
 			public const int please_select_project_name = 2131101261;
 			public const int remove_image_confirm = 2131101262;
-			public const int select = 2131101263;
 			public const int select_hdb_type = 2131101264;
 			public const int select_property_type = 2131101265;
 			public const int select_street = 2131101266;
@@ -2192,6 +2253,12 @@ namespace App.Droid
 			public const int tag_snap_fail = 2131101268;
 			public const int tag_snap_format_fail = 2131101269;
 			public const int tag_snap_successful = 2131101270;
+			public const int sidemenu_event_calendar = 2131100956;
+			public const int MenuCaveat = 2131100656;
+			public const int app_all = 2131100657;
+			public const int caveat_result_title = 2131100658;
+			public const int hint_project_name = 2131100659;
+			public const int hint_street_name = 2131100660;
 			
 			static String()
 			{
@@ -2268,6 +2335,7 @@ namespace App.Droid
 			public const int tra_item_row = 2131296276;
 			public const int ProgressDialogTheme = 2131296317;
 			public const int dialog_animation = 2131297117;
+			public const int PopupMenu_Style = 2131296917;
 			
 			static Style()
 			{

@@ -152,6 +152,12 @@ namespace App.Droid
                     return Frag_Home.NewInstance();
                 case MenuEnum.SnapAndPost:
                     return App.Droid.Modules.SnapAndPost.Frag_SnapAndPost.NewInstance();
+                case MenuEnum.EventCalendar:
+                    return App.Droid.Modules.EventCalendar.Frag_EventCalendar.NewInstance();
+                case MenuEnum.CaveatSG:
+                    return App.Droid.Modules.CaveatSG.Frag_CaveatSG.NewInstance();
+                case MenuEnum.HDBTransaction:
+                    return App.Droid.Modules.HDBTransaction.Frag_HDBTransaction.NewInstance();
                 default:
                     return null;
             }
