@@ -52,6 +52,7 @@ namespace Server
             clientApi.MapLogin();
             clientApi.MapEvent();
             clientApi.MapCaveat();
+            clientApi.MapSnapAndPost();
 
             return app;
         }

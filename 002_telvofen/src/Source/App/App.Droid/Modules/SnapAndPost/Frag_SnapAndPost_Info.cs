@@ -1008,7 +1008,7 @@ namespace App.Droid.Modules.SnapAndPost
                 {
                     new SelectListItem2("", GetString(Resource.String.select))
                 };
-                    if (streetnames != null && streetnames.Count > 1)
+                    if (streetnames != null && streetnames.Count > 0)
                     {
                         listStreetName.AddRange(streetnames.Select(x => new SelectListItem2 { 
                             Key = x.Estatename,
