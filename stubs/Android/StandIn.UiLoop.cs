@@ -51,7 +51,8 @@ namespace Android.StandIn
             Start();
             lock (gate)
             {
-                var message = new Message { Due = Now + Math.Max(0, delayMillis), Action = action };
+                // due in whole milliseconds rounded up, so that a delayed message never runs before its delay is over
+                var message = new Message { Due = (long)Math.Ceiling(clock.Elapsed.TotalMilliseconds) + Math.Max(0, delayMillis), Action = action };
                 int i = queue.Count;
                 while (i > 0 && (queue[i - 1].Due > message.Due))
                 {
