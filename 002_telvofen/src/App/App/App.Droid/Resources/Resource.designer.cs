@@ -37,6 +37,7 @@ namespace App.Droid
 			public const int slide_right_to_left = 2130968586;
 			public const int slide_up_dialog = 2130968587;
 			public const int grid_scale_animation = 2130968588;
+			public const int fade_in = 2130969588;
 			
 			static Animation()
 			{
@@ -1503,6 +1504,39 @@ namespace App.Droid
 			public const int txtAppVersion = 2131427816;
 			public const int txtCeaNo = 2131427817;
 			public const int txtUserNameLeft = 2131427818;
+			public const int lnTitle_Training = 2131428818;
+			public const int listViewTraining = 2131428819;
+			public const int trainingRow_lbl_item_no = 2131428820;
+			public const int trainingRow_lbl_topic = 2131428821;
+			public const int trainingRow_lbl_courseDate = 2131428822;
+			public const int trainingRow_lbl_venue = 2131428823;
+			public const int trainingRow_lbl_contact = 2131428824;
+			public const int trainingRow_lbl_type = 2131428825;
+			public const int trainingRow_lbl_category = 2131428826;
+			public const int trainingRow_lbl_CPD_Fees = 2131428827;
+			public const int trainingRow_lbl_lecturer = 2131428828;
+			public const int trainingRow_lbl_seat_available = 2131428829;
+			public const int trainingRow_lbl_closingDate = 2131428830;
+			public const int Training_btnRegister = 2131428831;
+			public const int Vm_Toolbar = 2131428832;
+			public const int Training_Register_body = 2131428833;
+			public const int Training_Register_Loading = 2131428834;
+			public const int TrainingRegister_btnRegister = 2131428835;
+			public const int Register_Content = 2131428836;
+			public const int Register_Description = 2131428837;
+			public const int Register_StartDate = 2131428838;
+			public const int Register_EndDate = 2131428839;
+			public const int Register_ClosingDate = 2131428840;
+			public const int Register_Lecturer = 2131428841;
+			public const int Register_Venue = 2131428842;
+			public const int Register_Type = 2131428843;
+			public const int Register_CPDPoint = 2131428844;
+			public const int Register_MinReqHrs = 2131428845;
+			public const int Register_Fee = 2131428846;
+			public const int Register_Terms = 2131428847;
+			public const int DialogWebView_Title = 2131428848;
+			public const int DialogWebView_WebView = 2131428849;
+			public const int DialogLoading_Message = 2131428850;
 			
 			static Id()
 			{
@@ -1609,6 +1643,11 @@ namespace App.Droid
 			public const int spinner_item2 = 2130903116;
 			public const int spinner_list_item = 2130903117;
 			public const int spinner_sort = 2130903118;
+			public const int ListViewFooterLoading = 2130904118;
+			public const int Row_Training = 2130904119;
+			public const int Dialog_TrainingRegister = 2130904120;
+			public const int Dialog_WebView = 2130904121;
+			public const int Dialog_Loading = 2130904122;
 			
 			static Layout()
 			{
@@ -2045,6 +2084,9 @@ namespace App.Droid
 			public const int and_str_txtLogout = 2131100054;
 			public const int login = 2131100055;
 			public const int processing = 2131100056;
+			public const int TEXT_TITLE_TRAINING = 2131101056;
+			public const int load_no_data_connection = 2131101057;
+			public const int load_error = 2131101058;
 			
 			static String()
 			{

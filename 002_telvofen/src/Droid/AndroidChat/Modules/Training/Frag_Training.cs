@@ -2,7 +2,6 @@ using Android.App;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using App.Droid.Adapter_;
 using Shared.UIControls;
 using App.Droid.Modules.Common;
 using RENSAVIA.Shared.SQLEntites;
@@ -17,9 +16,8 @@ using Android.Content;
 using static Android.Views.View;
 using Android.Animation;
 using Shared.Helper;
-using Shared.Helper.ServiceHelper;
+using static Shared.Helper.ServiceHelper;
 using Shared.Models.Training;
-using RENSAVIA.ChatProject.Core.Common;
 using App.Droid.Helpers;
 
 namespace App.Droid.Modules.Training

@@ -140,6 +140,8 @@ namespace App.Droid
             {
                 case MenuEnum.Home:
                     return Frag_Home.NewInstance();
+                case MenuEnum.Training:
+                    return App.Droid.Modules.Training.Frag_Training.NewInstance();
                 default:
                     return null;
             }

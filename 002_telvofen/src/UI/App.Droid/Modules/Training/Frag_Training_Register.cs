@@ -10,7 +10,7 @@ using Core.App.Domain;
 using Shared.Helper;
 using Shared.Models;
 using Shared.Models.Training;
-using Xamarin.Insights;
+using Xamarin;
 using Fragment = Android.Support.V4.App.DialogFragment;
 
 namespace App.Droid.Modules.Training
@@ -68,15 +68,6 @@ namespace App.Droid.Modules.Training
             btnRegister.Click += (s, e) =>
             {
                 Register_Click(s, e);
-                Confirmation.ConfirmationDialog(Context,
-                    () =>
-                    {
-                        //yes
-                    },
-                    () =>
-                    {
-                        //no
-                    }, "Registered Successfully!", "Message", "OK", "", true, false);
             };
 
             btnRegister.Visibility = ViewStates.Gone;
@@ -170,7 +161,7 @@ namespace App.Droid.Modules.Training
 
             var userId = User.IsLogin ? User.CurrentUser.LoginResponse.UserId : "";
 
-            var waiting = new Commons.DialogLoading("waiting for register...");
+            var waiting = new DialogLoading("waiting for register...");
             var ft = FragmentManager.BeginTransaction();
             waiting.Show(ft, "dialog_fragment_wait");
 
@@ -211,6 +202,15 @@ namespace App.Droid.Modules.Training
                     HelperCommons.ShowMessageShort(response.TextLink);
                     break;
                 case 4:
+                    Confirmation.ConfirmationDialog(Context,
+                    () =>
+                    {
+                        //yes
+                    },
+                    () =>
+                    {
+                        //no
+                    }, "Registered Successfully!", "Message", "OK", "", true, false);
                     RegisterSuccess?.Invoke(null, "Registered Successfully");
                     break;
             }
