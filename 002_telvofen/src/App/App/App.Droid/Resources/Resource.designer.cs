@@ -1504,6 +1504,8 @@ namespace App.Droid
 			public const int txtAppVersion = 2131427816;
 			public const int txtCeaNo = 2131427817;
 			public const int txtUserNameLeft = 2131427818;
+			public const int btnClearPassword = 2131428218;
+			public const int btnForgetPassword = 2131428219;
 			public const int lnTitle_Training = 2131428818;
 			public const int listViewTraining = 2131428819;
 			public const int trainingRow_lbl_item_no = 2131428820;
@@ -1643,6 +1645,7 @@ namespace App.Droid
 			public const int spinner_item2 = 2130903116;
 			public const int spinner_list_item = 2130903117;
 			public const int spinner_sort = 2130903118;
+			public const int login = 2130903518;
 			public const int ListViewFooterLoading = 2130904118;
 			public const int Row_Training = 2130904119;
 			public const int Dialog_TrainingRegister = 2130904120;
@@ -2084,6 +2087,7 @@ namespace App.Droid
 			public const int and_str_txtLogout = 2131100054;
 			public const int login = 2131100055;
 			public const int processing = 2131100056;
+			public const int mess_login_error_populate = 2131100456;
 			public const int TEXT_TITLE_TRAINING = 2131101056;
 			public const int load_no_data_connection = 2131101057;
 			public const int load_error = 2131101058;
