@@ -5,6 +5,7 @@
 // "cpdRegistrations"; a registration takes a seat.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -25,6 +26,29 @@ namespace Server
             public string NRIC { get; set; }
         }
 
+        /// <summary>Writes a decimal as the vendor's service does: 12, not 12.0 (the app shows the seats as they come).</summary>
+        private class DecimalConverter : JsonConverter
+        {
+            public override bool CanConvert(Type objectType)
+            {
+                return objectType == typeof(decimal) || objectType == typeof(decimal?);
+            }
+
+            public override bool CanRead => false;
+
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+            {
+                throw new NotSupportedException();
+            }
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+            {
+                writer.WriteRawValue(((decimal)value).ToString("0.############################", CultureInfo.InvariantCulture));
+            }
+        }
+
+        private static readonly JsonSerializerSettings Json = new JsonSerializerSettings { Converters = { new DecimalConverter() } };
+
         public static void MapTraining(this RouteGroupBuilder api)
         {
             // the published courses still to come, soonest first, each marked Registered (1) when the agent is
@@ -44,7 +68,7 @@ namespace Server
                             return row;
                         }).ToList();
                 }
-                return Results.Content(JsonConvert.SerializeObject(answer), "application/json");
+                return Results.Content(JsonConvert.SerializeObject(answer, Json), "application/json");
             });
 
             // an unknown course is answered with no course (204, no body)
@@ -54,7 +78,7 @@ namespace Server
                 lock (courses)
                 {
                     var course = courses.FirstOrDefault(c => c.Course_ID == course_id && c.Publish == true && c.Deleted != true);
-                    return course == null ? Results.NoContent() : Results.Content(JsonConvert.SerializeObject(course), "application/json");
+                    return course == null ? Results.NoContent() : Results.Content(JsonConvert.SerializeObject(course, Json), "application/json");
                 }
             });
 
@@ -69,7 +93,7 @@ namespace Server
                     answer.TextLink = string.Format("{0}://{1}/clientapi/cpdcourse/payment?course_id={2}&nric={3}", request.Scheme, request.Host,
                         register.course_id, WebUtility.UrlEncode(register.nric));
                 }
-                return Results.Content(JsonConvert.SerializeObject(answer), "application/json");
+                return Results.Content(JsonConvert.SerializeObject(answer, Json), "application/json");
             });
 
             // the payment page: the course and its fee, and Pay, which registers the agent as the paid course's answer 4
