@@ -150,6 +150,8 @@ namespace App.Droid
             {
                 case MenuEnum.Home:
                     return Frag_Home.NewInstance();
+                case MenuEnum.EventCalendar:
+                    return App.Droid.Modules.EventCalendar.Frag_EventCalendar.NewInstance();
                 case MenuEnum.Training:
                     return App.Droid.Modules.Training.Frag_Training.NewInstance();
                 default:
