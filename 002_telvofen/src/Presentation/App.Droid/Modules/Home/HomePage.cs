@@ -156,6 +156,8 @@ namespace App.Droid
                     return App.Droid.Modules.CaveatSG.Frag_CaveatSG.NewInstance();
                 case MenuEnum.HDBTransaction:
                     return App.Droid.Modules.HDBTransaction.Frag_HDBTransaction.NewInstance();
+                case MenuEnum.Training:
+                    return App.Droid.Modules.Training.Frag_Training.NewInstance();
                 default:
                     return null;
             }
