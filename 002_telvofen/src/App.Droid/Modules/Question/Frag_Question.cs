@@ -6,7 +6,6 @@ using Android.App;
 using Android.Views;
 using Android.Widget;
 using Shared.Helper;
-using Shared.Helper.Activity;
 using Shared.UIControls;
 using App.Droid.Modules.Common;
 using System.IO;

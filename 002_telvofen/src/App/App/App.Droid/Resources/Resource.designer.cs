@@ -1145,8 +1145,10 @@ namespace App.Droid
 			public const int layout_notification2 = 2131427515;
 			public const int layout_private_zone = 2131427695;
 			public const int layoutcontent = 2131427372;
+			public const int layoutTitle = 2131429319;
 			public const int left_drawer = 2131427513;
 			public const int light = 2131427340;
+			public const int linearRefresh = 2131429320;
 			public const int listViewLayout = 2131427526;
 			public const int listview = 2131427544;
 			public const int listview_ebrochures = 2131427419;
@@ -1262,6 +1264,7 @@ namespace App.Droid
 			public const int summary_fragment = 2131427678;
 			public const int summary_scroll = 2131427677;
 			public const int terrain = 2131427332;
+			public const int textErrorLoad = 2131429321;
 			public const int textViewTitle = 2131427375;
 			public const int text_item = 2131427509;
 			public const int textview_agentname_detail = 2131427648;
@@ -1417,6 +1420,7 @@ namespace App.Droid
 			public const int txtVenue = 2131427777;
 			public const int txtVersionNumber = 2131427502;
 			public const int txtYourCredit = 2131427787;
+			public const int web = 2131429322;
 			public const int webLayout = 2131427420;
 			public const int webView = 2131427416;
 			public const int webview_loading = 2131427417;
@@ -1549,6 +1553,7 @@ namespace App.Droid
 			public const int FloorPlan_Dialog_Result = 2130903054;
 			public const int FloorPlan_Result_Listview_Row = 2130903055;
 			public const int FloorPlanSearch = 2130903056;
+			public const int frag_question = 2130904618;
 			public const int Gallery_Item = 2130903057;
 			public const int HDBTransaction = 2130903058;
 			public const int HDBTransaction_Dialog_ConfirmCaptcha = 2130903059;
@@ -1658,6 +1663,7 @@ namespace App.Droid
 			public const int Login2 = 2131099756;
 			public const int PropertySearch = 2131099685;
 			public const int SnapAndPost = 2131099689;
+			public const int title_help = 2131101556;
 			public const int Training = 2131099691;
 			public const int VirtualOffice = 2131099695;
 			public const int WebPageLink = 2131099694;

@@ -150,6 +150,8 @@ namespace App.Droid
             {
                 case MenuEnum.Home:
                     return Frag_Home.NewInstance();
+                case MenuEnum.Question:
+                    return App.Droid.Modules.Question.Frag_Question.NewInstance();
                 default:
                     return null;
             }
