@@ -37,6 +37,7 @@ namespace App.Droid
 			public const int slide_right_to_left = 2130968586;
 			public const int slide_up_dialog = 2130968587;
 			public const int grid_scale_animation = 2130968588;
+			public const int slide_up_down = 2130969488;
 			
 			static Animation()
 			{
@@ -272,6 +273,11 @@ namespace App.Droid
 			public const int menu_blue = 2131034289;
 			public const int redColor = 2131034290;
 			public const int whiteColor = 2131034291;
+			public const int calendar_gray = 2131035191;
+			public const int calendar_text_select = 2131035192;
+			public const int calendar_title = 2131035193;
+			public const int app_white_color = 2131034891;
+			public const int deep_blue_color = 2131034892;
 			
 			static Color()
 			{
@@ -999,6 +1005,9 @@ namespace App.Droid
 			public const int toggle_on = 2130837684;
 			public const int ic_logout = 2130837685;
 			public const int no_user = 2130837686;
+			public const int cal_box_event_day = 2130838586;
+			public const int cal_box_event_day_current = 2130838587;
+			public const int cal_box_gray = 2130838588;
 			
 			static Drawable()
 			{
@@ -1507,8 +1516,50 @@ namespace App.Droid
 			public const int txtAppVersion = 2131427816;
 			public const int txtCeaNo = 2131427817;
 			public const int txtUserNameLeft = 2131427818;
+			public const int layoutTitle = 2131428518;
+			public const int layoutLoading = 2131428519;
+			public const int layoutScroll = 2131428520;
+			public const int cboFlatType = 2131428521;
+			public const int cboHDBEstate = 2131428522;
+			public const int cboStreetName = 2131428523;
+			public const int progressStreetName = 2131428524;
+			public const int cboStoreyRange = 2131428525;
+			public const int zoneStoreyRange = 2131428526;
+			public const int zoneExactUnitNo = 2131428527;
+			public const int cboResaleDate = 2131428528;
+			public const int txtTransPriceMin = 2131428529;
+			public const int txtTransPriceMax = 2131428530;
+			public const int btnSearch = 2131428531;
+			public const int txtTitleMessage = 2131428532;
+			public const int btnSubmit = 2131428533;
 			public const int btnClearPassword = 2131428218;
 			public const int btnForgetPassword = 2131428219;
+			public const int calendarLoading = 2131428718;
+			public const int dateBackground = 2131428719;
+			public const int eventLoading = 2131428720;
+			public const int myEvent = 2131428721;
+			public const int noEvent = 2131428722;
+			public const int rLayout = 2131428723;
+			public const int title_bar = 2131428724;
+			public const int txtDate = 2131428725;
+			public const int txtDay = 2131428726;
+			public const int txtEventName = 2131428727;
+			public const int txtMonth = 2131428728;
+			public const int txtPlace = 2131428729;
+			public const int btnAreaTypeFloor = 2131428418;
+			public const int btnAreaTypeLand = 2131428419;
+			public const int btnAreaUnitSqft = 2131428420;
+			public const int btnAreaUnitSqm = 2131428421;
+			public const int menu_search_project_name = 2131428422;
+			public const int menu_search_str_name = 2131428423;
+			public const int pb_loading_indicator = 2131428424;
+			public const int progressBarLanded = 2131428425;
+			public const int spDistrict = 2131428426;
+			public const int spPropertyCat = 2131428427;
+			public const int spPropertyType = 2131428428;
+			public const int spTenure = 2131428429;
+			public const int titlebarCaveat = 2131428430;
+			public const int txtSearch = 2131428431;
 			
 			static Id()
 			{
@@ -1616,7 +1667,14 @@ namespace App.Droid
 			public const int spinner_item2 = 2130903116;
 			public const int spinner_list_item = 2130903117;
 			public const int spinner_sort = 2130903118;
+			public const int frag_hdbtransaction = 2130903818;
+			public const int frag_confirm_captcha = 2130903819;
 			public const int login = 2130903518;
+			public const int MainEventCalendar = 2130904018;
+			public const int item_calendar = 2130904019;
+			public const int item_event = 2130904020;
+			public const int popup_EventCalendarDetail = 2130904021;
+			public const int pg_caveat_sg = 2130903718;
 			
 			static Layout()
 			{
@@ -1631,6 +1689,7 @@ namespace App.Droid
 		public class Menu
 		{
 			public const int menu_propertysearch = 2131361792;
+			public const int search_name = 2131362392;
 			
 			static Menu()
 			{
@@ -2054,7 +2113,21 @@ namespace App.Droid
 			public const int and_str_txtLogout = 2131100054;
 			public const int login = 2131100055;
 			public const int processing = 2131100056;
+			public const int choose_least_parameter = 2131100756;
+			public const int select_one = 2131100757;
+			public const int select = 2131100758;
+			public const int select_hdbestate_name = 2131100759;
+			public const int filter_by = 2131100760;
+			public const int captcha_title = 2131100761;
+			public const int captcha_incorrect = 2131100762;
+			public const int hdb_transactions_total = 2131100763;
 			public const int mess_login_error_populate = 2131100456;
+			public const int sidemenu_event_calendar = 2131100956;
+			public const int MenuCaveat = 2131100656;
+			public const int app_all = 2131100657;
+			public const int caveat_result_title = 2131100658;
+			public const int hint_project_name = 2131100659;
+			public const int hint_street_name = 2131100660;
 			
 			static String()
 			{
@@ -2130,6 +2203,7 @@ namespace App.Droid
 			public const int tra_item_line_vertical = 2131296277;
 			public const int tra_item_row = 2131296276;
 			public const int ProgressDialogTheme = 2131296317;
+			public const int PopupMenu_Style = 2131296917;
 			
 			static Style()
 			{
