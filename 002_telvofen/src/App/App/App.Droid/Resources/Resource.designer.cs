@@ -1154,7 +1154,6 @@ namespace App.Droid
 			public const int layout_notification2 = 2131427515;
 			public const int layout_private_zone = 2131427695;
 			public const int layoutcontent = 2131427372;
-			public const int layoutTitle = 2131429319;
 			public const int left_drawer = 2131427513;
 			public const int light = 2131427340;
 			public const int linearRefresh = 2131429320;
