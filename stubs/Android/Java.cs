@@ -440,5 +440,15 @@ namespace Java.Interop
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Constructor)]
     public sealed class ExportAttribute : Attribute
     {
+        public ExportAttribute()
+        {
+        }
+
+        public ExportAttribute(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; private set; }
     }
 }

@@ -272,6 +272,11 @@ namespace App.Droid
 			public const int menu_blue = 2131034289;
 			public const int redColor = 2131034290;
 			public const int whiteColor = 2131034291;
+			public const int frag_border_3 = 2131034791;
+			public const int frag_primaryColor = 2131034792;
+			public const int frag_primaryColorDark = 2131034793;
+			public const int frag_primaryColorLight = 2131034794;
+			public const int frag_text_1 = 2131034795;
 			
 			static Color()
 			{
@@ -999,6 +1004,12 @@ namespace App.Droid
 			public const int toggle_on = 2130837684;
 			public const int ic_logout = 2130837685;
 			public const int no_user = 2130837686;
+			public const int border_left_gray = 2130838186;
+			public const int header_back_button = 2130838187;
+			public const int ic_menu_dark_vector = 2130838188;
+			public const int noavatar = 2130838189;
+			public const int tag_rent = 2130838190;
+			public const int tag_sale = 2130838191;
 			
 			static Drawable()
 			{
@@ -1503,6 +1514,75 @@ namespace App.Droid
 			public const int txtAppVersion = 2131427816;
 			public const int txtCeaNo = 2131427817;
 			public const int txtUserNameLeft = 2131427818;
+			public const int gallery2 = 2131428320;
+			public const int imagebtnListingId = 2131428321;
+			public const int imagebtnRent = 2131428322;
+			public const int imagebtnSale = 2131428323;
+			public const int imgButton1 = 2131428324;
+			public const int imgLogoCEA = 2131428325;
+			public const int iv_rent_sale = 2131428326;
+			public const int menu_search = 2131428327;
+			public const int menu_search_project = 2131428328;
+			public const int menu_search_street = 2131428329;
+			public const int pbLoading = 2131428330;
+			public const int progressHDBType = 2131428331;
+			public const int progressPropertyType = 2131428332;
+			public const int root = 2131428333;
+			public const int scrollContent = 2131428334;
+			public const int spAreaMax = 2131428335;
+			public const int spAreaMax_hdb = 2131428336;
+			public const int spAreaMin = 2131428337;
+			public const int spAreaMin_hdb = 2131428338;
+			public const int spBedRoomMax = 2131428339;
+			public const int spBedRoomMax_hdb = 2131428340;
+			public const int spBedRoomMin = 2131428341;
+			public const int spBedRoomMin_hdb = 2131428342;
+			public const int spDistrictZone = 2131428343;
+			public const int spHDBCat = 2131428344;
+			public const int spHDBEstate = 2131428345;
+			public const int spHDBType = 2131428346;
+			public const int spPriceMax = 2131428347;
+			public const int spPriceMax_hdb = 2131428348;
+			public const int spPriceMin = 2131428349;
+			public const int spPriceMin_hdb = 2131428350;
+			public const int spPropertyCat = 2131428351;
+			public const int spPropertyType = 2131428352;
+			public const int spTenure = 2131428353;
+			public const int textview_askingprice = 2131428354;
+			public const int textview_floorarea = 2131428355;
+			public const int textview_tenure = 2131428356;
+			public const int titleBar = 2131428357;
+			public const int txtAgentName = 2131428358;
+			public const int txtBathroom = 2131428359;
+			public const int txtBedroom = 2131428360;
+			public const int txtCEAAgent = 2131428361;
+			public const int txtCost = 2131428362;
+			public const int txtCountImage = 2131428363;
+			public const int txtFloorAreaRate = 2131428364;
+			public const int txtLandAreaRate = 2131428365;
+			public const int txtLicenseCEAAgent = 2131428366;
+			public const int txtListingNo = 2131428367;
+			public const int txtMobileNumber = 2131428368;
+			public const int txtPropertyFor = 2131428369;
+			public const int txtPropertyName = 2131428370;
+			public const int txtPropertyType = 2131428371;
+			public const int txtRemarks = 2131428372;
+			public const int txtSearch = 2131428373;
+			public const int txtSizePS = 2131428374;
+			public const int txtTennure = 2131428375;
+			public const int view_bath_room = 2131428376;
+			public const int view_bed_room = 2131428377;
+			public const int view_flooring_area = 2131428378;
+			public const int view_flooring_area_rate = 2131428379;
+			public const int view_land_area = 2131428380;
+			public const int view_land_area_rate = 2131428381;
+			public const int view_map = 2131428382;
+			public const int view_remarks = 2131428383;
+			public const int view_size_ps = 2131428384;
+			public const int view_tenure = 2131428385;
+			public const int zoneBedroom = 2131428386;
+			public const int zoneHDB = 2131428387;
+			public const int zonePrivate = 2131428388;
 			
 			static Id()
 			{
@@ -1609,6 +1689,10 @@ namespace App.Droid
 			public const int spinner_item2 = 2130903116;
 			public const int spinner_list_item = 2130903117;
 			public const int spinner_sort = 2130903118;
+			public const int Frag_PropertySearch = 2130903618;
+			public const int PropertySearchDialogDetail = 2130903619;
+			public const int PropertySearchDialogFindId = 2130903620;
+			public const int PropertySearchDialogImage = 2130903621;
 			
 			static Layout()
 			{
@@ -1623,6 +1707,7 @@ namespace App.Droid
 		public class Menu
 		{
 			public const int menu_propertysearch = 2131361792;
+			public const int menu_search = 2131362292;
 			
 			static Menu()
 			{
@@ -2045,6 +2130,21 @@ namespace App.Droid
 			public const int and_str_txtLogout = 2131100054;
 			public const int login = 2131100055;
 			public const int processing = 2131100056;
+			public const int all_bedrooms_count = 2131100556;
+			public const int home_txtsearch_project = 2131100557;
+			public const int home_txtsearch_street = 2131100558;
+			public const int no_bedrooms = 2131100559;
+			public const int property_search_noresult = 2131100560;
+			public const int property_search_noresult_id = 2131100561;
+			public const int property_search_reset = 2131100562;
+			public const int property_search_reset_1 = 2131100563;
+			public const int property_search_result = 2131100564;
+			public const int property_search_result_count = 2131100565;
+			public const int property_search_result_id = 2131100566;
+			public const int property_search_search = 2131100567;
+			public const int property_search_search_1 = 2131100568;
+			public const int property_search_title = 2131100569;
+			public const int select_item = 2131100570;
 			
 			static String()
 			{
@@ -2120,6 +2220,8 @@ namespace App.Droid
 			public const int tra_item_line_vertical = 2131296277;
 			public const int tra_item_row = 2131296276;
 			public const int ProgressDialogTheme = 2131296317;
+			public const int HotelUIDialogAnimation = 2131296817;
+			public const int ToiletUIDialogAnimation = 2131296818;
 			
 			static Style()
 			{

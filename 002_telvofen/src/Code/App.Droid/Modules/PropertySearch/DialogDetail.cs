@@ -25,8 +25,6 @@ using Core.App.Domain;
 using Shared.Helper;
 using Android.Graphics.Drawables;
 using Android.Graphics;
-using RENSAVIA.ClientModels;
-using Core.App.Services.Models;
 using Shared.Models;
 using App.Droid.Helpers;
 using UrlImageViewHelper;
@@ -405,8 +403,8 @@ namespace App.Droid.Modules.PropertySearch
             //Map
             zoneMap = HelperControll.FindView(view, Resource.Id.view_map);
 
-            btnCallAgent = HelperControll.FindImageButton(view, Resource.Id.btn_close);
-            btnSendSMSAgent = HelperControll.FindImageButton(view, Resource.Id.btn_call);
+            btnCallAgent = HelperControll.FindImageButton(view, Resource.Id.btnCallAgent);
+            btnSendSMSAgent = HelperControll.FindImageButton(view, Resource.Id.btnSendSMSAgent);
 
             btnCallAgent.Click += CallAgent_Click;
             btnSendSMSAgent.Click += SendSMSAgent_Click;

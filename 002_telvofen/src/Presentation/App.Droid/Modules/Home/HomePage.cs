@@ -140,6 +140,8 @@ namespace App.Droid
             {
                 case MenuEnum.Home:
                     return Frag_Home.NewInstance();
+                case MenuEnum.PropertySearch:
+                    return Modules.PropertySearch.Frag_PropertySearch.NewInstance();
                 default:
                     return null;
             }

@@ -10,8 +10,8 @@ namespace Shared.UIControls
 {
     public abstract class BasePropertySearchDetail : DialogFragment
     {
-        private const string FORMAT_URLCEALogo = @"http://ams3.vendor.example/ListingSGV2/Images/CEALogo/{0}.png";
-        private const string FORMAT_URL_IMAGE = "http://ams3.vendor.example/ListingSGV2/listingimage/{0}/{1}/{2}/{3}";
+        private static readonly string FORMAT_URLCEALogo = Shared.Helper.RENSAVIAService.OnHost(@"http://ams3.vendor.example/ListingSGV2/Images/CEALogo/{0}.png");
+        private static readonly string FORMAT_URL_IMAGE = Shared.Helper.RENSAVIAService.OnHost("http://ams3.vendor.example/ListingSGV2/listingimage/{0}/{1}/{2}/{3}");
 
         public enum PropertyFor
         {

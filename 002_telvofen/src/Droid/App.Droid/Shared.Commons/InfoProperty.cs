@@ -1,0 +1,28 @@
+using System.Linq;
+
+namespace Shared.Commons
+{
+    /// <summary>
+    ///     The address of a property (a listing, or the one being posted), and the address written out to find it on the map.
+    /// </summary>
+    public class InfoProperty
+    {
+        public string ProjectName { get; set; }
+
+        public string StreetName { get; set; }
+
+        public string District { get; set; }
+
+        public string BlockNo { get; set; }
+
+        public string PostalCode { get; set; }
+
+        public bool AddressIsChange { get; set; }
+
+        public string GetStringAddress()
+        {
+            var street = string.IsNullOrWhiteSpace(StreetName) ? ProjectName : StreetName;
+            return string.Join(" ", new[] { BlockNo, street, PostalCode }.Where(x => !string.IsNullOrWhiteSpace(x)).Select(x => x.Trim()));
+        }
+    }
+}
