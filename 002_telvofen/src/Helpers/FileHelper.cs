@@ -1,36 +1,35 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
 using Android.Content;
 using Newtonsoft.Json;
+using Shared.Helper;
 
 namespace App.Droid.Helpers
 {
     /// <summary>
-    ///     Lists that the screens ask the server for (categories, types, estates) kept in a file of the app's own, so that
-    ///     a screen still fills its choices when the call fails.
+    ///     Lists that change seldom (estates, categories, ...) kept in a file of the app's cache folder, one per key.
     /// </summary>
     public static class FileHelper
     {
+        /// <summary>
+        ///     The service's answer, kept under key; the kept copy when the service does not answer.
+        /// </summary>
         public static async Task<List<T>> GetDataFromCacheAsync<T>(Context context, string key, Task<List<T>> task)
         {
-            var file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "cache", key + ".json");
-            try
+            var file = Path.Combine(context.CacheDir.Path, key + ".json");
+            var data = await TaskHelper.Get(task);
+            if (data != null)
             {
-                var data = await task;
-                if (data != null)
-                {
-                    Directory.CreateDirectory(Path.GetDirectoryName(file));
-                    File.WriteAllText(file, JsonConvert.SerializeObject(data));
-                    return data;
-                }
+                File.WriteAllText(file, JsonConvert.SerializeObject(data));
+                return data;
             }
-            catch (Exception ex)
+
+            if (File.Exists(file))
             {
-                AppLog.Log(ex);
+                return JsonConvert.DeserializeObject<List<T>>(File.ReadAllText(file));
             }
-            return File.Exists(file) ? JsonConvert.DeserializeObject<List<T>>(File.ReadAllText(file)) : null;
+            return null;
         }
     }
 }

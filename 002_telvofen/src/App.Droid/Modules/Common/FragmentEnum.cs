@@ -1,10 +1,13 @@
 namespace App.Droid.Modules.Common
 {
     /// <summary>
-    ///     The tags that screens and dialogs are shown under.
+    ///     The tags the screens show their fragments and dialogs under.
     /// </summary>
     public static class FragmentEnum
     {
-        public const int PropertySearchResult = 101;
+        public const int CaveatSGResult = 1003;
+        public const int HDBTransactions = (int)Shared.Menu.MenuEnum.HDBTransaction;
+        public const int HDBTransactionResult = 1006;
+        public const int PropertySearchResult = 1001;
     }
 }
