@@ -17,6 +17,9 @@ namespace Server
         public class LoginUser : UserResponse
         {
             public string Password { get; set; }
+
+            /// <summary>The agent's picture (a PNG, base64), answered at image/agent/{CeaNo or UserId}.</summary>
+            public string Avatar { get; set; }
         }
 
         public static void MapLogin(this RouteGroupBuilder api)
@@ -42,6 +45,20 @@ namespace Server
                 }
                 return answer == null ? Results.NoContent() : Results.Content(JsonConvert.SerializeObject(answer), "application/json");
             });
+
+            // the agent's picture (Commons.GetUrlAvata, GetUrlAvataFindAgent), by CEA no. or user id, the size after it left out
+            Delegate avatar = (string id, ServerData data) =>
+            {
+                var users = data.Table<LoginUser>("users");
+                LoginUser user;
+                lock (users)
+                {
+                    user = users.FirstOrDefault(u => !string.IsNullOrEmpty(u.Avatar) && (string.Equals(u.CeaNo, id, StringComparison.OrdinalIgnoreCase) || string.Equals(u.UserId, id, StringComparison.OrdinalIgnoreCase)));
+                }
+                return user == null ? Results.NotFound() : Results.Bytes(Convert.FromBase64String(user.Avatar), "image/png");
+            };
+            api.MapGet("image/agent/{id}/{**size}", avatar);
+            api.MapGet("image/listing/agent/{id}/{**size}", avatar);
         }
     }
 }

@@ -22,6 +22,7 @@ namespace RENSAVIA.Tests.App
             Assert.Contains("txtUserNameLeft: \"agent1\"", screen);
             Assert.Contains("txtCeaNo: \"R012345A\"", screen);
             Assert.Contains("QR code \"[R012345A/TAN WEI MING]\"", screen);
+            Assert.Contains("imageView1: [picture 48x48]", screen);
             var chat = app.Server.Services.GetRequiredService<global::Server.ChatStore>();
             lock (chat.Sync)
             {
