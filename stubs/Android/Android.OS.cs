@@ -43,9 +43,23 @@ namespace Android.OS
         internal ICollection<string> Keys { get { return values.Keys; } }
     }
 
+    /// <summary>The UI loop's looper (the only one the stand-in has).</summary>
+    public sealed class Looper : Java.Lang.Object
+    {
+        public static Looper MainLooper { get; } = new Looper();
+    }
+
     /// <summary>Posts to the UI loop (the only looper the stand-in has).</summary>
     public class Handler : Java.Lang.Object
     {
+        public Handler()
+        {
+        }
+
+        public Handler(Looper looper)
+        {
+        }
+
         public bool Post(Action action)
         {
             UiLoop.Post(action);

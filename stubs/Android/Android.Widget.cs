@@ -128,8 +128,12 @@ namespace Android.Widget
             Hint = Context.GetString(resid);
         }
 
+        /// <summary>The colour the app gave the text (null: the layout's).</summary>
+        internal Color? TextColor { get; private set; }
+
         public void SetTextColor(Color color)
         {
+            TextColor = color;
         }
 
         public void AddTextChangedListener(ITextWatcher watcher)

@@ -110,6 +110,9 @@ namespace Device
                         var bar = rest.IndexOf('|');
                         Phone.Push(bar < 0 ? rest : rest.Substring(0, bar), bar < 0 ? "" : rest.Substring(bar + 1));
                         break;
+                    case "token":
+                        Phone.RefreshToken(rest);
+                        break;
                     case "wait":
                         if (!UiLoop.WaitIdle(WaitLimit))
                         {
@@ -119,7 +122,7 @@ namespace Device
                     case "quit":
                         break;
                     default:
-                        throw new DeviceException("unknown command " + command + " (screen, tap, type, pick, scroll, press, back, photo, push, wait, quit)");
+                        throw new DeviceException("unknown command " + command + " (screen, tap, type, pick, scroll, press, back, photo, push, token, wait, quit)");
                 }
                 if (command != "wait" && command != "screen" && command != "quit")
                 {

@@ -202,6 +202,10 @@ namespace Device
             else if (text != null)
             {
                 value = Quote(text.Text);
+                if (IsGrey(text.TextColor))
+                {
+                    state.Add("grey");
+                }
                 if (string.IsNullOrEmpty(text.Text) && !string.IsNullOrEmpty(text.Hint))
                 {
                     value += " (hint: " + text.Hint + ")";
@@ -260,6 +264,18 @@ namespace Device
         static bool Clickable(View view)
         {
             return view.Clickable || view.HasClickHandler;
+        }
+
+        /// <summary>A grey the app gave a text (as a read row's): neither black nor white.</summary>
+        static bool IsGrey(Android.Graphics.Color? color)
+        {
+            if (color == null)
+            {
+                return false;
+            }
+            var argb = color.Value.ToArgb();
+            int r = (argb >> 16) & 0xFF, g = (argb >> 8) & 0xFF, b = argb & 0xFF;
+            return r == g && g == b && r > 0 && r < 0xFF;
         }
 
         static string Quote(string value)

@@ -48,6 +48,7 @@ namespace Server
 
             // /clientapi/: each job's route file (ClientApi*.cs) is mapped here, e.g. clientApi.MapLogin();
             var clientApi = app.MapGroup("/clientapi");
+            clientApi.MapNotification();
 
             return app;
         }

@@ -7,6 +7,14 @@ namespace App.Droid.Helpers
     }
 
     /// <summary>
+    ///     The app's status as the push service reads it (HelperCommons.AppOpened).
+    /// </summary>
+    public static class OpenScreen
+    {
+        public const AppStatus AppClosed = AppStatus.IsClose;
+    }
+
+    /// <summary>
     ///     The kinds of screen, named as values/screen_type says.
     /// </summary>
     public enum ScreenType

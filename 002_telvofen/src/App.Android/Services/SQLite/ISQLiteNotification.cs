@@ -15,6 +15,8 @@ namespace RENSAVIA.Shared.SQLite
 
         Task<bool> InsertAllAsync(List<NotificationEntity> entities);
 
+        Task<bool> UpdateAsync(NotificationEntity entity);
+
         Task<bool> DeleteAllAsync();
 
         int GetNewId();

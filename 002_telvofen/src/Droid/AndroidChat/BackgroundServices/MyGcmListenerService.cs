@@ -6,7 +6,6 @@ using Android.OS;
 using App.Droid.Modules.Notification;
 using RENSAVIA.Shared.SQLEntites;
 using Shared.Models;
-using Shared.Helper.ServiceHelper;
 using Shared.Helper;
 
 using Core.App.Domain;

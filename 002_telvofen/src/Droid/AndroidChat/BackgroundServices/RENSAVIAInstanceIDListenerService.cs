@@ -6,7 +6,6 @@ using Android.Gms.Iid;
 using Android.Content;
 using RENSAVIA.ChatProject.Core;
 using RENSAVIA.ChatProject.Client.SignalRClients;
-using Shared.Helper.ServiceHelper;
 using Shared.Helper;
 using Shared.Models;
 using App.Droid.Helpers;
@@ -62,7 +61,7 @@ namespace App.Droid.BackgroundServices
         private async void SendRegistrationToAppServer(string token)
         {
             if (_service == null)
-                _service = new ChatServices("http://ws.example/chatmoapi/", "RENSAVIA.ChatHub", DeviceOS.Android, null, AppsID.Training);
+                _service = new ChatServices(RENSAVIAService.SignalRBaseURL, "RENSAVIA.ChatHub", DeviceOS.Android, null, AppsID.Training);
 
             bool saved = true;
             try

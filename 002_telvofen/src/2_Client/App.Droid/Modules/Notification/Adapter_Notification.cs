@@ -7,7 +7,6 @@ using Android.Graphics.Drawables;
 using Android.Graphics;
 using Java.Lang;
 using Shared.Models;
-using Shared.Common;
 using ServiceStack;
 using System;
 using ServiceStack.Text;

@@ -272,6 +272,7 @@ namespace App.Droid
 			public const int menu_blue = 2131034289;
 			public const int redColor = 2131034290;
 			public const int whiteColor = 2131034291;
+			public const int gray_as_label = 2131035492;
 			
 			static Color()
 			{
@@ -999,6 +1000,8 @@ namespace App.Droid
 			public const int toggle_on = 2130837684;
 			public const int ic_logout = 2130837685;
 			public const int no_user = 2130837686;
+			public const int list_background_selectable = 2130838887;
+			public const int list_background_state = 2130838888;
 			
 			static Drawable()
 			{
@@ -1503,6 +1506,9 @@ namespace App.Droid
 			public const int txtAppVersion = 2131427816;
 			public const int txtCeaNo = 2131427817;
 			public const int txtUserNameLeft = 2131427818;
+			public const int ivLeft = 2131429019;
+			public const int txtMessageTitle = 2131429020;
+			public const int txtTimeRequest = 2131429021;
 			
 			static Id()
 			{
@@ -1609,6 +1615,8 @@ namespace App.Droid
 			public const int spinner_item2 = 2130903116;
 			public const int spinner_list_item = 2130903117;
 			public const int spinner_sort = 2130903118;
+			public const int cell_notification = 2130904319;
+			public const int notification_detail = 2130904320;
 			
 			static Layout()
 			{
@@ -2120,6 +2128,7 @@ namespace App.Droid
 			public const int tra_item_line_vertical = 2131296277;
 			public const int tra_item_row = 2131296276;
 			public const int ProgressDialogTheme = 2131296317;
+			public const int BottomSheetDialogAnimation = 2131297518;
 			
 			static Style()
 			{

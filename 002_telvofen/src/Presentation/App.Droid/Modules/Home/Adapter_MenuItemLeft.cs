@@ -82,7 +82,10 @@ namespace App.Droid.Modules.Home
 				}
 				if (MenuHelper.CheckMenuIsActived(Shared.Helper.ServiceHelper.Service, MenuSession.GetMenuById(idMenu))) {
 					if (Shared.Models.User.IsLogin) {
-						new NotificationHelper<bool>().AsyncTask(context, NotificationEventWait);
+						new NotificationHelper<bool>().AsyncTask(context, (s, number) => {
+							viewHolder.TextView.Text = MenuSession.GetMenuById(idMenu).Name + (number > 0 ? " (" + number + ")" : "");
+							NotificationEventWait?.Invoke(s, number);
+						});
 					}
 				}
 			}

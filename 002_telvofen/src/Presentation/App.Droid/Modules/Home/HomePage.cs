@@ -140,6 +140,10 @@ namespace App.Droid
             {
                 case MenuEnum.Home:
                     return Frag_Home.NewInstance();
+                case MenuEnum.NotificationUnRead:
+                    // the notifications are an activity of their own, which the push's notification opens too
+                    current.StartActivity(new Android.Content.Intent(current, typeof(Modules.Notification.NotificationClass)));
+                    return null;
                 default:
                     return null;
             }
