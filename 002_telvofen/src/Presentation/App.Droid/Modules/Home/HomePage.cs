@@ -150,6 +150,14 @@ namespace App.Droid
             {
                 case MenuEnum.Home:
                     return Frag_Home.NewInstance();
+                case MenuEnum.EventCalendar:
+                    return App.Droid.Modules.EventCalendar.Frag_EventCalendar.NewInstance();
+                case MenuEnum.CaveatSG:
+                    return App.Droid.Modules.CaveatSG.Frag_CaveatSG.NewInstance();
+                case MenuEnum.HDBTransaction:
+                    return App.Droid.Modules.HDBTransaction.Frag_HDBTransaction.NewInstance();
+                case MenuEnum.Training:
+                    return App.Droid.Modules.Training.Frag_Training.NewInstance();
                 case MenuEnum.NotificationUnRead:
                     // the notifications are an activity of their own, which the push's notification opens too
                     current.StartActivity(new Android.Content.Intent(current, typeof(Modules.Notification.NotificationClass)));
