@@ -152,6 +152,8 @@ namespace App.Droid
                     return Frag_Home.NewInstance();
                 case MenuEnum.Question:
                     return App.Droid.Modules.Question.Frag_Question.NewInstance();
+                case MenuEnum.PropertySearch:
+                    return Modules.PropertySearch.Frag_PropertySearch.NewInstance();
                 case MenuEnum.EventCalendar:
                     return App.Droid.Modules.EventCalendar.Frag_EventCalendar.NewInstance();
                 case MenuEnum.CaveatSG:
