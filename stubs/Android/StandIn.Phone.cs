@@ -220,12 +220,7 @@ namespace Android.StandIn
         static void RunInBackground(Action action)
         {
             UiLoop.BackgroundStarted();
-            Task.Run(() =>
-            {
-                try { action(); }
-                catch (Exception ex) { UiLoop.Report(ex); }
-                finally { UiLoop.BackgroundCompleted(); }
-            });
+            Task.Run(() => BackgroundSynchronizationContext.Instance.Run(action));
         }
 
         // what the app's code asks of the system

@@ -235,6 +235,49 @@ namespace Android.StandIn
         }
     }
 
+    /// <summary>
+    /// The context of the app's code on the stand-in's worker threads (services): an async void method begun there counts
+    /// as work to wait for until it ends, and its continuations run on the thread pool.
+    /// </summary>
+    sealed class BackgroundSynchronizationContext : SynchronizationContext
+    {
+        public static readonly BackgroundSynchronizationContext Instance = new BackgroundSynchronizationContext();
+
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            UiLoop.BackgroundStarted();
+            ThreadPool.QueueUserWorkItem(_ => Run(() => d(state)));
+        }
+
+        /// <summary>Runs app code (begun by BackgroundStarted) with this context; what it throws is reported.</summary>
+        public void Run(Action action)
+        {
+            SetSynchronizationContext(this);
+            try { action(); }
+            catch (Exception ex) { UiLoop.Report(ex); }
+            finally
+            {
+                SetSynchronizationContext(null);
+                UiLoop.BackgroundCompleted();
+            }
+        }
+
+        public override void OperationStarted()
+        {
+            UiLoop.OperationStarted();
+        }
+
+        public override void OperationCompleted()
+        {
+            UiLoop.OperationCompleted();
+        }
+
+        public override SynchronizationContext CreateCopy()
+        {
+            return this;
+        }
+    }
+
     /// <summary>Counts the HTTP requests on the way (System.Net.Http's diagnostics), less the SignalR transport's.</summary>
     static class HttpWatch
     {

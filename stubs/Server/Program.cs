@@ -54,6 +54,7 @@ namespace Server
             clientApi.MapEvent();
             clientApi.MapCaveat();
             clientApi.MapTraining();
+            clientApi.MapNotification();
 
             return app;
         }

@@ -284,6 +284,7 @@ namespace App.Droid
 			public const int frag_primaryColorDark = 2131034793;
 			public const int frag_primaryColorLight = 2131034794;
 			public const int frag_text_1 = 2131034795;
+			public const int gray_as_label = 2131035492;
 			
 			static Color()
 			{
@@ -1020,6 +1021,8 @@ namespace App.Droid
 			public const int noavatar = 2130838189;
 			public const int tag_rent = 2130838190;
 			public const int tag_sale = 2130838191;
+			public const int list_background_selectable = 2130838887;
+			public const int list_background_state = 2130838888;
 			
 			static Drawable()
 			{
@@ -1669,6 +1672,9 @@ namespace App.Droid
 			public const int zoneBedroom = 2131428386;
 			public const int zoneHDB = 2131428387;
 			public const int zonePrivate = 2131428388;
+			public const int ivLeft = 2131429019;
+			public const int txtMessageTitle = 2131429020;
+			public const int txtTimeRequest = 2131429021;
 			
 			static Id()
 			{
@@ -1793,6 +1799,8 @@ namespace App.Droid
 			public const int PropertySearchDialogDetail = 2130903619;
 			public const int PropertySearchDialogFindId = 2130903620;
 			public const int PropertySearchDialogImage = 2130903621;
+			public const int cell_notification = 2130904319;
+			public const int notification_detail = 2130904320;
 			
 			static Layout()
 			{
@@ -2343,6 +2351,7 @@ namespace App.Droid
 			public const int PopupMenu_Style = 2131296917;
 			public const int HotelUIDialogAnimation = 2131296817;
 			public const int ToiletUIDialogAnimation = 2131296818;
+			public const int BottomSheetDialogAnimation = 2131297518;
 			
 			static Style()
 			{

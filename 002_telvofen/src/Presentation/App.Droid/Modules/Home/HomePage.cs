@@ -162,6 +162,10 @@ namespace App.Droid
                     return App.Droid.Modules.HDBTransaction.Frag_HDBTransaction.NewInstance();
                 case MenuEnum.Training:
                     return App.Droid.Modules.Training.Frag_Training.NewInstance();
+                case MenuEnum.NotificationUnRead:
+                    // the notifications are an activity of their own, which the push's notification opens too
+                    current.StartActivity(new Android.Content.Intent(current, typeof(Modules.Notification.NotificationClass)));
+                    return null;
                 default:
                     return null;
             }
