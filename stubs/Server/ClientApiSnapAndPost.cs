@@ -1,11 +1,11 @@
 // Stand-in for the vendor's client API, the posting of a listing (job 6, Snap & Post), as 004's PropertySearchService
-// sends it: the categories and types of property (property/cats), the HDB estates (project/estate), the projects of a
-// district and the streets of a project or a district (ShoppingHouse/ProjectName, ShoppingHouse/StreetNameByProjectName,
-// streetbydistrict), the address of a postal code (project/postal), the addresses found for a text (geocode/googleMap) and
-// the coordinates of an address (address), AddListing (a POST of the listing to json/reply/CreateUpdateReponseListing,
-// stored with a new id into the listings the property search reads) and ListingImageAdd (a POST of a photo to
-// listings/{id}/image/, stored against the listing in "listingImages"). The data.json sections are "propertyCategories",
-// "propertyTypes", "estates", "projects", "streets", "addresses" and "listings".
+// sends it (the categories, types, HDB estates and the coordinates of an address are the property search's routes, the
+// streets of an estate the HDB transactions'): the projects of a district and the streets of a project or a district
+// (ShoppingHouse/ProjectName, ShoppingHouse/StreetNameByProjectName, streetbydistrict), the address of a postal code
+// (project/postal), the addresses found for a text (geocode/googleMap), AddListing (a POST of the listing to
+// json/reply/CreateUpdateReponseListing, stored with a new id into the listings the property search reads) and
+// ListingImageAdd (a POST of a photo to listings/{id}/image/, stored against the listing in "listingImages", whose
+// pictures the property search shows). The data.json sections are "projects", "streets", "addresses" and "listings".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,12 +20,6 @@ namespace Server
 {
     public static class ClientApiSnapAndPost
     {
-        /// <summary>A row of data.json "propertyCategories": the category and the side it belongs to (prv or hdb).</summary>
-        public class CategoryRow : PropertyCat_ListingSG
-        {
-            public string CatName { get; set; }
-        }
-
         /// <summary>A row of data.json "projects".</summary>
         public class ProjectRow : ListProjectName
         {
@@ -46,15 +40,6 @@ namespace Server
 
         public static void MapSnapAndPost(this RouteGroupBuilder api)
         {
-            api.MapGet("property/cats", (string websiteType, ServerData data) =>
-                Json(Rows(data.Table<CategoryRow>("propertyCategories"), c => string.IsNullOrEmpty(websiteType) || Same(c.CatName, websiteType))
-                    .Select(c => new PropertyCat_ListingSG { PropCatID = c.PropCatID, Name = c.Name }).ToList()));
-
-            api.MapGet("property/cats/{propCatID:int}", (int propCatID, ServerData data) =>
-                Json(Rows(data.Table<PropertyType_ListingSG>("propertyTypes"), t => t.PropCatID == propCatID)));
-
-            api.MapGet("project/estate", (ServerData data) => Json(Rows(data.Table<EstateName>("estates"), e => true).OrderBy(e => e.Name).ToList()));
-
             // the projects of a district; the app reads each project's name from DistrictCode
             api.MapGet("ShoppingHouse/ProjectName/{district}", (string district, ServerData data) =>
                 Json(Rows(data.Table<ProjectRow>("projects"), p => Same(p.District, district))
@@ -84,14 +69,6 @@ namespace Server
                 var words = (q ?? "").Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries);
                 return Json(Rows(data.Table<AddressRow>("addresses"), a => words.Length > 0 && words.All(w => a.Text().IndexOf(w, StringComparison.OrdinalIgnoreCase) >= 0))
                     .Select(a => new ResponseAddressGoolge { Address = a.Text(), Map_Lat = a.Map_lat.ToString("R", System.Globalization.CultureInfo.InvariantCulture), Map_Long = a.Map_long.ToString("R", System.Globalization.CultureInfo.InvariantCulture) }).ToList());
-            });
-
-            // the address found in the text: by its postal code, its block and street, or its project
-            api.MapGet("address", (string address, ServerData data) =>
-            {
-                var found = Rows(data.Table<AddressRow>("addresses"), a => !string.IsNullOrWhiteSpace(address)
-                    && (Holds(address, a.Postal) || Holds(address, a.BlockNo + " " + a.StreetName) || Holds(address, a.ProjectName))).FirstOrDefault();
-                return found == null ? Results.NoContent() : Json(new CoordinateClass { Map_lat = found.Map_lat, Map_long = found.Map_long });
             });
 
             api.MapPost("json/reply/CreateUpdateReponseListing", async (HttpRequest request, ServerData data) =>
@@ -147,11 +124,6 @@ namespace Server
         private static bool Same(string a, string b)
         {
             return string.Equals((a ?? "").Trim(), (b ?? "").Trim(), StringComparison.OrdinalIgnoreCase);
-        }
-
-        private static bool Holds(string text, string part)
-        {
-            return !string.IsNullOrWhiteSpace(part) && text.IndexOf(part.Trim(), StringComparison.OrdinalIgnoreCase) >= 0;
         }
 
         /// <summary>The answer as ServiceStack writes it (the DTO's own names, ids without a fraction).</summary>

@@ -30,7 +30,8 @@ namespace RENSAVIA.Tests.App
             var camera = Picture(4, 3);
             var gallery = Picture(2, 2);
             var photos = new[] { File.ReadAllBytes(camera), File.ReadAllBytes(gallery) };
-            var screen = app.Run(app.NewPhone(), app.LogIn("agent1", FillInfo.Concat(new[]
+            var phone = app.NewPhone();
+            var screen = app.Run(phone, app.LogIn("agent1", FillInfo.Concat(new[]
             {
                 "type txtDescription Corner unit with sea view", "tap btnRight", "wait",
                 "tap btnTakePicture", "photo " + camera, "wait", "tap btnOpenFolder", "photo " + gallery, "wait", "screen",
@@ -58,6 +59,14 @@ namespace RENSAVIA.Tests.App
                 Assert.Equal(photos, images.Where(i => i.ListingFID == id).Select(i => i.Image));
             }
             Assert.DoesNotContain("app error", screen);
+
+            screen = app.Run(phone, "tap gridView 0", "wait", "tap btnListingId", "wait", "type txtId " + id, "tap btnOk", "wait", "screen",
+                "tap listview_result 0", "wait", "screen");
+
+            Assert.Contains("\"Listing ID " + id + "\"", screen);
+            Assert.Contains("[0] textview_projectname: \"SEASIDE RESIDENCES (D15)\"", screen);
+            Assert.Contains("txtListingNo: \"" + id + "\"", screen);
+            Assert.Contains("gallery: page 0 of 2", screen);
         }
 
         [Fact]
@@ -70,7 +79,8 @@ namespace RENSAVIA.Tests.App
                 before = listings.Count;
             }
 
-            var screen = app.Run(app.NewPhone(), app.LogIn("agent1", FillInfo.Concat(new[] { "tap btnRight", "screen" }).ToArray()));
+            var phone = app.NewPhone();
+            var screen = app.Run(phone, app.LogIn("agent1", FillInfo.Concat(new[] { "tap btnRight", "screen" }).ToArray()));
 
             Assert.Contains("txtMessage: \"Please fill in all the required fields.\"", screen);
             Assert.Contains("txtDescription_req: \"required\"", screen);

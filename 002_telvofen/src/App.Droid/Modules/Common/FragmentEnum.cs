@@ -9,5 +9,6 @@ namespace App.Droid.Modules.Common
         public const int CaveatSGResult = 1003;
         public const int HDBTransactions = (int)Shared.Menu.MenuEnum.HDBTransaction;
         public const int HDBTransactionResult = 1006;
+        public const int PropertySearchResult = 1001;
     }
 }

@@ -40,6 +40,7 @@ namespace App.Droid
 			public const int alpha_img = 2130969388;
 			public const int scale_up = 2130969389;
 			public const int slide_up_down = 2130969488;
+			public const int fade_in = 2130969588;
 			
 			static Animation()
 			{
@@ -292,6 +293,12 @@ namespace App.Droid
 			public const int calendar_title = 2131035193;
 			public const int app_white_color = 2131034891;
 			public const int deep_blue_color = 2131034892;
+			public const int frag_border_3 = 2131034791;
+			public const int frag_primaryColor = 2131034792;
+			public const int frag_primaryColorDark = 2131034793;
+			public const int frag_primaryColorLight = 2131034794;
+			public const int frag_text_1 = 2131034795;
+			public const int gray_as_label = 2131035492;
 			
 			static Color()
 			{
@@ -1040,6 +1047,14 @@ namespace App.Droid
 			public const int cal_box_event_day = 2130838586;
 			public const int cal_box_event_day_current = 2130838587;
 			public const int cal_box_gray = 2130838588;
+			public const int border_left_gray = 2130838186;
+			public const int header_back_button = 2130838187;
+			public const int ic_menu_dark_vector = 2130838188;
+			public const int noavatar = 2130838189;
+			public const int tag_rent = 2130838190;
+			public const int tag_sale = 2130838191;
+			public const int list_background_selectable = 2130838887;
+			public const int list_background_state = 2130838888;
 			
 			static Drawable()
 			{
@@ -1188,6 +1203,7 @@ namespace App.Droid
 			public const int layoutcontent = 2131427372;
 			public const int left_drawer = 2131427513;
 			public const int light = 2131427340;
+			public const int linearRefresh = 2131429320;
 			public const int listViewLayout = 2131427526;
 			public const int listview = 2131427544;
 			public const int listview_ebrochures = 2131427419;
@@ -1303,6 +1319,7 @@ namespace App.Droid
 			public const int summary_fragment = 2131427678;
 			public const int summary_scroll = 2131427677;
 			public const int terrain = 2131427332;
+			public const int textErrorLoad = 2131429321;
 			public const int textViewTitle = 2131427375;
 			public const int text_item = 2131427509;
 			public const int textview_agentname_detail = 2131427648;
@@ -1458,6 +1475,7 @@ namespace App.Droid
 			public const int txtVenue = 2131427777;
 			public const int txtVersionNumber = 2131427502;
 			public const int txtYourCredit = 2131427787;
+			public const int web = 2131429322;
 			public const int webLayout = 2131427420;
 			public const int webView = 2131427416;
 			public const int webview_loading = 2131427417;
@@ -1562,9 +1580,9 @@ namespace App.Droid
 			public const int btnSubmit = 2131428533;
 			public const int btnClearPassword = 2131428218;
 			public const int btnForgetPassword = 2131428219;
-			public const int bathroomZone = 2131429019;
-			public const int bedroomZone = 2131429020;
-			public const int btnClearPostCode = 2131429021;
+			public const int bathroomZone = 2131429323;
+			public const int bedroomZone = 2131429324;
+			public const int btnClearPostCode = 2131429325;
 			public const int btnClearPostCode_hdb = 2131429022;
 			public const int btnPostalInfo = 2131429023;
 			public const int btnSearchClear = 2131429024;
@@ -1577,9 +1595,7 @@ namespace App.Droid
 			public const int landAreaZone = 2131429031;
 			public const int mapSummary = 2131429032;
 			public const int privateZone = 2131429033;
-			public const int progressHDBType = 2131429034;
 			public const int progressProjectName = 2131429035;
-			public const int progressPropertyType = 2131429036;
 			public const int progressStreetName1 = 2131429038;
 			public const int progressbar = 2131429039;
 			public const int projectNameZone = 2131429040;
@@ -1601,11 +1617,8 @@ namespace App.Droid
 			public const int spDistrictZonePrivate = 2131429056;
 			public const int spDistrictZonePrivate_req = 2131429057;
 			public const int spFloorArea = 2131429058;
-			public const int spHDBCat = 2131429059;
 			public const int spHDBCat_req = 2131429060;
-			public const int spHDBEstate = 2131429061;
 			public const int spHDBEstate_req = 2131429062;
-			public const int spHDBType = 2131429063;
 			public const int spHDBType_req = 2131429064;
 			public const int spLandArea = 2131429065;
 			public const int spProjectName = 2131429066;
@@ -1619,17 +1632,13 @@ namespace App.Droid
 			public const int spTenure_req = 2131429077;
 			public const int text1 = 2131429078;
 			public const int textPost = 2131429079;
-			public const int txtAgentName = 2131429080;
 			public const int txtAskingPrice_req = 2131429081;
 			public const int txtAskingPricepsf = 2131429082;
-			public const int txtBathroom = 2131429083;
-			public const int txtBedroom = 2131429084;
 			public const int txtBlockNumber_req = 2131429085;
 			public const int txtCategoryFor = 2131429086;
 			public const int txtCeaLicense = 2131429087;
 			public const int txtCeaReg = 2131429088;
 			public const int txtCellPhone = 2131429089;
-			public const int txtCountImage = 2131429090;
 			public const int txtDescription_req = 2131429091;
 			public const int txtFloorArea_req = 2131429092;
 			public const int txtLandArea_req = 2131429093;
@@ -1642,7 +1651,6 @@ namespace App.Droid
 			public const int txtTenure = 2131429101;
 			public const int txtType = 2131429102;
 			public const int viewSearchBox = 2131429103;
-			public const int DialogLoading_Message = 2131428850;
 			public const int calendarLoading = 2131428718;
 			public const int dateBackground = 2131428719;
 			public const int eventLoading = 2131428720;
@@ -1669,6 +1677,107 @@ namespace App.Droid
 			public const int spTenure = 2131428429;
 			public const int titlebarCaveat = 2131428430;
 			public const int txtSearch = 2131428431;
+			public const int lnTitle_Training = 2131428818;
+			public const int listViewTraining = 2131428819;
+			public const int trainingRow_lbl_item_no = 2131428820;
+			public const int trainingRow_lbl_topic = 2131428821;
+			public const int trainingRow_lbl_courseDate = 2131428822;
+			public const int trainingRow_lbl_venue = 2131428823;
+			public const int trainingRow_lbl_contact = 2131428824;
+			public const int trainingRow_lbl_type = 2131428825;
+			public const int trainingRow_lbl_category = 2131428826;
+			public const int trainingRow_lbl_CPD_Fees = 2131428827;
+			public const int trainingRow_lbl_lecturer = 2131428828;
+			public const int trainingRow_lbl_seat_available = 2131428829;
+			public const int trainingRow_lbl_closingDate = 2131428830;
+			public const int Training_btnRegister = 2131428831;
+			public const int Vm_Toolbar = 2131428832;
+			public const int Training_Register_body = 2131428833;
+			public const int Training_Register_Loading = 2131428834;
+			public const int TrainingRegister_btnRegister = 2131428835;
+			public const int Register_Content = 2131428836;
+			public const int Register_Description = 2131428837;
+			public const int Register_StartDate = 2131428838;
+			public const int Register_EndDate = 2131428839;
+			public const int Register_ClosingDate = 2131428840;
+			public const int Register_Lecturer = 2131428841;
+			public const int Register_Venue = 2131428842;
+			public const int Register_Type = 2131428843;
+			public const int Register_CPDPoint = 2131428844;
+			public const int Register_MinReqHrs = 2131428845;
+			public const int Register_Fee = 2131428846;
+			public const int Register_Terms = 2131428847;
+			public const int DialogWebView_Title = 2131428848;
+			public const int DialogWebView_WebView = 2131428849;
+			public const int DialogLoading_Message = 2131428850;
+			public const int gallery2 = 2131428320;
+			public const int imagebtnListingId = 2131428321;
+			public const int imagebtnRent = 2131428322;
+			public const int imagebtnSale = 2131428323;
+			public const int imgButton1 = 2131428324;
+			public const int imgLogoCEA = 2131428325;
+			public const int iv_rent_sale = 2131428326;
+			public const int menu_search = 2131428327;
+			public const int menu_search_project = 2131428328;
+			public const int menu_search_street = 2131428329;
+			public const int pbLoading = 2131428330;
+			public const int progressHDBType = 2131428331;
+			public const int progressPropertyType = 2131428332;
+			public const int root = 2131428333;
+			public const int scrollContent = 2131428334;
+			public const int spAreaMax = 2131428335;
+			public const int spAreaMax_hdb = 2131428336;
+			public const int spAreaMin = 2131428337;
+			public const int spAreaMin_hdb = 2131428338;
+			public const int spBedRoomMax = 2131428339;
+			public const int spBedRoomMax_hdb = 2131428340;
+			public const int spBedRoomMin = 2131428341;
+			public const int spBedRoomMin_hdb = 2131428342;
+			public const int spDistrictZone = 2131428343;
+			public const int spHDBCat = 2131428344;
+			public const int spHDBEstate = 2131428345;
+			public const int spHDBType = 2131428346;
+			public const int spPriceMax = 2131428347;
+			public const int spPriceMax_hdb = 2131428348;
+			public const int spPriceMin = 2131428349;
+			public const int spPriceMin_hdb = 2131428350;
+			public const int textview_askingprice = 2131428354;
+			public const int textview_floorarea = 2131428355;
+			public const int textview_tenure = 2131428356;
+			public const int titleBar = 2131428357;
+			public const int txtAgentName = 2131428358;
+			public const int txtBathroom = 2131428359;
+			public const int txtBedroom = 2131428360;
+			public const int txtCEAAgent = 2131428361;
+			public const int txtCost = 2131428362;
+			public const int txtCountImage = 2131428363;
+			public const int txtFloorAreaRate = 2131428364;
+			public const int txtLandAreaRate = 2131428365;
+			public const int txtLicenseCEAAgent = 2131428366;
+			public const int txtListingNo = 2131428367;
+			public const int txtMobileNumber = 2131428368;
+			public const int txtPropertyFor = 2131428369;
+			public const int txtPropertyName = 2131428370;
+			public const int txtPropertyType = 2131428371;
+			public const int txtRemarks = 2131428372;
+			public const int txtSizePS = 2131428374;
+			public const int txtTennure = 2131428375;
+			public const int view_bath_room = 2131428376;
+			public const int view_bed_room = 2131428377;
+			public const int view_flooring_area = 2131428378;
+			public const int view_flooring_area_rate = 2131428379;
+			public const int view_land_area = 2131428380;
+			public const int view_land_area_rate = 2131428381;
+			public const int view_map = 2131428382;
+			public const int view_remarks = 2131428383;
+			public const int view_size_ps = 2131428384;
+			public const int view_tenure = 2131428385;
+			public const int zoneBedroom = 2131428386;
+			public const int zoneHDB = 2131428387;
+			public const int zonePrivate = 2131428388;
+			public const int ivLeft = 2131429019;
+			public const int txtMessageTitle = 2131429020;
+			public const int txtTimeRequest = 2131429021;
 			
 			static Id()
 			{
@@ -1713,6 +1822,7 @@ namespace App.Droid
 			public const int FloorPlan_Dialog_Result = 2130903054;
 			public const int FloorPlan_Result_Listview_Row = 2130903055;
 			public const int FloorPlanSearch = 2130903056;
+			public const int frag_question = 2130904618;
 			public const int Gallery_Item = 2130903057;
 			public const int HDBTransaction = 2130903058;
 			public const int HDBTransaction_Dialog_ConfirmCaptcha = 2130903059;
@@ -1779,20 +1889,30 @@ namespace App.Droid
 			public const int frag_confirm_captcha = 2130903819;
 			public const int login = 2130903518;
 			public const int Frag_SaP = 2130904318;
-			public const int Frag_SnapAndPost_Footer = 2130904319;
-			public const int Frag_SnapAndPost_Info = 2130904320;
+			public const int Frag_SnapAndPost_Footer = 2130904619;
+			public const int Frag_SnapAndPost_Info = 2130904620;
 			public const int fragment_snap_post_map = 2130904321;
 			public const int fragment_snap_post_summary = 2130904322;
 			public const int pager_image = 2130904323;
 			public const int popup_type_public = 2130904324;
 			public const int simple_dropdown_item_1line = 2130904325;
 			public const int slot_image = 2130904326;
-			public const int Dialog_Loading = 2130904122;
 			public const int MainEventCalendar = 2130904018;
 			public const int item_calendar = 2130904019;
 			public const int item_event = 2130904020;
 			public const int popup_EventCalendarDetail = 2130904021;
 			public const int pg_caveat_sg = 2130903718;
+			public const int ListViewFooterLoading = 2130904118;
+			public const int Row_Training = 2130904119;
+			public const int Dialog_TrainingRegister = 2130904120;
+			public const int Dialog_WebView = 2130904121;
+			public const int Dialog_Loading = 2130904122;
+			public const int Frag_PropertySearch = 2130903618;
+			public const int PropertySearchDialogDetail = 2130903619;
+			public const int PropertySearchDialogFindId = 2130903620;
+			public const int PropertySearchDialogImage = 2130903621;
+			public const int cell_notification = 2130904319;
+			public const int notification_detail = 2130904320;
 			
 			static Layout()
 			{
@@ -1808,6 +1928,7 @@ namespace App.Droid
 		{
 			public const int menu_propertysearch = 2131361792;
 			public const int search_name = 2131362392;
+			public const int menu_search = 2131362292;
 			
 			static Menu()
 			{
@@ -1840,6 +1961,7 @@ namespace App.Droid
 			public const int Login2 = 2131099756;
 			public const int PropertySearch = 2131099685;
 			public const int SnapAndPost = 2131099689;
+			public const int title_help = 2131101556;
 			public const int Training = 2131099691;
 			public const int VirtualOffice = 2131099695;
 			public const int WebPageLink = 2131099694;
@@ -2259,6 +2381,24 @@ namespace App.Droid
 			public const int caveat_result_title = 2131100658;
 			public const int hint_project_name = 2131100659;
 			public const int hint_street_name = 2131100660;
+			public const int TEXT_TITLE_TRAINING = 2131101056;
+			public const int load_no_data_connection = 2131101057;
+			public const int load_error = 2131101058;
+			public const int all_bedrooms_count = 2131100556;
+			public const int home_txtsearch_project = 2131100557;
+			public const int home_txtsearch_street = 2131100558;
+			public const int no_bedrooms = 2131100559;
+			public const int property_search_noresult = 2131100560;
+			public const int property_search_noresult_id = 2131100561;
+			public const int property_search_reset = 2131100562;
+			public const int property_search_reset_1 = 2131100563;
+			public const int property_search_result = 2131100564;
+			public const int property_search_result_count = 2131100565;
+			public const int property_search_result_id = 2131100566;
+			public const int property_search_search = 2131100567;
+			public const int property_search_search_1 = 2131100568;
+			public const int property_search_title = 2131100569;
+			public const int select_item = 2131100570;
 			
 			static String()
 			{
@@ -2336,6 +2476,9 @@ namespace App.Droid
 			public const int ProgressDialogTheme = 2131296317;
 			public const int dialog_animation = 2131297117;
 			public const int PopupMenu_Style = 2131296917;
+			public const int HotelUIDialogAnimation = 2131296817;
+			public const int ToiletUIDialogAnimation = 2131296818;
+			public const int BottomSheetDialogAnimation = 2131297518;
 			
 			static Style()
 			{

@@ -152,12 +152,22 @@ namespace App.Droid
                     return Frag_Home.NewInstance();
                 case MenuEnum.SnapAndPost:
                     return App.Droid.Modules.SnapAndPost.Frag_SnapAndPost.NewInstance();
+                case MenuEnum.Question:
+                    return App.Droid.Modules.Question.Frag_Question.NewInstance();
+                case MenuEnum.PropertySearch:
+                    return Modules.PropertySearch.Frag_PropertySearch.NewInstance();
                 case MenuEnum.EventCalendar:
                     return App.Droid.Modules.EventCalendar.Frag_EventCalendar.NewInstance();
                 case MenuEnum.CaveatSG:
                     return App.Droid.Modules.CaveatSG.Frag_CaveatSG.NewInstance();
                 case MenuEnum.HDBTransaction:
                     return App.Droid.Modules.HDBTransaction.Frag_HDBTransaction.NewInstance();
+                case MenuEnum.Training:
+                    return App.Droid.Modules.Training.Frag_Training.NewInstance();
+                case MenuEnum.NotificationUnRead:
+                    // the notifications are an activity of their own, which the push's notification opens too
+                    current.StartActivity(new Android.Content.Intent(current, typeof(Modules.Notification.NotificationClass)));
+                    return null;
                 default:
                     return null;
             }
