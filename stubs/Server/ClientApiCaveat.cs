@@ -8,8 +8,7 @@ using Core.App.Domain;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
+using static Server.ClientApi;
 
 namespace Server
 {
@@ -22,37 +21,14 @@ namespace Server
             clientApi.MapGet("json/reply/CaveatRequest2", (HttpRequest request, ServerData data) =>
             {
                 var criteria = FromQuery<CaveatRequest2>(request.Query);
-                var caveats = data.Table<CaveatResponse>("caveats");
-                List<CaveatResponse> found;
-                lock (caveats)
-                {
-                    found = Sort(caveats.Where(c => Meets(c, criteria)), criteria.SortType).ToList();
-                }
-                var size = criteria.Size.GetValueOrDefault() > 0 ? criteria.Size.Value : 10;
-                var page = criteria.Page.GetValueOrDefault() > 0 ? criteria.Page.Value : 1;
+                var found = Sort(data.Rows<CaveatResponse>("caveats", c => Meets(c, criteria)), criteria.SortType).ToList();
                 var answer = new CaveatsResponse
                 {
                     total = found.Count,
-                    Caveats = found.Skip((page - 1) * size).Take(size).ToList()
+                    Caveats = Page(found, criteria.Page, criteria.Size)
                 };
-                return Results.Content(JsonConvert.SerializeObject(answer), "application/json");
+                return Json(answer);
             });
-        }
-
-        /// <summary>
-        /// A GET DTO from its query string (ServiceStack's QueryStringSerializer: values in JSV, a string holding a comma quoted).
-        /// </summary>
-        private static T FromQuery<T>(IQueryCollection query)
-        {
-            var fields = new JObject();
-            foreach (var pair in query)
-            {
-                var value = pair.Value.ToString();
-                if (value.Length > 1 && value.StartsWith("\"") && value.EndsWith("\""))
-                    value = value.Substring(1, value.Length - 2).Replace("\"\"", "\"");
-                fields[pair.Key] = value;
-            }
-            return fields.ToObject<T>();
         }
 
         private static bool Meets(CaveatResponse c, CaveatRequest2 r)
@@ -63,8 +39,8 @@ namespace Server
                 && OfType(c.PropertyType, r.PropertyType)
                 && Holds(c.ProjectName, r.ProjectName)
                 && Holds(c.StreetName, r.StreetName)
-                && Same(c.HseNo, r.HouseNo)
-                && Same((c.UnitNo ?? "").TrimStart('#'), (r.UnitNo ?? "").TrimStart('#'))
+                && Is(c.HseNo, r.HouseNo)
+                && Is((c.UnitNo ?? "").TrimStart('#'), (r.UnitNo ?? "").TrimStart('#'))
                 && Within(c.TransactedPrice, r.PriceMin, r.PriceMax)
                 && Within(sqm ? c.FloorAreaSM : c.FloorArea, r.FloorArea, r.FloorAreaMax)
                 && Within(sqm ? c.FloorRatePSM : c.FloorRate, r.FloorRate, r.FloorRateMax)
@@ -97,9 +73,9 @@ namespace Server
             return string.IsNullOrEmpty(wanted) || (value ?? "").IndexOf(wanted.Trim(), StringComparison.OrdinalIgnoreCase) >= 0;
         }
 
-        private static bool Same(string value, string wanted)
+        private static bool Is(string value, string wanted)
         {
-            return string.IsNullOrEmpty(wanted) || string.Equals(value, wanted.Trim(), StringComparison.OrdinalIgnoreCase);
+            return string.IsNullOrEmpty(wanted) || Same(value, wanted);
         }
 
         /// <summary>No bound asks for nothing; a bound leaves out a caveat without the value.</summary>

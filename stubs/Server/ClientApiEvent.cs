@@ -8,7 +8,7 @@ using Core.App.Domain;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
-using Newtonsoft.Json;
+using static Server.ClientApi;
 
 namespace Server
 {
@@ -26,15 +26,9 @@ namespace Server
                 }
                 var first = new DateTime(date.Year, date.Month, 1);
                 var next = first.AddMonths(1);
-                var events = data.Table<EventResponse>("events");
-                EventsResponse answer;
-                lock (events)
-                {
-                    var found = events.Where(e => (e.DurationFrom ?? e.Date) < next && (e.DurationTo ?? e.DurationFrom ?? e.Date) >= first)
-                        .OrderBy(e => e.DurationFrom ?? e.Date).ToList();
-                    answer = new EventsResponse { Total = found.Count, Events = found };
-                }
-                return Results.Content(JsonConvert.SerializeObject(answer), "application/json");
+                var found = data.Rows<EventResponse>("events", e => (e.DurationFrom ?? e.Date) < next && (e.DurationTo ?? e.DurationFrom ?? e.Date) >= first)
+                    .OrderBy(e => e.DurationFrom ?? e.Date).ToList();
+                return Json(new EventsResponse { Total = found.Count, Events = found });
             });
         }
     }

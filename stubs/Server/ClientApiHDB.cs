@@ -16,7 +16,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
+using static Server.ClientApi;
 
 namespace Server
 {
@@ -49,30 +49,16 @@ namespace Server
 
         public static void MapHDB(this RouteGroupBuilder api)
         {
-            api.MapGet("ShoppingHouse/EstateName", (ServerData data) =>
-            {
-                var estates = data.Table<EstateName>("estates");
-                lock (estates)
-                {
-                    return Results.Content(JsonConvert.SerializeObject(estates.OrderBy(e => e.Name).ToList()), "application/json");
-                }
-            });
+            api.MapGet("ShoppingHouse/EstateName", (ServerData data) => Json(data.Rows<EstateName>("estates").OrderBy(e => e.Name).ToList()));
 
             // the streets of one estate; the app reads each street's name from Estatename
             api.MapGet("ShoppingHouse/StreetName/{name}", (string name, ServerData data) =>
-            {
-                var streets = data.Table<StreetRow>("streets");
-                lock (streets)
-                {
-                    var found = streets.Where(s => !string.IsNullOrEmpty(s.Estatename) && string.Equals(s.Estatename, name, StringComparison.OrdinalIgnoreCase))
-                        .OrderBy(s => s.Streetname).Select(s => new StreetName { Estatename = s.Streetname }).ToList();
-                    return Results.Content(JsonConvert.SerializeObject(found), "application/json");
-                }
-            });
+                Json(data.Rows<StreetRow>("streets", s => !string.IsNullOrEmpty(s.Estatename) && Same(s.Estatename, name))
+                    .OrderBy(s => s.Streetname).Select(s => new StreetName { Estatename = s.Streetname }).ToList()));
 
             api.MapGet("json/reply/HDBRequestUpdate", (HttpRequest http, ServerData data) =>
             {
-                var request = new JObject(http.Query.Select(q => new JProperty(q.Key, (string)q.Value))).ToObject<HDBRequestUpdate>();
+                var request = FromQuery<HDBRequestUpdate>(http.Query);
                 if (string.IsNullOrEmpty(request.HDBEstate) || string.IsNullOrEmpty(request.FlatType) || string.IsNullOrEmpty(request.StreetName))
                 {
                     return Results.BadRequest();
@@ -92,28 +78,21 @@ namespace Server
                     else if (request.CheckCaptcha && last.Criteria == criteria)
                     {
                         var held = new HDBResultUpdate { Total = 0, transactions = new List<HDBResponseUpdate>(), istatus = StatusRequireCaptcha, MessageInfo = SameCriteriaMessage };
-                        return Results.Content(JsonConvert.SerializeObject(held), "application/json");
+                        return Json(held);
                     }
                     last.Criteria = criteria;
                 }
 
-                var rows = data.Table<HDBTransactionRow>("hdbTransactions");
-                List<HDBTransactionRow> found;
-                lock (rows)
-                {
-                    found = rows.Where(t => Meets(t, request)).OrderByDescending(t => t.REG_DATE).ToList();
-                }
-                var size = request.Size > 0 ? request.Size.Value : 10;
-                var page = request.Page > 0 ? request.Page.Value : 1;
+                var found = data.Rows<HDBTransactionRow>("hdbTransactions", t => Meets(t, request)).OrderByDescending(t => t.REG_DATE).ToList();
                 var answer = new HDBResultUpdate
                 {
                     Total = found.Count,
-                    transactions = found.Skip((page - 1) * size).Take(size)
+                    transactions = Page(found, request.Page, request.Size)
                         .Select(t => JsonConvert.DeserializeObject<HDBResponseUpdate>(JsonConvert.SerializeObject(t))).ToList(),
                     istatus = StatusSuccess,
                     MessageInfo = "",
                 };
-                return Results.Content(JsonConvert.SerializeObject(answer), "application/json");
+                return Json(answer);
             });
         }
 
@@ -131,11 +110,6 @@ namespace Server
                 && (r.PriceMax == null || t.TRANSPRICE <= r.PriceMax)
                 && (string.IsNullOrEmpty(r.ResaleDateFrom) ? t.REG_DATE < DateTime.Today.AddYears(-3) : t.REG_DATE >= Date(r.ResaleDateFrom))
                 && (string.IsNullOrEmpty(r.ResaleDateTo) || t.REG_DATE <= Date(r.ResaleDateTo));
-        }
-
-        private static bool Same(string value, string wanted)
-        {
-            return string.Equals((value ?? "").Trim(), (wanted ?? "").Trim(), StringComparison.OrdinalIgnoreCase);
         }
 
         private static DateTime Date(string text)

@@ -8,6 +8,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
 using Newtonsoft.Json;
+using static Server.ClientApi;
 
 namespace Server
 {
@@ -43,18 +44,13 @@ namespace Server
                         answer = JsonConvert.DeserializeObject<UserResponse>(JsonConvert.SerializeObject(user));
                     }
                 }
-                return answer == null ? Results.NoContent() : Results.Content(JsonConvert.SerializeObject(answer), "application/json");
+                return Json(answer);
             });
 
             // the agent's picture (Commons.GetUrlAvata, GetUrlAvataFindAgent), by CEA no. or user id, the size after it left out
             Delegate avatar = (string id, ServerData data) =>
             {
-                var users = data.Table<LoginUser>("users");
-                LoginUser user;
-                lock (users)
-                {
-                    user = users.FirstOrDefault(u => !string.IsNullOrEmpty(u.Avatar) && (string.Equals(u.CeaNo, id, StringComparison.OrdinalIgnoreCase) || string.Equals(u.UserId, id, StringComparison.OrdinalIgnoreCase)));
-                }
+                var user = data.Rows<LoginUser>("users", u => !string.IsNullOrEmpty(u.Avatar) && (Same(u.CeaNo, id) || Same(u.UserId, id))).FirstOrDefault();
                 return user == null ? Results.NotFound() : Results.Bytes(Convert.FromBase64String(user.Avatar), "image/png");
             };
             api.MapGet("image/agent/{id}/{**size}", avatar);

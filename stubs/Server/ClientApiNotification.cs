@@ -8,7 +8,7 @@ using Core.App.Domain;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
-using Newtonsoft.Json;
+using static Server.ClientApi;
 
 namespace Server
 {
@@ -19,7 +19,6 @@ namespace Server
         {
             public string UserNameReceived { get; set; }
             public string AgencyName { get; set; }
-            public string Title { get; set; }
         }
 
         public static void MapNotification(this RouteGroupBuilder api)
@@ -33,20 +32,12 @@ namespace Server
                 int page, size;
                 int.TryParse(q["page"], out page);
                 int.TryParse(q["size"], out size);
-                var messages = data.Table<PushMessage>("pushMessages");
-                PushNotifySelectResponse[] answer;
-                lock (messages)
-                {
-                    var found = messages.Where(m => Same(m.UserNameReceived, q["userNameReceived"])
-                            && (string.IsNullOrEmpty(q["agencyName"]) || Same(m.AgencyName, q["agencyName"]))
-                            && (!hasFrom || m.RequestTime >= from))
-                        .OrderByDescending(m => m.RequestTime).AsEnumerable();
-                    if (size > 0)
-                        found = found.Skip((Math.Max(page, 1) - 1) * size).Take(size);
-                    answer = found.Select(m => new PushNotifySelectResponse { Id = m.Id, MessageText = m.MessageText, RequestTime = m.RequestTime,
-                        DisplayNameReceived = m.DisplayNameReceived, IsSend = m.IsSend }).ToArray();
-                }
-                return Results.Content(JsonConvert.SerializeObject(answer), "application/json");
+                var found = data.Rows<PushMessage>("pushMessages", m => Same(m.UserNameReceived, q["userNameReceived"])
+                        && (string.IsNullOrEmpty(q["agencyName"]) || Same(m.AgencyName, q["agencyName"]))
+                        && (!hasFrom || m.RequestTime >= from))
+                    .OrderByDescending(m => m.RequestTime).ToList();
+                return Json((size > 0 ? Page(found, page, size) : found).Select(m => new PushNotifySelectResponse { Id = m.Id, MessageText = m.MessageText,
+                    RequestTime = m.RequestTime, DisplayNameReceived = m.DisplayNameReceived, IsSend = m.IsSend }).ToArray());
             });
 
             // notifyStatus Read: the user has read the message
@@ -57,16 +48,11 @@ namespace Server
                 {
                     var message = messages.FirstOrDefault(m => m.Id == idMsg && Same(m.UserNameReceived, request.Query["userNameReceived"]));
                     if (message == null || request.Query["notifyStatus"] != NotifyRequestEnum.Read.ToString())
-                        return Results.Content("false", "application/json");
+                        return Json(false);
                     message.IsSend = true;
                 }
-                return Results.Content("true", "application/json");
+                return Json(true);
             });
-        }
-
-        private static bool Same(string a, string b)
-        {
-            return string.Equals(a ?? "", b ?? "", StringComparison.OrdinalIgnoreCase);
         }
     }
 }

@@ -3,14 +3,12 @@
 // a listing's picture ids and pictures, portal pictures, and the coordinates of an address. The listings are one
 // list (data.Table<CreateUpdateReponseListing>("listings")), which the posting of a listing adds to.
 using System;
-using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Core.App.Domain;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
-using Newtonsoft.Json;
+using static Server.ClientApi;
 
 namespace Server
 {
@@ -38,30 +36,24 @@ namespace Server
 
         public static void MapPropertySearch(this RouteGroupBuilder api, WebApplication app)
         {
-            api.MapGet("property/cats", (ServerData data, string websiteType) => Json(data.Table<PropertyCategory>("propertyCategories")
-                .Where(c => string.IsNullOrEmpty(websiteType) || Same(c.CatName, websiteType))
+            api.MapGet("property/cats", (ServerData data, string websiteType) => Json(data.Rows<PropertyCategory>("propertyCategories",
+                c => string.IsNullOrEmpty(websiteType) || Same(c.CatName, websiteType))
                 .Select(c => new PropertyCat_ListingSG { PropCatID = c.PropCatID, Name = c.Name }).ToList()));
-            api.MapGet("property/cats/{propCatID:int}", (ServerData data, int propCatID) => Json(data.Table<PropertyType_ListingSG>("propertyTypes")
-                .Where(t => propCatID == 0 || t.PropCatID == propCatID).ToList()));
-            api.MapGet("project/estate", (ServerData data) => Json(data.Table<EstateName>("estates")));
+            api.MapGet("property/cats/{propCatID:int}", (ServerData data, int propCatID) => Json(data.Rows<PropertyType_ListingSG>("propertyTypes",
+                t => propCatID == 0 || t.PropCatID == propCatID)));
+            api.MapGet("project/estate", (ServerData data) => Json(data.Rows<EstateName>("estates")));
             api.MapGet("json/reply/ListingRequest2", (ServerData data, HttpRequest request) => Json(Search(data, FromQuery<ListingRequest2>(request.Query))));
-            api.MapGet("Listings/{id:decimal}", (ServerData data, decimal id) => Json(Listings(data, l => l.Listing_Id == id).FirstOrDefault()));
-            api.MapGet("listings/{id:decimal}/image/ids", (ServerData data, decimal id) => Json(Images(data, i => i.ListingFID == id).Select(i => i.ListingImage_ID).ToList()));
+            api.MapGet("Listings/{id:decimal}", (ServerData data, decimal id) => Json(data.Rows<CreateUpdateReponseListing>("listings", l => l.Listing_Id == id).FirstOrDefault()));
+            api.MapGet("listings/{id:decimal}/image/ids", (ServerData data, decimal id) => Json(data.Rows<CreateListingImage>("listingImages", i => i.ListingFID == id).Select(i => i.ListingImage_ID).ToList()));
             api.MapGet("listings/image/portals/autoposting/listingid/{id:decimal}", (ServerData data, decimal id) =>
-            {
-                var images = data.Table<PortalImage>("portalImages");
-                lock (images)
-                {
-                    return Json(images.Where(i => i.Listing_Id == id).Select(i => i.Url).ToList());
-                }
-            });
-            api.MapGet("address", (ServerData data, string address) => Json(data.Table<Address>("addresses")
-                .Where(a => Matches(address, a)).Select(a => new CoordinateClass { Map_lat = a.Map_lat, Map_long = a.Map_long }).FirstOrDefault()));
+                Json(data.Rows<PortalImage>("portalImages", i => i.Listing_Id == id).Select(i => i.Url).ToList()));
+            api.MapGet("address", (ServerData data, string address) => Json(data.Rows<Address>("addresses", a => Matches(address, a))
+                .Select(a => new CoordinateClass { Map_lat = a.Map_lat, Map_long = a.Map_long }).FirstOrDefault()));
 
             // The pictures of the listings, at the address the app makes of a picture's id (BasePropertySearchDetail.GetURLImage).
             app.MapGet("ListingSGV2/listingimage/{id:decimal}/{**rest}", (ServerData data, decimal id) =>
             {
-                var image = Images(data, i => i.ListingImage_ID == id).FirstOrDefault();
+                var image = data.Rows<CreateListingImage>("listingImages", i => i.ListingImage_ID == id).FirstOrDefault();
                 return image == null || image.Image == null ? Results.NotFound() : Results.Bytes(image.Image, "image/jpeg");
             });
         }
@@ -73,9 +65,9 @@ namespace Server
         /// </summary>
         private static ListingsResponse Search(ServerData data, ListingRequest2 r)
         {
-            var hdbCategories = data.Table<PropertyCategory>("propertyCategories").Where(c => Same(c.CatName, "hdb")).Select(c => c.PropCatID).ToList();
-            var estate = data.Table<EstateName>("estates").FirstOrDefault(e => Same(e.Name, r.HDBEState));
-            var found = Listings(data, l =>
+            var hdbCategories = data.Rows<PropertyCategory>("propertyCategories", c => Same(c.CatName, "hdb")).Select(c => c.PropCatID).ToList();
+            var estate = data.Rows<EstateName>("estates", e => Same(e.Name, r.HDBEState)).FirstOrDefault();
+            var found = data.Rows<CreateUpdateReponseListing>("listings", l =>
                 l.InternalCobroke == r.InternalCobroke
                 && (Empty(r.PropertyFor) || Same(l.Ppty_For, r.PropertyFor))
                 && (r.PropCatID > 0 ? l.PropCateID == r.PropCatID
@@ -94,27 +86,7 @@ namespace Server
                 && Within(l.Bedroom, r.BedRoomMin, r.BedRoomMax)
                 && Within(l.Bathroom, r.BathRoomMin, r.BathRoomMax))
                 .OrderByDescending(l => l.Listing_Date).ThenByDescending(l => l.Listing_Id).ToList();
-            var size = r.Size > 0 ? r.Size.Value : 10;
-            var page = r.Page > 0 ? r.Page.Value : 1;
-            return new ListingsResponse { Total = found.Count, Listings = found.Skip((page - 1) * size).Take(size).ToList() };
-        }
-
-        private static List<CreateUpdateReponseListing> Listings(ServerData data, Func<CreateUpdateReponseListing, bool> where)
-        {
-            var listings = data.Table<CreateUpdateReponseListing>("listings");
-            lock (listings)
-            {
-                return listings.Where(where).ToList();
-            }
-        }
-
-        private static List<CreateListingImage> Images(ServerData data, Func<CreateListingImage, bool> where)
-        {
-            var images = data.Table<CreateListingImage>("listingImages");
-            lock (images)
-            {
-                return images.Where(where).ToList();
-            }
+            return new ListingsResponse { Total = found.Count, Listings = Page(found, r.Page, r.Size) };
         }
 
         /// <summary>An address found in the text: its postal code, its block and street, or its project.</summary>
@@ -136,56 +108,9 @@ namespace Server
             return string.IsNullOrWhiteSpace(text) || Same(text, "all");
         }
 
-        private static bool Same(string a, string b)
-        {
-            return string.Equals((a ?? "").Trim(), (b ?? "").Trim(), StringComparison.OrdinalIgnoreCase);
-        }
-
         private static bool Contains(string text, string part)
         {
             return !Empty(part) && (text ?? "").IndexOf(part.Trim(), StringComparison.OrdinalIgnoreCase) >= 0;
-        }
-
-        /// <summary>A GET DTO from its query string (ServiceStack's json/reply: one parameter per property, by its name).</summary>
-        private static T FromQuery<T>(IQueryCollection query) where T : new()
-        {
-            var dto = new T();
-            foreach (var property in typeof(T).GetProperties().Where(p => p.CanWrite))
-            {
-                var pair = query.FirstOrDefault(q => string.Equals(q.Key, property.Name, StringComparison.OrdinalIgnoreCase));
-                if (pair.Key == null || string.IsNullOrEmpty(pair.Value))
-                    continue;
-                var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
-                property.SetValue(dto, Convert.ChangeType((string)pair.Value, type, CultureInfo.InvariantCulture));
-            }
-            return dto;
-        }
-
-        /// <summary>The answer as ServiceStack writes it: the DTO's own names; no content for none.</summary>
-        private static IResult Json(object result)
-        {
-            return result == null ? Results.NoContent() : Results.Content(JsonConvert.SerializeObject(result, new PlainDecimal()), "application/json");
-        }
-
-        /// <summary>A decimal as it is (1001, not Json.NET's 1001.0): ids are decimals.</summary>
-        private class PlainDecimal : JsonConverter
-        {
-            public override bool CanRead { get { return false; } }
-
-            public override bool CanConvert(Type objectType)
-            {
-                return objectType == typeof(decimal) || objectType == typeof(decimal?);
-            }
-
-            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
-            {
-                writer.WriteRawValue(((decimal)value).ToString(CultureInfo.InvariantCulture));
-            }
-
-            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
-            {
-                throw new NotSupportedException();
-            }
         }
     }
 }

@@ -15,6 +15,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
 using Newtonsoft.Json;
+using static Server.ClientApi;
 
 namespace Server
 {
@@ -42,12 +43,12 @@ namespace Server
         {
             // the projects of a district; the app reads each project's name from DistrictCode
             api.MapGet("ShoppingHouse/ProjectName/{district}", (string district, ServerData data) =>
-                Json(Rows(data.Table<ProjectRow>("projects"), p => Same(p.District, district))
+                Json(data.Rows<ProjectRow>("projects", p => Same(p.District, district))
                     .OrderBy(p => p.Projectname).Select(p => new ProjectName { DistrictCode = p.Projectname }).ToList()));
 
             api.MapGet("ShoppingHouse/StreetNameByProjectName/{projectname}", (string projectname, ServerData data) =>
-                Json(Rows(data.Table<ProjectRow>("projects"), p => Same(p.Projectname, projectname)).Select(p => p.Streetname)
-                    .Concat(Rows(data.Table<AddressRow>("addresses"), a => Same(a.ProjectName, projectname)).Select(a => a.StreetName))
+                Json(data.Rows<ProjectRow>("projects", p => Same(p.Projectname, projectname)).Select(p => p.Streetname)
+                    .Concat(data.Rows<AddressRow>("addresses", a => Same(a.ProjectName, projectname)).Select(a => a.StreetName))
                     .Where(s => !string.IsNullOrEmpty(s)).Distinct(StringComparer.OrdinalIgnoreCase).OrderBy(s => s)
                     .Select(s => new GetStreetName { streetname = s }).ToList()));
 
@@ -55,19 +56,19 @@ namespace Server
             api.MapPost("streetbydistrict", async (HttpRequest request, ServerData data) =>
             {
                 var districts = JsonConvert.DeserializeObject<List<string>>(await new StreamReader(request.Body).ReadToEndAsync()) ?? new List<string>();
-                return Json(Rows(data.Table<ClientApiHDB.StreetRow>("streets"), s => districts.Any(d => Same(d, s.District)))
+                return Json(data.Rows<ClientApiHDB.StreetRow>("streets", s => districts.Any(d => Same(d, s.District)))
                     .OrderBy(s => s.Streetname).Select(s => new GetStreetName { streetname = s.Streetname }).ToList());
             });
 
             api.MapGet("project/postal", (string postal, ServerData data) =>
-                Json(Rows(data.Table<AddressRow>("addresses"), a => Same(a.Postal, postal))
+                Json(data.Rows<AddressRow>("addresses", a => Same(a.Postal, postal))
                     .Select(a => new PostalSTPrj { Postal = a.Postal, BlockNo = a.BlockNo, StreetName = a.StreetName, ProjectName = a.ProjectName, District = a.District }).ToList()));
 
             // the addresses whose text holds every word asked for
             api.MapGet("geocode/googleMap", (string q, ServerData data) =>
             {
                 var words = (q ?? "").Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries);
-                return Json(Rows(data.Table<AddressRow>("addresses"), a => words.Length > 0 && words.All(w => a.Text().IndexOf(w, StringComparison.OrdinalIgnoreCase) >= 0))
+                return Json(data.Rows<AddressRow>("addresses", a => words.Length > 0 && words.All(w => a.Text().IndexOf(w, StringComparison.OrdinalIgnoreCase) >= 0))
                     .Select(a => new ResponseAddressGoolge { Address = a.Text(), Map_Lat = a.Map_lat.ToString("R", System.Globalization.CultureInfo.InvariantCulture), Map_Long = a.Map_long.ToString("R", System.Globalization.CultureInfo.InvariantCulture) }).ToList());
             });
 
@@ -98,7 +99,7 @@ namespace Server
             api.MapPost("listings/{id:decimal}/image", async (decimal id, HttpRequest request, ServerData data) =>
             {
                 var photo = JsonConvert.DeserializeObject<CreateListingImage>(await new StreamReader(request.Body).ReadToEndAsync());
-                if (photo == null || photo.Image == null || !Rows(data.Table<CreateUpdateReponseListing>("listings"), l => l.Listing_Id == id).Any())
+                if (photo == null || photo.Image == null || !data.Rows<CreateUpdateReponseListing>("listings", l => l.Listing_Id == id).Any())
                 {
                     return Json(false);
                 }
@@ -111,25 +112,6 @@ namespace Server
                 }
                 return Json(true);
             });
-        }
-
-        private static List<T> Rows<T>(List<T> table, Func<T, bool> where)
-        {
-            lock (table)
-            {
-                return table.Where(where).ToList();
-            }
-        }
-
-        private static bool Same(string a, string b)
-        {
-            return string.Equals((a ?? "").Trim(), (b ?? "").Trim(), StringComparison.OrdinalIgnoreCase);
-        }
-
-        /// <summary>The answer as ServiceStack writes it (the DTO's own names, ids without a fraction).</summary>
-        private static IResult Json<T>(T result)
-        {
-            return Results.Content(ServiceStack.Text.JsonSerializer.SerializeToString(result), "application/json");
         }
     }
 }

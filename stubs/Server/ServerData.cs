@@ -52,5 +52,15 @@ namespace Server
                 return (List<T>)table;
             }
         }
+
+        /// <summary>The rows of a section that meet where (all without it), read under the table's lock.</summary>
+        public List<T> Rows<T>(string name, Func<T, bool> where = null)
+        {
+            var table = Table<T>(name);
+            lock (table)
+            {
+                return table.Where(where ?? (row => true)).ToList();
+            }
+        }
     }
 }
