@@ -50,21 +50,14 @@ namespace RENSAVIA.Tests.App
         }
 
         [Fact]
-        public void ThisMonthListsItsEventsAndARowOpensOne()
+        public void ThisMonthListsItsEventsARowOpensOneAndNextMonthListsItsOwn()
         {
-            var screens = Calendar("screen", "tap myEvent 0", "wait", "screen");
+            var screens = Calendar("screen", "tap myEvent 0", "wait", "screen", "back", "wait", "tap next", "wait", "screen");
 
             AssertMonth(screens[0], DateTime.Today);
             Assert.Contains("== dialog ==\n  txtEventName: \"" + EventsOf(DateTime.Today)[0].Type + "\"", screens[1]);
             Assert.Contains("txtDescription: \"" + EventsOf(DateTime.Today)[0].Description + "\"", screens[1]);
-        }
-
-        [Fact]
-        public void NextMonthListsItsOwnEvents()
-        {
-            var screens = Calendar("tap next", "wait", "screen");
-
-            AssertMonth(screens[0], DateTime.Today.AddMonths(1));
+            AssertMonth(screens[2], DateTime.Today.AddMonths(1));
         }
     }
 }

@@ -40,20 +40,16 @@ namespace RENSAVIA.Tests.App
         }
 
         [Fact]
-        public void WrongPasswordShowsLoginFailed()
+        public void AnEmptyPasswordAsksForBothFieldsAndAWrongOneFails()
         {
-            var screen = app.Run(app.NewPhone(), "tap btnLogout", "wait", "type txtUserName agent1", "type txtPassword wrong", "tap btnLogin", "wait", "screen");
+            var screen = app.Run(app.NewPhone(), "tap btnLogout", "wait", "type txtUserName agent1", "tap btnLogin", "wait", "screen",
+                "type txtPassword wrong", "tap btnLogin", "wait", "screen");
 
+            var empty = screen.Substring(0, screen.LastIndexOf("== HomePage =="));
+            Assert.Contains("toast: Please enter your user name and password.", empty);
+            Assert.DoesNotContain("Login failed", empty);
             Assert.Contains("toast: Login failed.", screen);
             Assert.Contains("txtUserNameLeft: \"Unknown\"", screen);
-        }
-
-        [Fact]
-        public void EmptyPasswordShowsPopulateMessage()
-        {
-            var screen = app.Run(app.NewPhone(), "tap btnLogout", "wait", "type txtUserName agent1", "tap btnLogin", "wait", "screen");
-
-            Assert.Contains("toast: Please enter your user name and password.", screen);
         }
     }
 }

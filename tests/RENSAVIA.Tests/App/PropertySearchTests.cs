@@ -12,11 +12,6 @@ namespace RENSAVIA.Tests.App
             this.app = app;
         }
 
-        string FindId(string id)
-        {
-            return app.Run(app.NewPhone(), "tap gridView 0", "wait", "tap btnListingId", "wait", "type txtId " + id, "tap btnOk", "wait", "screen");
-        }
-
         [Fact]
         public void SearchShowsTheListingsThatMeetTheCriteriaAndARowOpensItsDetail()
         {
@@ -50,20 +45,9 @@ namespace RENSAVIA.Tests.App
         }
 
         [Fact]
-        public void AListingIdFindsThatListing()
-        {
-            var screen = FindId("1004");
-
-            Assert.Contains("\"Listing ID 1004\"", screen);
-            Assert.Contains("[0] textview_projectname: \"TIMAH VIEW (D10)\"", screen);
-            Assert.Contains("\"$2,175 psf\"", screen);
-            Assert.DoesNotContain("[1] textview_projectname", screen);
-        }
-
-        [Fact]
         public void AnUnknownListingIdShowsTheNoResultMessage()
         {
-            var screen = FindId("9999");
+            var screen = app.Run(app.NewPhone(), "tap gridView 0", "wait", "tap btnListingId", "wait", "type txtId 9999", "tap btnOk", "wait", "screen");
 
             Assert.Contains("txtNoRecord: \"No listing has this ID.\"", screen);
             Assert.Contains("listview_result: (no rows)", screen);

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace RENSAVIA.Tests.App
@@ -12,22 +13,17 @@ namespace RENSAVIA.Tests.App
         }
 
         [Fact]
-        public void HelpShowsTheHelpPageOfTheAgentsCeaNo()
+        public void HelpAsksForLoginFirstThenShowsTheHelpPageOfTheAgentsCeaNo()
         {
-            var screen = app.Run(app.NewPhone(), app.LogIn("agent2", "tap btnEmail", "wait", "screen"));
+            // the login dialog that Help opens, filled in as LogIn fills the drawer's (its first two commands open that one)
+            var screen = app.Run(app.NewPhone(), new[] { "tap btnEmail", "wait", "screen" }.Concat(app.LogIn("agent2", "screen").Skip(2)).ToArray());
 
+            var asked = screen.Substring(0, screen.LastIndexOf("== HomePage =="));
+            Assert.Contains("== dialog ==", asked);
+            Assert.Contains("btnLogin: \"Login\"", asked);
+            Assert.DoesNotContain("web page", asked);
             Assert.Contains("textViewTitle: \"Help\"", screen);
             Assert.Contains("web: web page https://ws.helpdesk-portal.example/api/page/chat-R054321B", screen);
-        }
-
-        [Fact]
-        public void HelpAsksForLoginFirstWhenLoggedOut()
-        {
-            var screen = app.Run(app.NewPhone(), "tap btnEmail", "wait", "screen");
-
-            Assert.Contains("== dialog ==", screen);
-            Assert.Contains("btnLogin: \"Login\"", screen);
-            Assert.DoesNotContain("web page", screen);
         }
     }
 }

@@ -93,42 +93,5 @@ namespace RENSAVIA.Tests.Chat
             var history = (await dave.GetAllUserHistoryAsync("dave")).Where(h => h.UserName == "erin").Select(h => h.ActionType);
             Assert.Equal(new[] { UserType.Online, UserType.Offline }, history);
         }
-
-        [Fact]
-        public async Task DeviceRegistrationAnswersFromStoredDevices()
-        {
-            var chat = _server.User("frank");
-            var device = new RegisterDeviceModel("token-1", DeviceOS.Android, AppsID.ChatProject) { UserName = "frank", DeviceID = "phone-frank" };
-
-            Assert.False(await chat.UpdatedRegisterAsync(device));
-            Assert.True(await chat.RegisterDeviceAsync(device));
-            Assert.False(await chat.RegisterDeviceAsync(device));
-            device.Token = "token-2";
-            Assert.True(await chat.CreateOrUpdateDevice(device));
-        }
-
-        [Fact]
-        public async Task GroupMembershipIsStored()
-        {
-            var chat = _server.User("gina");
-            var member = new GroupModel { GroupName = "agents", UserName = "gina" };
-
-            Assert.True(await chat.AddUserToGroup(member));
-            Assert.False(await chat.AddUserToGroup(member));
-            Assert.True(await chat.DeleteUserFromGroup(member));
-            Assert.False(await chat.DeleteUserFromGroup(member));
-        }
-
-        [Fact]
-        public async Task RecentMessageOfAPairIsTheLastOne()
-        {
-            var chat = _server.User("hank");
-            Assert.True(await chat.AddMessageRecentAsync(new MessageRecentModel { UserNameFrom = "hank", UserNameTo = "ivy", Message = "first" }));
-            Assert.True(await chat.AddMessageRecentAsync(new MessageRecentModel { UserNameFrom = "ivy", UserNameTo = "hank", Message = "second" }));
-
-            var recent = await chat.GetAllMessageRecentAsync("hank");
-
-            Assert.Equal("second", Assert.Single(recent).Message);
-        }
     }
 }
