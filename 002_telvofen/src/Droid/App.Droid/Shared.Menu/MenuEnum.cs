@@ -13,7 +13,6 @@ namespace Shared.Menu
         EventCalendar = 11,
         Training = 12,
         Question = 20,
-        NotificationUnRead = 35,
-        Login = 999
+        NotificationUnRead = 35
     }
 }

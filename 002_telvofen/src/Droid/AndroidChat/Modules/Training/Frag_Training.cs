@@ -16,7 +16,6 @@ using Android.Content;
 using static Android.Views.View;
 using Android.Animation;
 using Shared.Helper;
-using static Shared.Helper.ServiceHelper;
 using Shared.Models.Training;
 using App.Droid.Helpers;
 

@@ -16,7 +16,6 @@ using App.Droid.Modules.Common.Adapters;
 using Core.App.Domain;
 using Core.App.Service;
 using Shared.Helper;
-using static Shared.Models.User;
 using System;
 using System.Collections.Generic;
 using System.Linq;
