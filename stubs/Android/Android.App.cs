@@ -60,8 +60,6 @@ namespace Android.App
         bool finishing;
         Window window;
 
-        public Intent Intent { get; internal set; }
-
         public Android.Content.PM.ScreenOrientation RequestedOrientation { get; set; }
 
         public Window Window
@@ -188,10 +186,6 @@ namespace Android.App
         Window window;
         internal bool cancelable = true;
 
-        public Dialog(Context context) : this(context, 0)
-        {
-        }
-
         public Dialog(Context context, int themeResId)
         {
             Context = context;
@@ -204,11 +198,6 @@ namespace Android.App
         internal bool IsShowing { get; private set; }
 
         internal string TitleText { get; set; }
-
-        public virtual void SetTitle(string title)
-        {
-            TitleText = title;
-        }
 
         internal void SetContentView(View view)
         {
@@ -264,17 +253,12 @@ namespace Android.App
             });
         }
 
-        public virtual void Cancel()
-        {
-            Dismiss();
-        }
-
         /// <summary>Back on an open dialog: cancels it when it may be cancelled.</summary>
         internal bool Back()
         {
             if (cancelable)
             {
-                Cancel();
+                Dismiss();
             }
             return true;
         }
@@ -299,20 +283,8 @@ namespace Android.App
     {
         internal string message;
         internal readonly List<KeyValuePair<string, EventHandler<DialogClickEventArgs>>> buttons = new List<KeyValuePair<string, EventHandler<DialogClickEventArgs>>>();
-        internal string[] items;
-        internal EventHandler<DialogClickEventArgs> itemsHandler;
-
-        protected AlertDialog(Context context) : base(context)
-        {
-        }
-
         internal AlertDialog(Context context, int themeResId) : base(context, themeResId)
         {
-        }
-
-        public void SetMessage(string message)
-        {
-            this.message = message;
         }
 
         internal override IEnumerable<string> Describe()
@@ -324,13 +296,6 @@ namespace Android.App
             if (!string.IsNullOrEmpty(message))
             {
                 yield return message;
-            }
-            if (items != null)
-            {
-                for (int i = 0; i < items.Length; i++)
-                {
-                    yield return "[" + i + "] " + items[i];
-                }
             }
         }
 
@@ -349,21 +314,6 @@ namespace Android.App
                     Dismiss();
                 });
             }
-            if (items != null)
-            {
-                for (int i = 0; i < items.Length; i++)
-                {
-                    var which = i;
-                    yield return new KeyValuePair<string, Action>(items[i], () =>
-                    {
-                        if (itemsHandler != null)
-                        {
-                            itemsHandler(this, new DialogClickEventArgs(which));
-                        }
-                        Dismiss();
-                    });
-                }
-            }
         }
 
         public class Builder : Java.Lang.Object
@@ -374,8 +324,6 @@ namespace Android.App
             string message;
             bool cancelable = true;
             readonly List<KeyValuePair<string, EventHandler<DialogClickEventArgs>>> buttons = new List<KeyValuePair<string, EventHandler<DialogClickEventArgs>>>();
-            string[] items;
-            EventHandler<DialogClickEventArgs> itemsHandler;
 
             public Builder(Context context) : this(context, 0)
             {
@@ -403,13 +351,6 @@ namespace Android.App
                 return this;
             }
 
-            public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler)
-            {
-                this.items = items;
-                itemsHandler = handler;
-                return this;
-            }
-
             public AlertDialog Show()
             {
                 var dialog = Create();
@@ -424,8 +365,6 @@ namespace Android.App
                 dialog.message = message;
                 dialog.cancelable = cancelable;
                 dialog.buttons.AddRange(buttons);
-                dialog.items = items;
-                dialog.itemsHandler = itemsHandler;
                 return dialog;
             }
 
@@ -446,10 +385,6 @@ namespace Android.App
 
     public class ProgressDialog : AlertDialog
     {
-        public ProgressDialog(Context context) : base(context)
-        {
-        }
-
         public ProgressDialog(Context context, int theme) : base(context, theme)
         {
         }
@@ -500,7 +435,7 @@ namespace Android.App
                 }
                 Dismiss();
             });
-            yield return new KeyValuePair<string, Action>("Cancel", () => Cancel());
+            yield return new KeyValuePair<string, Action>("Cancel", Dismiss);
         }
 
         public class DateSetEventArgs : EventArgs

@@ -73,13 +73,6 @@ namespace Android.Content
 
     public class ContextWrapper : Context
     {
-        public ContextWrapper()
-        {
-        }
-
-        public ContextWrapper(Context baseContext)
-        {
-        }
     }
 
     public enum FileCreationMode

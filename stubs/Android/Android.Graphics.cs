@@ -25,7 +25,6 @@ namespace Android.Graphics
         public static Color White { get { return new Color(unchecked((int)0xFFFFFFFF)); } }
         public static Color Gray { get { return new Color(unchecked((int)0xFF888888)); } }
         public static Color Red { get { return new Color(unchecked((int)0xFFFF0000)); } }
-        public static Color Green { get { return new Color(unchecked((int)0xFF00FF00)); } }
         public static Color Transparent { get { return new Color(0); } }
 
         public override string ToString()

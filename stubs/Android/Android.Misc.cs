@@ -195,11 +195,6 @@ namespace Android.Webkit
 
     public class WebViewClient : Java.Lang.Object
     {
-        public virtual bool ShouldOverrideUrlLoading(WebView view, string url)
-        {
-            return false;
-        }
-
         public virtual void OnPageStarted(WebView view, string url, Android.Graphics.Bitmap favicon)
         {
         }
@@ -248,10 +243,6 @@ namespace Android.Webkit
 
         public void LoadUrl(string url)
         {
-            if (client != null && client.ShouldOverrideUrlLoading(this, url))
-            {
-                return;
-            }
             Url = url;
             if (client != null)
             {

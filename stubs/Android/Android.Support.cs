@@ -25,15 +25,6 @@ namespace Android.Support.V4.App
         }
 
         internal override FragmentManager FragmentHost { get { return SupportFragmentManager; } }
-
-        /// <summary>Back pops the fragment back stack first, as the support library's activity does.</summary>
-        public override void OnBackPressed()
-        {
-            if (!SupportFragmentManager.PopBackStackImmediate())
-            {
-                base.OnBackPressed();
-            }
-        }
     }
 
     public class Fragment : Java.Lang.Object
@@ -57,8 +48,6 @@ namespace Android.Support.V4.App
 
         public string Tag { get; internal set; }
 
-        public int Id { get { return containerId; } }
-
         public FragmentManager FragmentManager { get { return manager; } }
 
         public FragmentManager ChildFragmentManager
@@ -78,11 +67,9 @@ namespace Android.Support.V4.App
 
         public bool IsAdded { get { return manager != null && manager.added.Contains(this); } }
 
-        public Android.Content.Res.Resources Resources { get { return Android.Content.Res.Resources.Instance; } }
-
         public string GetString(int resId)
         {
-            return Resources.GetString(resId);
+            return AppResources.GetString(resId);
         }
 
         public virtual void OnCreate(Bundle savedInstanceState) { }
@@ -97,11 +84,6 @@ namespace Android.Support.V4.App
 
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults)
         {
-        }
-
-        public void StartActivity(Intent intent)
-        {
-            Phone.StartActivity(Activity, intent, -1, null);
         }
 
         public void StartActivityForResult(Intent intent, int requestCode)
@@ -222,7 +204,7 @@ namespace Android.Support.V4.App
         }
     }
 
-    /// <summary>Its operations run on the UI loop after Commit, as Android's do; the back stack keeps them to undo.</summary>
+    /// <summary>Its operations run on the UI loop after Commit, as Android's do.</summary>
     public class FragmentTransaction : Java.Lang.Object
     {
         enum Kind { Add, Remove, RemoveContainer }
@@ -237,16 +219,12 @@ namespace Android.Support.V4.App
 
         readonly FragmentManager manager;
         readonly List<Op> ops = new List<Op>();
-        internal string name;
-        bool toBackStack;
         bool committed;
 
         internal FragmentTransaction(FragmentManager manager)
         {
             this.manager = manager;
         }
-
-        internal IEnumerable<Fragment> Fragments { get { return ops.Select(o => o.Fragment).Where(f => f != null); } }
 
         FragmentTransaction Push(Kind kind, Fragment fragment, int containerId, string tag)
         {
@@ -276,13 +254,6 @@ namespace Android.Support.V4.App
             return Push(Kind.Remove, fragment, 0, null);
         }
 
-        public FragmentTransaction AddToBackStack(string name)
-        {
-            toBackStack = true;
-            this.name = name;
-            return this;
-        }
-
         public int Commit()
         {
             if (committed)
@@ -296,7 +267,6 @@ namespace Android.Support.V4.App
 
         internal void Run()
         {
-            var done = new List<Op>();
             foreach (var op in ops)
             {
                 switch (op.Kind)
@@ -304,43 +274,18 @@ namespace Android.Support.V4.App
                     case Kind.RemoveContainer:
                         foreach (var old in manager.added.Where(f => f.containerId == op.ContainerId).ToList())
                         {
-                            done.Add(new Op { Kind = Kind.Remove, Fragment = old, ContainerId = old.containerId, Tag = old.Tag });
-                            manager.RemoveFragment(old, toBackStack);
+                            manager.RemoveFragment(old);
                         }
                         break;
                     case Kind.Add:
-                        done.Add(op);
                         manager.AddFragment(op.Fragment, op.ContainerId, op.Tag);
                         break;
                     case Kind.Remove:
-                        done.Add(new Op { Kind = Kind.Remove, Fragment = op.Fragment, ContainerId = op.Fragment.containerId, Tag = op.Fragment.Tag });
-                        manager.RemoveFragment(op.Fragment, toBackStack);
+                        manager.RemoveFragment(op.Fragment);
                         break;
                 }
             }
             ops.Clear();
-            ops.AddRange(done);
-            if (toBackStack)
-            {
-                manager.backStack.Add(this);
-            }
-            Phone.RequestLayout();
-        }
-
-        internal void Undo()
-        {
-            for (int i = ops.Count - 1; i >= 0; i--)
-            {
-                var op = ops[i];
-                if (op.Kind == Kind.Add)
-                {
-                    manager.RemoveFragment(op.Fragment, false);
-                }
-                else
-                {
-                    manager.AddFragment(op.Fragment, op.ContainerId, op.Tag);
-                }
-            }
             Phone.RequestLayout();
         }
     }
@@ -352,7 +297,6 @@ namespace Android.Support.V4.App
         internal FragmentActivity host;
         internal readonly Fragment parent;
         internal readonly List<Fragment> added = new List<Fragment>();
-        internal readonly List<FragmentTransaction> backStack = new List<FragmentTransaction>();
         readonly List<FragmentTransaction> pending = new List<FragmentTransaction>();
 
         internal FragmentManager(FragmentActivity host, Fragment parent)
@@ -368,7 +312,7 @@ namespace Android.Support.V4.App
 
         public Fragment FindFragmentByTag(string tag)
         {
-            return added.LastOrDefault(f => f.Tag == tag) ?? backStack.SelectMany(r => r.Fragments).LastOrDefault(f => f.Tag == tag);
+            return added.LastOrDefault(f => f.Tag == tag);
         }
 
         internal void Enqueue(FragmentTransaction transaction)
@@ -387,40 +331,9 @@ namespace Android.Support.V4.App
             }
         }
 
+        /// <summary>The app adds no transaction to the back stack, so there is none to pop.</summary>
         public void PopBackStack(string name, int flags)
         {
-            UiLoop.Post(() => PopBackStackImmediate(name, flags));
-        }
-
-        internal bool PopBackStackImmediate()
-        {
-            ExecutePendingTransactions();
-            if (backStack.Count == 0)
-            {
-                return false;
-            }
-            var transaction = backStack[backStack.Count - 1];
-            backStack.RemoveAt(backStack.Count - 1);
-            transaction.Undo();
-            return true;
-        }
-
-        void PopBackStackImmediate(string name, int flags)
-        {
-            ExecutePendingTransactions();
-            var index = name == null ? backStack.Count - 1 : backStack.FindLastIndex(r => r.name == name);
-            if (index < 0)
-            {
-                return;
-            }
-            if ((flags & PopBackStackInclusive) == 0)
-            {
-                index++;
-            }
-            while (backStack.Count > index)
-            {
-                PopBackStackImmediate();
-            }
         }
 
         // the state the fragments of this manager may reach: the host activity's, or the parent fragment's
@@ -614,14 +527,10 @@ namespace Android.Support.V4.App
             MoveTo(f, HostState);
         }
 
-        internal void RemoveFragment(Fragment f, bool keep)
+        internal void RemoveFragment(Fragment f)
         {
             added.Remove(f);
-            MoveTo(f, keep ? Fragment.State.Created : Fragment.State.Initializing);
-            if (keep)
-            {
-                f.manager = this;
-            }
+            MoveTo(f, Fragment.State.Initializing);
         }
     }
 }
@@ -710,10 +619,6 @@ namespace Android.Support.V4.View
         Java.Lang.Object shown;
         int shownPosition = -1;
         bool dirty;
-
-        public ViewPager(Context context) : base(context)
-        {
-        }
 
         public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs)
         {
@@ -813,10 +718,6 @@ namespace Android.Support.V4.Widget
     public class DrawerLayout : ViewGroup
     {
         readonly HashSet<Android.Views.View> open = new HashSet<Android.Views.View>();
-
-        public DrawerLayout(Context context) : base(context)
-        {
-        }
 
         public DrawerLayout(Context context, IAttributeSet attrs) : base(context, attrs)
         {

@@ -71,10 +71,6 @@ namespace Android.Views
         {
         }
 
-        public View(Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : this(context)
-        {
-        }
-
         public Context Context { get; private set; }
 
         public int Id { get; set; }
@@ -265,18 +261,6 @@ namespace Android.Views
         {
         }
 
-        public bool Post(Action action)
-        {
-            UiLoop.Post(action);
-            return true;
-        }
-
-        public bool PostDelayed(Action action, long delayMillis)
-        {
-            UiLoop.Post(action, delayMillis);
-            return true;
-        }
-
         public void SetClipToPadding(bool clipToPadding)
         {
         }
@@ -298,7 +282,7 @@ namespace Android.Views
         {
         }
 
-        public ContextThemeWrapper(Context context, int themeResId) : base(context)
+        public ContextThemeWrapper(Context context, int themeResId)
         {
         }
     }
@@ -742,7 +726,6 @@ namespace Android.Views.Animations
     /// <summary>Animations have no time in the stand-in: what they end in is at once.</summary>
     public class Animation : Java.Lang.Object
     {
-        public long Duration { get; set; }
     }
 
     public static class AnimationUtils

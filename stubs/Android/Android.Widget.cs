@@ -178,11 +178,6 @@ namespace Android.Widget
 
     public class Button : TextView
     {
-        public Button(Context context) : base(context)
-        {
-            Clickable = true;
-        }
-
         public Button(Context context, IAttributeSet attrs) : base(context, attrs)
         {
             Clickable = true;
@@ -192,10 +187,6 @@ namespace Android.Widget
     public class CompoundButton : Button
     {
         bool isChecked;
-
-        public CompoundButton(Context context) : base(context)
-        {
-        }
 
         public CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs)
         {
@@ -239,10 +230,6 @@ namespace Android.Widget
 
     public class CheckBox : CompoundButton
     {
-        public CheckBox(Context context) : base(context)
-        {
-        }
-
         public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -250,10 +237,6 @@ namespace Android.Widget
 
     public class Switch : CompoundButton
     {
-        public Switch(Context context) : base(context)
-        {
-        }
-
         public Switch(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -261,10 +244,6 @@ namespace Android.Widget
 
     public class ToggleButton : CompoundButton
     {
-        public ToggleButton(Context context) : base(context)
-        {
-        }
-
         public ToggleButton(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -334,11 +313,6 @@ namespace Android.Widget
 
     public class ImageButton : ImageView
     {
-        public ImageButton(Context context) : base(context)
-        {
-            Clickable = true;
-        }
-
         public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs)
         {
             Clickable = true;
@@ -348,10 +322,6 @@ namespace Android.Widget
     public class ProgressBar : View
     {
         int progress;
-
-        public ProgressBar(Context context) : base(context)
-        {
-        }
 
         public ProgressBar(Context context, IAttributeSet attrs) : base(context, attrs)
         {
@@ -386,10 +356,6 @@ namespace Android.Widget
 
     public class SeekBar : ProgressBar
     {
-        public SeekBar(Context context) : base(context)
-        {
-        }
-
         public SeekBar(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -423,10 +389,6 @@ namespace Android.Widget
 
     public class LinearLayout : ViewGroup
     {
-        public LinearLayout(Context context) : base(context)
-        {
-        }
-
         public LinearLayout(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -441,10 +403,6 @@ namespace Android.Widget
 
     public class RelativeLayout : ViewGroup
     {
-        public RelativeLayout(Context context) : base(context)
-        {
-        }
-
         public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -452,10 +410,6 @@ namespace Android.Widget
 
     public class ScrollView : FrameLayout
     {
-        public ScrollView(Context context) : base(context)
-        {
-        }
-
         public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -969,20 +923,11 @@ namespace Android.Widget
     /// <summary>Shows its selected item (the adapter's view for it); the device picks another by its number.</summary>
     public class Spinner : AdapterView<ISpinnerAdapter>
     {
-        public Spinner(Context context) : base(context)
-        {
-        }
-
         public Spinner(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
 
         internal override bool SelectsFirst { get { return true; } }
-
-        public void SetSelection(int position, bool animate)
-        {
-            SetSelection(position);
-        }
 
         internal override void BindRows()
         {
@@ -1204,7 +1149,7 @@ namespace Android.Widget
         {
             readonly PopupMenu menu;
 
-            public Popup(PopupMenu menu) : base(menu.Context)
+            public Popup(PopupMenu menu) : base(menu.Context, 0)
             {
                 this.menu = menu;
             }

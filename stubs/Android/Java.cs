@@ -100,10 +100,6 @@ namespace Java.Lang
 
     public class Throwable : System.Exception
     {
-        public Throwable() { }
-        public Throwable(string message) : base(message) { }
-        public Throwable(string message, System.Exception inner) : base(message, inner) { }
-
         public void PrintStackTrace(Java.IO.PrintWriter writer)
         {
             writer.Print(ToString());
@@ -112,9 +108,6 @@ namespace Java.Lang
 
     public class Exception : Throwable
     {
-        public Exception() { }
-        public Exception(string message) : base(message) { }
-        public Exception(string message, System.Exception inner) : base(message, inner) { }
     }
 
     public sealed class StringBuilder : Object
@@ -165,8 +158,6 @@ namespace Java.IO
 {
     public class IOException : Java.Lang.Exception
     {
-        public IOException() { }
-        public IOException(string message) : base(message) { }
     }
 
     public class File : Java.Lang.Object

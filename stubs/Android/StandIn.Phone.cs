@@ -271,7 +271,6 @@ namespace Android.StandIn
         {
             var previous = activities.LastOrDefault();
             var activity = (Activity)Activator.CreateInstance(intent.Component, true);
-            activity.Intent = intent;
             if (previous != null)
             {
                 previous.PerformPause();

@@ -14,11 +14,6 @@ namespace UrlImageViewHelper
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         static readonly ConcurrentDictionary<string, byte[]> cache = new ConcurrentDictionary<string, byte[]>();
 
-        public static void SetUrlDrawable(this ImageView imageView, string url)
-        {
-            Load(imageView, url, 0, true);
-        }
-
         public static void SetUrlDrawable(this ImageView imageView, string url, int defaultResource)
         {
             Load(imageView, url, defaultResource, true);
