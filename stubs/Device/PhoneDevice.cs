@@ -1,6 +1,6 @@
 // The phone's part of the stand-in: starts the app's launcher activity ([Activity(MainLauncher = true)]) in the
-// Android stand-in and carries out a person's commands on what is shown. Used by Program (standard input) and
-// in-process by the tests: Start(), then Send("tap btnLogin"), Send("wait"), Send("screen").
+// Android stand-in and carries out a person's commands on what is shown. Used by Program (standard input):
+// Start(), then Send("tap btnLogin"), Send("wait"), Send("screen").
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -291,10 +291,6 @@ namespace Device
                 {
                     ((SeekBar)view).Progress = n;
                 }
-                else if (view is AutoCompleteTextView)
-                {
-                    PickSuggestion((AutoCompleteTextView)view, n);
-                }
                 else if (view is Android.Support.V4.View.ViewPager)
                 {
                     ((Android.Support.V4.View.ViewPager)view).SetCurrentItem(n, true);
@@ -325,9 +321,10 @@ namespace Device
         {
             foreach (var dialog in Phone.Dialogs.Reverse())
             {
-                if (dialog.Buttons().Any(b => string.Equals(b.Key, text, StringComparison.OrdinalIgnoreCase)))
+                var pressed = dialog.Buttons().FirstOrDefault(b => string.Equals(b.Key, text, StringComparison.OrdinalIgnoreCase));
+                if (pressed.Value != null)
                 {
-                    dialog.Buttons().First(b => string.Equals(b.Key, text, StringComparison.OrdinalIgnoreCase)).Value();
+                    pressed.Value();
                     return;
                 }
                 var button = Views(dialog.Window.DecorView).OfType<TextView>().FirstOrDefault(v => v.IsShown && string.Equals(v.Text, text, StringComparison.OrdinalIgnoreCase));

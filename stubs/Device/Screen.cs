@@ -137,7 +137,7 @@ namespace Device
                 return null;
             }
             var parts = new List<string>();
-            Collect(row, parts);
+            Collect(row, parts, true);
             return parts.Count == 0 ? "(empty)" : string.Join(" | ", parts);
         }
 
@@ -147,11 +147,6 @@ namespace Device
             var texts = new List<string>();
             Collect(item, texts, false);
             return string.Join(" ", texts.Select(t => t.Trim('"')));
-        }
-
-        static void Collect(View view, List<string> parts)
-        {
-            Collect(view, parts, true);
         }
 
         static void Collect(View view, List<string> parts, bool described)
