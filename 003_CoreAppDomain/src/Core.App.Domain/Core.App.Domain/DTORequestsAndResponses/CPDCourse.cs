@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ServiceStack;
-using ServiceStack.DataAnnotations;
-using Core.App.Domain.Helpers;
 
 namespace Core.App.Domain
 {

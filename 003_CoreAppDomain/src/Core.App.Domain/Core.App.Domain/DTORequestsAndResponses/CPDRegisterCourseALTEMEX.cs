@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using ServiceStack;
-using ServiceStack.DataAnnotations;
-using Core.App.Domain.Helpers;
 
 namespace Core.App.Domain
 {

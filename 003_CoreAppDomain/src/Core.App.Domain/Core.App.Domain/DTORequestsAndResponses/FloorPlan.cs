@@ -1,6 +1,4 @@
 using ServiceStack;
-using Core.App.Domain.Helpers;
-using ServiceStack.DataAnnotations;
 using System;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 using System;
 using ServiceStack;
-using Core.App.Common;
 
 namespace Core.App.Domain
 {

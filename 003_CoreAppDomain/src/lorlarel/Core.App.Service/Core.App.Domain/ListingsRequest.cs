@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ServiceStack;
-using Core.App.Common;
 namespace Core.App.Domain
 {
     [ApiAttribute("CRUD Listing Service Description")]
