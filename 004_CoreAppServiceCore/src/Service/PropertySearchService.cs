@@ -56,11 +56,6 @@ namespace Core.App.Service
         {
             return await this._service.PostAsync<bool>("savesubmission", critial);
         }
-
-        public async Task<bool> SaveSubmissionImage(SubmissionImage critial)
-        {
-            return await this._service.PostAsync<bool>("savesubmission/image", critial);
-        }
         public async Task<string> GetAllGlobalProject(string type)
         {
             return await this._service.GetAsync<string>("globalproject/all/" + type);

@@ -67,6 +67,7 @@ namespace Core.App.Domain
     }
 
     public class SubmissionImage {
+        public decimal SubmissionId { set; get; }
         public decimal TransfID { set; get; }
         public byte[] File { set; get; }
         public string FileName { set; get; }

@@ -140,6 +140,12 @@ namespace Core.App.Service
             return _service.Post<bool>(url, critial);
         }
 
+        public async Task<bool> SaveSubmissionImage(SubmissionImage critial)
+        {
+            string url = "submission/" + critial.SubmissionId + "/image/";
+            return _service.Post<bool>(url, critial);
+        }
+
         public async Task<string> GetAlGlobalProject(string type = "")
         {
             string url = _service.BaseUri + "project/all/coordinates/";
