@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using ServiceStack;
+using ServiceStack.DataAnnotations;
 
 namespace Core.App.Domain
 {

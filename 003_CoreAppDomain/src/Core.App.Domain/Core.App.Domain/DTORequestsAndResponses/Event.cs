@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ServiceStack;
+using ServiceStack.DataAnnotations;
 namespace Core.App.Domain
 {
     [Api("Event Service Description")]

@@ -1,4 +1,5 @@
 using ServiceStack;
+using ServiceStack.DataAnnotations;
 using System;
 using System.Collections.Generic;
 
