@@ -85,9 +85,15 @@ namespace Server
                     listing.Listing_Id = listings.Count == 0 ? 1 : listings.Max(l => l.Listing_Id) + 1;
                     listing.Listing_Date = listing.Modified_Date = DateTime.Now;
                     listing.Satus = listing.Satus ?? 1;
+                    // per square foot: an area in SQM counts 10.7639 sq ft to the sqm
+                    var squareFeet = Same(listing.Size_Unit, "SQM") ? 10.7639 : 1;
                     if (listing.AskingPrice > 0 && listing.Flr_Area > 0)
                     {
-                        listing.AskingPricePSF = listing.Flr_psf = Math.Round(listing.AskingPrice.Value / listing.Flr_Area.Value);
+                        listing.AskingPricePSF = listing.Flr_psf = Math.Round(listing.AskingPrice.Value / (listing.Flr_Area.Value * squareFeet));
+                    }
+                    else if (listing.AskingPrice > 0 && listing.Land_Area > 0)
+                    {
+                        listing.AskingPricePSF = listing.Land_psf = Math.Round(listing.AskingPrice.Value / (listing.Land_Area.Value * squareFeet));
                     }
                     listing.Photos = null;
                     listings.Add(listing);

@@ -61,12 +61,14 @@ namespace RENSAVIA.Tests.App
             Assert.DoesNotContain("app error", screen);
 
             screen = app.Run(phone, "tap gridView 0", "wait", "tap btnListingId", "wait", "type txtId " + id, "tap btnOk", "wait", "screen",
-                "tap listview_result 0", "wait", "screen");
+                "tap listview_result 0", "wait", "screen", "tap imgPhoto", "wait", "screen");
 
             Assert.Contains("\"Listing ID " + id + "\"", screen);
             Assert.Contains("[0] textview_projectname: \"SEASIDE RESIDENCES (D15)\"", screen);
             Assert.Contains("txtListingNo: \"" + id + "\"", screen);
-            Assert.Contains("gallery: page 0 of 2", screen);
+            Assert.Contains("gallery: page 0 of 2\n    imgPhoto: [picture 4x3]\n  txtCountImage: \"1/2\"", screen);
+            Assert.Contains("gallery2: page 0 of 2\n    imgPhoto: [picture 4x3]\n  imgButton1", screen);
+            Assert.DoesNotContain("app error", screen);
         }
 
         [Fact]

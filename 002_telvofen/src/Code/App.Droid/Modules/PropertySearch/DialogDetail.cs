@@ -418,6 +418,7 @@ namespace App.Droid.Modules.PropertySearch
         {
             gallery.OffscreenPageLimit = items.Count;
             galleryAdater = new PhotoGallery2Adapter(items);
+            galleryAdater.ItemClick += Gallery_Click;
             gallery.Adapter = galleryAdater;
 
             gallery.PageSelected += new EventHandler<ViewPager.PageSelectedEventArgs>(gallery_PageSelected);
