@@ -47,6 +47,7 @@ namespace Server
             api.MapGet("listings/{id:decimal}/image/ids", (ServerData data, decimal id) => Json(data.Rows<CreateListingImage>("listingImages", i => i.ListingFID == id).Select(i => i.ListingImage_ID).ToList()));
             api.MapGet("listings/image/portals/autoposting/listingid/{id:decimal}", (ServerData data, decimal id) =>
                 Json(data.Rows<PortalImage>("portalImages", i => i.Listing_Id == id).Select(i => i.Url).ToList()));
+            // An address found in full first (Matches), else one on the street that the text names.
             api.MapGet("address", (ServerData data, string address) => Json(data.Rows<Address>("addresses", a => Matches(address, a))
                 .Concat(data.Rows<Address>("addresses", a => Contains(address, a.StreetName)))
                 .Select(a => new CoordinateClass { Map_lat = a.Map_lat, Map_long = a.Map_long }).FirstOrDefault()));
@@ -90,7 +91,7 @@ namespace Server
             return new ListingsResponse { Total = found.Count, Listings = Page(found, r.Page, r.Size) };
         }
 
-        /// <summary>An address found in the text: its postal code, its block and street, or its project (else the address route takes one on the street named).</summary>
+        /// <summary>An address found in the text: its postal code, its block and street, or its project.</summary>
         private static bool Matches(string text, Address a)
         {
             return !Empty(text) && (Contains(text, a.Postal) || Contains(text, a.BlockNo + " " + a.StreetName)
