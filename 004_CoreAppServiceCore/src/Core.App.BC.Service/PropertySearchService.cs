@@ -78,7 +78,7 @@ namespace Core.App.Service
 
         public async Task<bool> SaveCaptcha(string nricno)
         {
-            return await _service.GetAsync<bool>("HDBTransaction/updateCaptcha");
+            return await _service.GetAsync<bool>("HDBTransaction/updateCaptcha/" + nricno);
         }
 
         public async Task<HDBResultUpdate> HDBTransactionSearchUpdate(HDBRequestUpdate critial)
@@ -131,7 +131,7 @@ namespace Core.App.Service
 
         public async Task<string> GetPositionCurrent(GetPostalFromPosition critial)
         {
-            return await _service.GetAsync<string>("/ShoppingHouse/PostalByPosition/" + critial);
+            return await _service.GetAsync<string>("/ShoppingHouse/PostalByPosition/" + critial.Map_Lat + "/" + critial.Map_Long);
         }
         public async Task<List<ListStreetName>> GetListStreetName()
         {

@@ -104,28 +104,28 @@ namespace Core.App.Service
         public async Task<bool> PushNotifyInsertUpdateMessage(int idMsg, string UserNameReceived, string agencyName, NotifyRequestEnum eStatus)
         {
             return await _service.GetAsync<bool>(
-                "pushnotify/inserupdate/" + idMsg + "?userNameReceived=" + UserNameReceived + "&agencyName=" +
-                agencyName + "&notifyStatus=" + eStatus);
+                "pushnotify/inserupdate/" + idMsg + "?userNameReceived=" + UserNameReceived.UrlEncode() + "&agencyName=" +
+                agencyName.UrlEncode() + "&notifyStatus=" + eStatus);
         }
 
         public async Task<List<PushNotifySelectResponse>> PushNotifyGetAllMessage(string UserNameReceived, string agencyName, NotifyRequestEnum eStatus = NotifyRequestEnum.All, string DateStart = null, Int32? page = null, Int32? size = null)
         {
             if (!page.HasValue || !size.HasValue)
             {
-                return await _service.GetAsync<List<PushNotifySelectResponse>>("pushnotify/selectAll?userNameReceived=" + UserNameReceived + "&agencyName=" + agencyName + "&messageStatus=" + eStatus + "&dateStart=" + DateStart);
+                return await _service.GetAsync<List<PushNotifySelectResponse>>("pushnotify/selectAll?userNameReceived=" + UserNameReceived.UrlEncode() + "&agencyName=" + agencyName.UrlEncode() + "&messageStatus=" + eStatus + "&dateStart=" + DateStart.UrlEncode());
             }
 
-            return await _service.GetAsync<List<PushNotifySelectResponse>>("pushnotify/selectAll?userNameReceived=" + UserNameReceived + "&agencyName=" + agencyName + "&messageStatus=" + eStatus + "&dateStart=" + DateStart + "&page=" + page + "&size=" + size);
+            return await _service.GetAsync<List<PushNotifySelectResponse>>("pushnotify/selectAll?userNameReceived=" + UserNameReceived.UrlEncode() + "&agencyName=" + agencyName.UrlEncode() + "&messageStatus=" + eStatus + "&dateStart=" + DateStart.UrlEncode() + "&page=" + page + "&size=" + size);
         }
 
         public async Task<Int32> GetTotalMessage(string UserNameReceived, string agencyName, Int32? page, Int32? size,bool isRead=false)
         {
             if (!page.HasValue || !size.HasValue)
             {
-                return await _service.GetAsync<Int32>("pushnotify/gettotalmessage?userNameReceived=" + UserNameReceived + "&agencyName=" + agencyName+ "&isRead=" + isRead);
+                return await _service.GetAsync<Int32>("pushnotify/gettotalmessage?userNameReceived=" + UserNameReceived.UrlEncode() + "&agencyName=" + agencyName.UrlEncode()+ "&isRead=" + isRead);
             }
           
-            return await _service.GetAsync<Int32>("pushnotify/gettotalmessage/page/" + page + "/size/" + size + "?userNameReceived=" + UserNameReceived + "&agencyName=" + agencyName+ "&isRead=" + isRead);
+            return await _service.GetAsync<Int32>("pushnotify/gettotalmessage/page/" + page + "/size/" + size + "?userNameReceived=" + UserNameReceived.UrlEncode() + "&agencyName=" + agencyName.UrlEncode()+ "&isRead=" + isRead);
         }
 
         public async Task<bool> ActiveMenuPush(string menuName)
@@ -146,7 +146,7 @@ namespace Core.App.Service
         public async Task<int> ChangePassword(string nric_no, string oldpassword, string newpassword)
         {
 
-            return await _service.GetAsync<int>(string.Concat("agents/changepassword?nric_no=", nric_no, "&oldpassword=", oldpassword, "&newpassword=", newpassword));
+            return await _service.PostAsync<int>("agents/changepassword", new ChangeAndForgetPassword { NRICNo = nric_no, OldPassword = oldpassword, NewPassword = newpassword });
 
         }
 

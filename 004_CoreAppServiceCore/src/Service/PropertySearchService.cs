@@ -38,15 +38,15 @@ namespace Core.App.Service
         }
         public async Task<object> DownloadListingImages(byte[] image)
         {
-            return await this._service.GetAsync<object>("image/convert/" + image);
+            return await this._service.PostAsync<object>("image/convert", image);
         }
         public async Task<object> DownloadListingImages(byte[] image, int width)
         {
-            return await this._service.GetAsync<object>("image/convert/" + image + "/" + width);
+            return await this._service.PostAsync<object>("image/convert/" + width, image);
         }
         public async Task<object> DownloadListingImages(byte[] image, int width, int height)
         {
-            return await this._service.GetAsync<object>("image/convert/" + image + "/" + width + "/" + height);
+            return await this._service.PostAsync<object>("image/convert/" + width + "/" + height, image);
         }
         public async Task<List<AmsTransaction>> RetrieveTransactionHistory(AmsTransactionByNRIC critial)
         {            

@@ -43,7 +43,7 @@ namespace Core.App.Service
             }
             catch (Exception ex)
             {
-                throw new NotImplementedException(ex.Message);
+                throw;
             }
         }
 
@@ -68,7 +68,7 @@ namespace Core.App.Service
             }
             catch (Exception ex)
             {
-                throw new NotImplementedException(ex.Message);
+                throw;
             }
         }
 
@@ -93,7 +93,7 @@ namespace Core.App.Service
 
             catch (Exception ex)
             {
-                throw new NotImplementedException(ex.Message);
+                throw;
             }
         }
 
@@ -116,7 +116,7 @@ namespace Core.App.Service
             }
             catch (Exception ex)
             {
-                throw new NotImplementedException(ex.Message);
+                throw;
             }
         }
 
@@ -141,7 +141,7 @@ namespace Core.App.Service
             }
             catch (Exception ex)
             {
-                throw new NotImplementedException(ex.Message);
+                throw;
             }
         }
     }

@@ -76,9 +76,9 @@ namespace Core.App.Domain
                 list.Add(new PropertyType("Duplex", "Duplex", 13));
 
                 list.Add(new PropertyType("Commercial Land", "Commercial Land", 104));
-                list.Add(new PropertyType("Office - Office Space", "Industrial Land", 104));
+                list.Add(new PropertyType("Commercial-Land", "Industrial Land", 104));
                 //Commercial	79
-                list.Add(new PropertyType("Commercial-Land", "Office Space", 79));
+                list.Add(new PropertyType("Office - Office Space", "Office Space", 79));
                 list.Add(new PropertyType("Office - Business Space", "Business Space", 79));
 
                 //Industrial	83

@@ -218,9 +218,7 @@ namespace Core.App.Service
             string url = "login/";
             ResponseRegisterExCobroke response = _service.Post<ResponseRegisterExCobroke>(url, request);
             if (response.OTP != null)
-                SendSMSCode("Agent Name: " + response.Name + ". " + _strMsg, response.PhoneNo, _strApps, _strSenderName);
-            else if (response.OTP == null)
-                SendSMSCode("Agent Name: " + response.Name + ". " + _strMsg, response.PhoneNo, _strApps, _strSenderName);
+                SendSMSCode("Agent Name: " + response.Name + ". " + string.Format(_strMsg, response.OTP), response.PhoneNo, _strApps, _strSenderName);
 
             return response;
         }
@@ -268,7 +266,7 @@ namespace Core.App.Service
 
         public async Task<bool> CheckVersionApp(string osType, string version)
         {
-            string url = _service.BaseUri + "general/mobileapp/version";
+            string url = _service.BaseUri + "general/mobileapp/version?osType=" + osType.UrlEncode() + "&version=" + version.UrlEncode();
             return _service.Get<bool>(url);
         }
 

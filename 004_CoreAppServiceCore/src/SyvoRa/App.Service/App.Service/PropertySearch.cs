@@ -19,7 +19,7 @@ namespace Core.App.Service
             }
             try
             {
-                var _service = new JsonServiceClient("http://sms.gateway.example/sbv2api/");
+                var _service = new JsonServiceClient("https://sms.gateway.example/sbv2api/");
                 _service.UserName = "<username>";
                 _service.Password = "<password>";
                 var item = new SMSEncriptDTORequest
@@ -57,7 +57,7 @@ namespace Core.App.Service
             var urlParamater = "api/Extcobrokers/?LicNo=&CEARegNo={0}&Status={1}&Agency={2}&SubDateFr={3}&SubDateTo={4}&Page={5}&PageSize={6}";
 
             urlParamater = string.Format(urlParamater,
-            critial.CEARegNo.Trim(), critial.Status.Value.ToString(), critial.NameApp, critial.SubDateFrom.Trim(), critial.SubDateTo.Trim(), critial.Page.Value.ToString(),
+            critial.CEARegNo?.Trim().UrlEncode(), critial.Status.Value.ToString(), critial.NameApp, critial.SubDateFrom.Trim().UrlEncode(), critial.SubDateTo.Trim().UrlEncode(), critial.Page.Value.ToString(),
                 critial.Size.Value.ToString());
             var _service = new JsonServiceClient("https://portal.gateway.example/ecb/");
             _service.UserName = "<username>";
@@ -126,13 +126,15 @@ namespace Core.App.Service
                 _Address = itemFilter.Get<string>("formatted_address") ?? string.Empty;
                 if (!_Address.Contains("Singapore"))
                     _Address = string.Empty;
-                var geometry = itemFilter.Get("geometry");
-                var locationObj = JsonObject.Parse(geometry).ArrayObjects("location");
+                var geometry = itemFilter.GetUnescaped("geometry");
+                var locationObj = JsonObject.Parse(geometry).Object("location");
                 if (locationObj != null)
                 {
-                    _Map_Lat = locationObj[0].Get<string>("lat") ?? string.Empty;
-                    _Map_Long = locationObj[0].Get<string>("lng") ?? string.Empty;
+                    _Map_Lat = locationObj.Get<string>("lat") ?? string.Empty;
+                    _Map_Long = locationObj.Get<string>("lng") ?? string.Empty;
                 }
+                else
+                    _Map_Lat = _Map_Long = string.Empty;
 
                 if (!string.IsNullOrEmpty(_Address) && !string.IsNullOrEmpty(_Map_Lat) && !string.IsNullOrEmpty(_Map_Long))
                 {
