@@ -108,15 +108,8 @@ namespace RENSAVIA.ChatProject.Client
 
         private static T ToModel<T>(this string json)
         {
-            try
-            {
-                var result = JsonConvert.DeserializeObject<T>(json);
-                return result;
-            }
-            catch
-            {
-                return default(T);
-            }
+            var result = JsonConvert.DeserializeObject<T>(json);
+            return result;
         }
     }
 }

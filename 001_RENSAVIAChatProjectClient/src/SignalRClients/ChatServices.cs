@@ -90,13 +90,13 @@ namespace RENSAVIA.ChatProject.Client.SignalRClients
             var messagesText = await _apiHelper.PostAsync<IEnumerable<MessageTextModel>>(url);
             if (messagesText != null)
             {
-                UpdateMessageReceived(messagesText, userSend);
+                await UpdateMessageReceived(messagesText, userSend);
             }
             return messagesText;
 
         }
 
-        private async void UpdateMessageReceived(IEnumerable<MessageTextModel> messageTexts, string userName)
+        private async Task UpdateMessageReceived(IEnumerable<MessageTextModel> messageTexts, string userName)
         {
             if (!string.IsNullOrEmpty(userName) && messageTexts != null)
                 foreach (var messageText in messageTexts.Where(m => !m.IsSend))

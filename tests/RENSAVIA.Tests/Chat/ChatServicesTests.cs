@@ -78,6 +78,17 @@ namespace RENSAVIA.Tests.Chat
         }
 
         [Fact]
+        public async Task FetchingWaitingMessagesWithoutTheHubTellsTheCallerTheConfirmationFailed()
+        {
+            var frank = await Connected("frank");
+            var sent = new MessageTextModel { Code = Guid.NewGuid().ToString("N"), UserNameFrom = "frank", UserNameTo = "gina", Message = "Viewing at 3pm?" };
+            Assert.True(await frank.SendMessageUserAsync(sent));
+
+            var gina = _server.User("gina");
+            await Assert.ThrowsAsync<InvalidOperationException>(() => gina.GetAllMessageAsync(null, null, "frank", "gina", null));
+        }
+
+        [Fact]
         public async Task DisconnectGoesOutToOthersAndIntoHistory()
         {
             var dave = await Connected("dave");

@@ -27,13 +27,7 @@ namespace RENSAVIA.ChatProject.Client.SignalRClients
 
         public async Task UserConnect()
         {
-            try
-            {
-                await Connect(_currentUser.UserName, _currentUser.DisplayName, _currentUser.DeviceId, (short)_appsID);
-            }
-            catch
-            {
-            }
+            await Connect(_currentUser.UserName, _currentUser.DisplayName, _currentUser.DeviceId, (short)_appsID);
         }
 
         public async Task UserDisconnect()
