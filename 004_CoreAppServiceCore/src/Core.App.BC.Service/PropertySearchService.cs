@@ -131,7 +131,7 @@ namespace Core.App.Service
 
         public async Task<string> GetPositionCurrent(GetPostalFromPosition critial)
         {
-            return await _service.GetAsync<string>("/ShoppingHouse/PostalByPosition/" + critial.Map_Lat + "/" + critial.Map_Long);
+            return await _service.GetAsync<string>("/ShoppingHouse/PostalByPosition/" + critial);
         }
         public async Task<List<ListStreetName>> GetListStreetName()
         {

@@ -219,6 +219,8 @@ namespace Core.App.Service
             ResponseRegisterExCobroke response = _service.Post<ResponseRegisterExCobroke>(url, request);
             if (response.OTP != null)
                 SendSMSCode("Agent Name: " + response.Name + ". " + string.Format(_strMsg, response.OTP), response.PhoneNo, _strApps, _strSenderName);
+            else if (response.OTP == null)
+                SendSMSCode("Agent Name: " + response.Name + ". " + _strMsg, response.PhoneNo, _strApps, _strSenderName);
 
             return response;
         }
