@@ -363,9 +363,13 @@ namespace Android.Gms.Iid
             return new InstanceID();
         }
 
-        /// <summary>The token the device's GCM made.</summary>
+        /// <summary>The token the device's GCM made; as in Play Services, not on the main thread (IOException).</summary>
         public string GetToken(string authorizedEntity, string scope, Bundle options)
         {
+            if (UiLoop.IsUiThread)
+            {
+                throw new Java.IO.IOException();
+            }
             return Phone.GcmToken;
         }
     }

@@ -20,7 +20,7 @@ namespace App.Droid.Modules.Question
 	public class Frag_Question : BaseQuestion, IWebClientLoad
 	{
 		string Url = "https://ws.helpdesk-portal.example/api/page/chat-{0}";
-		static View view;
+		View view;
 
 		WebView web;
 		static int FILECHOOSER_RESULTCODE = 1;

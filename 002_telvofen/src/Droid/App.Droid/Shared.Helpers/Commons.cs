@@ -103,7 +103,7 @@ namespace Shared.Helper
 
         public static decimal ToDecimal(this string value)
         {
-            if (!string.IsNullOrEmpty(value.Trim()))
+            if (!string.IsNullOrWhiteSpace(value))
             {
                 decimal d;
                 d = 0;
@@ -263,7 +263,7 @@ namespace Shared.Helper
         #region Touch Handler
 
         private const int TimeDelay = 500; // 0.5 second
-        private static bool Clickable { get; set; }
+        private static bool Clickable { get; set; } = true;
 
         public static void ClickHandle<T>(this T obj, EventHandler eventHandler) where T : Android.Views.View
         {

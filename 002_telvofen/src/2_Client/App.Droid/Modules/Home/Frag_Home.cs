@@ -144,7 +144,7 @@ namespace App.Droid.Modules.Home
         int GetHeightRow(int heightLayout, int totalItems)
         {
             var col = gridview.NumColumns;
-            return heightLayout / (int)Math.Round((double)totalItems / col, MidpointRounding.AwayFromZero);
+            return heightLayout / (int)Math.Ceiling((double)totalItems / col);
         }
 
         public override void OnDestroyView()

@@ -137,6 +137,7 @@ namespace App.Droid.Modules.Login
                 {
                     Data = nagativeContent,
                 });
+                return;
             }
 
             //network

@@ -71,9 +71,7 @@ namespace App.Droid.Modules.Home
 			listView.Adapter = menuLeftAdapter;
 			listView.ItemClick += (sender, args) => ListItemClicked (args.Position);
 	
-			if (txtUserName == null) {
-				txtUserName = view.FindTextView (Resource.Id.txtUserNameLeft);
-			}
+			txtUserName = view.FindTextView (Resource.Id.txtUserNameLeft);
 			if (txtCeaNo == null) {
 				txtCeaNo = view.FindTextView (Resource.Id.txtCeaNo);
 			}
@@ -328,7 +326,7 @@ namespace App.Droid.Modules.Home
 			}
 			var token = Shared.Models.User.GetToken (this.Activity);
 			if (string.IsNullOrEmpty (token)) {
-				RegisterToken (userName, NRICNo, CEAReg);
+				System.Threading.Tasks.Task.Run (() => RegisterToken (userName, NRICNo, CEAReg));
 				return ;
 			}
 			SendRegistrationToAppServer (token, userName, NRICNo, CEAReg);
@@ -367,8 +365,8 @@ namespace App.Droid.Modules.Home
 					SendRegistrationToAppServer (token, userName, NRICNo, CEAReg);
 					Subscribe (token);
 				}
-			}catch{
-				
+			}catch(Exception ex){
+				XamarinLog.Logger.LogException (ex, Xamarin.Insights.Severity.Warning);
 			}
 		}
 
