@@ -241,6 +241,10 @@ namespace Android.Webkit
         {
         }
 
+        public void Destroy()
+        {
+        }
+
         public void LoadUrl(string url)
         {
             Url = url;

@@ -762,5 +762,10 @@ namespace Android.Views.InputMethods
         public void ShowSoftInputFromInputMethod(IBinder token, ShowFlags flags)
         {
         }
+
+        public bool ShowSoftInput(View view, ShowFlags flags)
+        {
+            return true;
+        }
     }
 }

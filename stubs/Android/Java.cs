@@ -226,6 +226,11 @@ namespace Java.IO
             return read == 0 ? -1 : read;
         }
 
+        public void Close()
+        {
+            stream.Dispose();
+        }
+
         public override void Dispose()
         {
             stream.Dispose();

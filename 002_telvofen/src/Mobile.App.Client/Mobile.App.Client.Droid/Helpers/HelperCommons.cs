@@ -141,7 +141,10 @@ namespace App.Droid.Helpers
 
                 var scaledBitmap = Bitmap.CreateScaledBitmap(resizedBitmap, width, height, true);
                 var rotatedBitmap = RotateBitmap(fileName, scaledBitmap);
-                DisposeBitmap(resizedBitmap);
+                if (scaledBitmap != resizedBitmap)
+                {
+                    DisposeBitmap(resizedBitmap);
+                }
                 return rotatedBitmap;
             }
             return null;
@@ -178,7 +181,10 @@ namespace App.Droid.Helpers
             if (resizedBitmap != null)
             {
                 var scaledBitmap = Bitmap.CreateScaledBitmap(resizedBitmap, width, height, true);
-                DisposeBitmap(resizedBitmap);
+                if (scaledBitmap != resizedBitmap)
+                {
+                    DisposeBitmap(resizedBitmap);
+                }
                 return scaledBitmap;
             }
             return null;
@@ -408,6 +414,10 @@ namespace App.Droid.Helpers
                 catch (Java.IO.IOException)
                 {
                 }
+                finally
+                {
+                    fis.Close();
+                }
                 return bos.ToByteArray();
             }
             return null;
@@ -429,6 +439,10 @@ namespace App.Droid.Helpers
                 }
                 catch (Java.IO.IOException)
                 {
+                }
+                finally
+                {
+                    fis.Close();
                 }
                 return bos.ToByteArray();
             }
@@ -499,7 +513,10 @@ namespace App.Droid.Helpers
             if (bimap != null)
             {
                 var result = Bitmap.CreateScaledBitmap(bimap, reqWidth, reqHeight, true);
-                bimap.Recycle();
+                if (result != bimap)
+                {
+                    bimap.Recycle();
+                }
                 return result;
             }
 
@@ -607,8 +624,17 @@ namespace App.Droid.Helpers
                 else if (IsDownloadsDocument(uri))
                 {
                     string id = Android.Provider.DocumentsContract.GetDocumentId(uri);
+                    if (id.StartsWith("raw:"))
+                    {
+                        return id.Substring(4);
+                    }
+                    long downloadId;
+                    if (!long.TryParse(id, out downloadId))
+                    {
+                        return null;
+                    }
                     Uri contentUri = Android.Content.ContentUris.WithAppendedId(
-                            Android.Net.Uri.Parse("content://downloads/public_downloads"), long.Parse(id));
+                            Android.Net.Uri.Parse("content://downloads/public_downloads"), downloadId);
                     return GetDataColumn(context, contentUri, null, null);
                 }
 
@@ -770,7 +796,7 @@ namespace App.Droid.Helpers
             }
             else
             {
-                imm.ShowSoftInputFromInputMethod(activity.CurrentFocus.WindowToken, ShowFlags.None);
+                imm.ShowSoftInput(activity.CurrentFocus, ShowFlags.None);
             }
         }
 

@@ -18,7 +18,7 @@ namespace App.Droid.Modules.Common.Adapters
     {
         private static int MAX_RESULTS = 10;
         private Context mContext;
-        private static List<string> resultList = new List<string>();
+        private List<string> resultList = new List<string>();
         private Filter filter;
         public bool StopFilter = false;
         private bool isProject = true;
@@ -115,13 +115,13 @@ namespace App.Droid.Modules.Common.Adapters
             {
                 if (results != null && results.Count > 0)
                 {
-                    resultList = results.Values.ToArray<string>().ToList();
-                    mAdapter.NotifyDataSetInvalidated();
+                    mAdapter.resultList = results.Values.ToArray<string>().ToList();
+                    mAdapter.NotifyDataSetChanged();
                 } 
                 else
                 {
-                    resultList = new List<string>();
-                    mAdapter.NotifyDataSetChanged();
+                    mAdapter.resultList = new List<string>();
+                    mAdapter.NotifyDataSetInvalidated();
                 }
             }
 

@@ -59,6 +59,7 @@ namespace App.Droid.Modules.PropertySearch
         private double lat = 0;
         private double lng = 0;
         private bool GalleryIsShowing;
+        private Android.Webkit.WebView web_view;
 
         public static PropertySearch_DialogDetail NewInstance(CreateUpdateReponseListing model, bool pHideBedroom, bool pHideBathroom, EventHandler e
             , bool pHidePrice, bool pHideFloorArea, bool pHideFloorRate, bool pHideLandArea, bool pHideLandRate, bool pHideTenure)
@@ -233,6 +234,10 @@ namespace App.Droid.Modules.PropertySearch
             if (Dismissed != null)
             {
                 Dismissed(null, new EventArgs());
+            }
+            if (web_view != null)
+            {
+                web_view.Destroy();
             }
 
             base.OnDestroy();
@@ -507,11 +512,12 @@ namespace App.Droid.Modules.PropertySearch
             {
                 if (detail.Source.Equals("propertyguru"))
                 {
-                    var web_view = new Android.Webkit.WebView(Context) { Visibility = ViewStates.Gone };
+                    web_view = new Android.Webkit.WebView(Context) { Visibility = ViewStates.Gone };
                     web_view.Settings.JavaScriptEnabled = true;
                     //setting interface
                     var jsInterface = new JSInterface(this, detail.Listing_Id);
-                    web_view.AddJavascriptInterface(jsInterface, "HtmlViewer");
+                    if ((int)Build.VERSION.SdkInt >= 17)
+                        web_view.AddJavascriptInterface(jsInterface, "HtmlViewer");
                     web_view.SetWebViewClient(new CustomBrowsers());
                     web_view.LoadUrl(detail.LinkPage);
                 }
@@ -525,6 +531,14 @@ namespace App.Droid.Modules.PropertySearch
         public void ReloadGallery(List<string> listUrl)
         {
             items = listUrl;
+            Activity.RunOnUiThread(() =>
+            {
+                if (items.Count > 0)
+                {
+                    gallery.Visibility = ViewStates.Visible;
+                    LoadGalleryAsync();
+                }
+            });
         }
 
         private void UpdateCount(decimal counter)
@@ -535,7 +549,7 @@ namespace App.Droid.Modules.PropertySearch
         private void SetUpTitle(View view)
         {
             var lp = GravityFlags.Left | GravityFlags.CenterVertical;
-            var titleCenter = detail.Proj_Name ?? detail.St_Name;
+            var titleCenter = detail?.Proj_Name ?? detail?.St_Name;
             title = new Title(this, view, Resource.Id.title, true, true, false,
                 Resource.Drawable.header_back_button, 0, titleCenter, false, lp);
             title.ButtonLeftClick += (s, a) =>

@@ -399,7 +399,7 @@ namespace App.Droid.Modules.PropertySearch
 
         protected override async void PriceMinPrivate_ItemSelected<T>(object sender, T e)
         {
-            if (!isLockPriceMin)
+            if (isLockPriceMin)
             {
                 isLockPriceMin = false;
                 return;

@@ -41,7 +41,7 @@ namespace Shared.UIControls
 
         internal string GetAskingPrice(double askingPrice)
         {
-            return String.Format("${0}", askingPrice.ToString("#,#"));
+            return String.Format("${0}", askingPrice.ToString("#,0"));
         }
 
         internal string GetAskingPricePSF(double askingPrice, string formatString="#,#")
@@ -56,7 +56,7 @@ namespace Shared.UIControls
 
         internal string GetSize(double size)
         {
-            return String.Format("{0} SQFT", size.ToString("#,#"));
+            return String.Format("{0} SQFT", size.ToString("#,0"));
         }
 
         internal string GetCEALicense(string ceaLicense)
