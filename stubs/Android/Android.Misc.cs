@@ -176,6 +176,11 @@ namespace Android.Preferences
 
 namespace Android.Webkit
 {
+    /// <summary>Marks a method a page's script may call (API 17 and later).</summary>
+    public sealed class JavascriptInterfaceAttribute : System.Attribute
+    {
+    }
+
     public interface IValueCallback : Java.Lang.IJavaObject
     {
         void OnReceiveValue(Java.Lang.Object value);

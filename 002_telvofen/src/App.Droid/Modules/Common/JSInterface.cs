@@ -18,6 +18,7 @@ namespace App.Droid.Modules.Common
             this.fragment = fragment;
         }
 
+        [Android.Webkit.JavascriptInterface]
         [Export("showHTML")]
         public void ShowHTML(string html)
         {
