@@ -315,6 +315,11 @@ namespace Android.Support.V4.App
             return added.LastOrDefault(f => f.Tag == tag);
         }
 
+        public Fragment FindFragmentById(int id)
+        {
+            return added.LastOrDefault(f => f.containerId == id);
+        }
+
         internal void Enqueue(FragmentTransaction transaction)
         {
             pending.Add(transaction);

@@ -94,6 +94,41 @@ namespace RENSAVIA.Tests.App
             }
         }
 
+        [Fact]
+        public void AProjectOrDistrictWithoutStreetsLeavesTheStreetEmptyAndGoesOn()
+        {
+            var projects = app.Server.Services.GetRequiredService<global::Server.ServerData>().Table<global::Server.ClientApiSnapAndPost.ProjectRow>("projects");
+            lock (projects)
+            {
+                projects.Add(new global::Server.ClientApiSnapAndPost.ProjectRow { Projectname = "PASIR PANJANG LOFT", District = "05", Property_type = "Condominium" });
+            }
+
+            var screen = app.Run(app.NewPhone(), app.LogIn("agent1", "tap gridView 3", "wait", "pick spPropertyCat 1", "wait", "pick spPropertyType 1", "wait",
+                "pick spDistrictZonePrivate 5", "wait", "pick spProjectName 1", "wait", "screen",
+                "pick spPropertyCat 2", "wait", "pick spPropertyType 1", "wait", "pick spDistrictZonePrivate 1", "wait",
+                "type txtFloorArea 1200", "type txtLandArea 1500", "type txtAskingPrice 2500000", "pick spTenure 4", "type txtDescription Corner terrace",
+                "tap btnRight", "wait", "screen"));
+
+            Assert.Contains("spProjectName: PASIR PANJANG LOFT", screen);
+            Assert.Contains("spStreetName1: (nothing)", screen);
+            Assert.Contains("\"Post Property - Step 2\"", screen);
+            Assert.DoesNotContain("app error", screen);
+        }
+
+        [Fact]
+        public void TheSummaryShowsTheLandAreaOnceTheListingHasOne()
+        {
+            var screen = app.Run(app.NewPhone(), app.LogIn("agent1", FillInfo.Concat(new[]
+            {
+                "type txtDescription Corner unit", "tap btnRight", "wait", "tap btnRight", "wait", "tap btnRight", "wait", "screen",
+                "tap snapAndPost_footer_tabpropertyinfo_img", "wait", "pick spPropertyCat 2", "wait", "pick spPropertyType 1", "wait",
+                "type txtLandArea 2000", "tap snapAndPost_footer_tabsummary_img", "wait", "screen",
+            }).ToArray()));
+
+            Assert.Contains("txtType: \"Terrace House\"", screen);
+            Assert.Contains("txtLandArea: \"2,000 SQFT\"", screen);
+        }
+
         /// <summary>A photo of the device: a PNG file's header, which tells its size.</summary>
         static string Picture(int width, int height)
         {

@@ -16,6 +16,9 @@ namespace App.Droid.Modules.SnapAndPost
         Frag_SnapAndPost parent;
         ImageButton btnPropertyInfo, btnMap, btnGallery, btnSummary;
         ImageButton btn;
+        public Frag_Footer_SnapAndPost()
+        {
+        }
         public Frag_Footer_SnapAndPost(Frag_SnapAndPost pParent)
         {
             this.parent = pParent;
@@ -23,6 +26,7 @@ namespace App.Droid.Modules.SnapAndPost
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            parent = parent ?? FragmentManager.FindFragmentById(Resource.Id.content_frame) as Frag_SnapAndPost;
         }
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {

@@ -573,9 +573,9 @@ namespace App.Droid.Modules.SnapAndPost
         }
         #endregion
 
-        public override void OnDestroyView()
+        public override void OnDestroy()
         {
-            base.OnDestroyView();
+            base.OnDestroy();
             HomePage.OnBackPress -= btnBack_Click;
         }
     }

@@ -19,6 +19,10 @@ namespace App.Droid.Modules.SnapAndPost
         Frag_SnapAndPost parent;
         GridViewExtends gridView;
 
+        public Frag_SnapAndPost_Gallery()
+        {
+        }
+
         public Frag_SnapAndPost_Gallery(Frag_SnapAndPost pParent)
         {
             parent = pParent;
@@ -26,6 +30,7 @@ namespace App.Droid.Modules.SnapAndPost
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            parent = parent ?? FragmentManager.FindFragmentById(Resource.Id.content_frame) as Frag_SnapAndPost;
             base.OnCreateView(inflater, container, savedInstanceState);
             view = inflater.Inflate(Resource.Layout.SnapAndPost_Gallery, container, false);
             view.FindButton(Resource.Id.btnTakePicture).Click += TakeAPicture;

@@ -84,7 +84,7 @@ namespace App.Droid.Modules.SnapAndPost
 
 			if (view == null) { // otherwise create a new one
 				view = context.LayoutInflater.Inflate(Resource.Layout.slot_image, parent, false);
-				viewHolder = new ViewHolderGallery();
+				viewHolder = new ViewHolderGallery { Position = -1 };
 				viewHolder.ImageView = view.FindViewById<SquareImageView>(Resource.Id.imagePhoto);
 				viewHolder.Button = view.FindImageButton(Resource.Id.buttonDelete);
 				view.Tag = viewHolder;
@@ -103,7 +103,10 @@ namespace App.Droid.Modules.SnapAndPost
 			if (!nonono.Any (x => x == position)) {
 				nonono.Add (position);
 				SetBitmapAsync (viewHolder.ImageView, item);
+			} else if (viewHolder.Position != position) {
+				SetBitmapAsync (viewHolder.ImageView, item);
 			}
+			viewHolder.Position = position;
 			viewHolder.Button.Tag = position;
 
 			return view;
@@ -190,7 +193,7 @@ namespace App.Droid.Modules.SnapAndPost
 		private Filter filter;
         public List<ResponseAddressGoolge> itemsResult;
 		public bool StopFilter = false;
-		private static List<string> resultList = new List<string>();
+		private List<string> resultList = new List<string>();
 		public AutoCompleteAddressAdapter(Context context):this(context,3)
 		{}
 		private int mMinLenghSearch = 3;
@@ -291,7 +294,7 @@ namespace App.Droid.Modules.SnapAndPost
 
 				{
 
-					resultList = results.Values.ToArray<string>().ToList<string>();
+					mAdapter.resultList = results.Values.ToArray<string>().ToList<string>();
 
 					mAdapter.NotifyDataSetInvalidated();
 
@@ -300,7 +303,7 @@ namespace App.Droid.Modules.SnapAndPost
 
 				else
 				{
-					resultList = new List<string>();
+					mAdapter.resultList = new List<string>();
 					mAdapter.NotifyDataSetChanged();
 
 				}

@@ -122,7 +122,7 @@ namespace App.Droid.Modules.SnapAndPost
         private View bathroomZone;
 
         public static string[] invalidPrCat = new[]{ "landed", "land sale" };
-        public static string[] invalidPrCat2 = new[]{ "commercial", "industrial", "Retail", "hotel" };
+        public static string[] invalidPrCat2 = new[]{ "commercial", "industrial", "retail", "hotel" };
 
         public override void OnActivityCreated(Bundle savedInstanceState)
         {
@@ -694,7 +694,7 @@ namespace App.Droid.Modules.SnapAndPost
                     }
                 }
 
-                var streetName = listStreetName1[spStreetName1.SelectedItemPosition];
+                var streetName = listStreetName1.ElementAtOrDefault(spStreetName1.SelectedItemPosition);
                 if (streetName != null && !string.IsNullOrEmpty(streetName.Key))
                 {
                     detail.St_Name = streetName.Key;
@@ -907,7 +907,7 @@ namespace App.Droid.Modules.SnapAndPost
             {
                 if (selectedPrivate)
                 {
-                    var prCat = listPropertyCat[spPropertyCat.SelectedItemPosition] != null
+                    var prCat = listPropertyCat.ElementAtOrDefault(spPropertyCat.SelectedItemPosition) != null
                         ? listPropertyCat[spPropertyCat.SelectedItemPosition].Text.ToLower()
                         : "";
                     var any = invalidPrCat.Any(x => x == prCat);
@@ -975,7 +975,7 @@ namespace App.Droid.Modules.SnapAndPost
                 }
                 if (!isException)
                 {
-                    this.street1Adapter = new Adapter_SelectListItem(Context, listStreetName1, spStreetName1, listStreetName1.FirstOrDefault().Key == "", GravityFlags.Left);
+                    this.street1Adapter = new Adapter_SelectListItem(Context, listStreetName1, spStreetName1, listStreetName1.FirstOrDefault()?.Key == "", GravityFlags.Left);
                     spStreetName1.Adapter = this.street1Adapter;
                     street1Adapter.NotifyDataSetChanged();
                     spStreetName1.Invalidate();
@@ -1178,6 +1178,7 @@ namespace App.Droid.Modules.SnapAndPost
             List<PropertyCat_ListingSG> propList = null;
 
             propList = await TaskHelper.Get(ServiceHelper.Service.ListPropertyCat(new GetListPrivateHdb { CatName = "prv" }));
+            listPropertyCat = new List<SelectListItem2>();
             if (propList != null)
             {
                 listPropertyCat = propList.Select(x => new SelectListItem2
@@ -1486,7 +1487,7 @@ namespace App.Droid.Modules.SnapAndPost
 
             if (!isException)
             {
-                this.street1Adapter = new Adapter_SelectListItem(Context, listStreetName1, spStreetName1, listStreetName1.FirstOrDefault().Key == "", GravityFlags.Left);
+                this.street1Adapter = new Adapter_SelectListItem(Context, listStreetName1, spStreetName1, listStreetName1.FirstOrDefault()?.Key == "", GravityFlags.Left);
                 spStreetName1.Adapter = this.street1Adapter;
                 street1Adapter.NotifyDataSetChanged();
                 spStreetName1.Invalidate();

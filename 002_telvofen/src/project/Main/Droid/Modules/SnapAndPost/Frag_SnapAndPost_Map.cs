@@ -53,6 +53,10 @@ Marker marker;
 
         TextView txtSearchGPS, txtSearchAddress;
 
+        public Frag_SnapAndPost_Map()
+        {
+        }
+
         public Frag_SnapAndPost_Map(Frag_SnapAndPost pParent)
         {
             parent = pParent;
@@ -60,6 +64,7 @@ Marker marker;
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Android.OS.Bundle savedInstanceState)
         {
+            this.parent = this.parent ?? FragmentManager.FindFragmentById(Resource.Id.content_frame) as Frag_SnapAndPost;
             if (view != null)
             {
                 var parent = (ViewGroup)view.Parent;

@@ -50,6 +50,10 @@ namespace App.Droid.Modules.SnapAndPost
 
         View bedroomZone, bathroomZone;
 
+        public Frag_SnapAndPost_Summary()
+        {
+        }
+
         public Frag_SnapAndPost_Summary(Frag_SnapAndPost pParent)
         {
             viewParent = pParent;
@@ -73,6 +77,7 @@ namespace App.Droid.Modules.SnapAndPost
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            viewParent = viewParent ?? FragmentManager.FindFragmentById(Resource.Id.content_frame) as Frag_SnapAndPost;
             if (view != null)
             {
                 var parent = (ViewGroup)view.Parent;
@@ -152,7 +157,7 @@ namespace App.Droid.Modules.SnapAndPost
 
         void UpdateMap()
         {
-            if (mapFrag != null && viewParent.Detail != null && !string.IsNullOrEmpty(viewParent.Detail.Map_Lat) && !string.IsNullOrEmpty(viewParent.Detail.Map_Long))
+            if (map != null && viewParent.Detail != null && !string.IsNullOrEmpty(viewParent.Detail.Map_Lat) && !string.IsNullOrEmpty(viewParent.Detail.Map_Long))
             {
                 double lat = Convert.ToDouble(viewParent.Detail.Map_Lat);
                 double lng = Convert.ToDouble(viewParent.Detail.Map_Long);
@@ -247,6 +252,7 @@ namespace App.Droid.Modules.SnapAndPost
                 if (viewParent.Detail.Land_Area != null)
                 {
                     txtLandArea.Text = string.Format("{0} {1}", (viewParent.Detail.Land_Area??0).ToString("#,##0.##"), viewParent.Detail.Size_Unit);
+                    landAreaZone.Visibility = ViewStates.Visible;
                 }
                 else
                     landAreaZone.Visibility = ViewStates.Gone;
@@ -298,7 +304,7 @@ namespace App.Droid.Modules.SnapAndPost
 
         void UpdateCount(int count)
         {
-            txtCountImage.Text = string.Format("{0}/{1}", count, viewParent.Gallery.Count);
+            txtCountImage.Text = string.Format("{0}/{1}", count, viewParent.Gallery?.Count ?? 0);
         }
 
         private async void GetAvataAgentAsync(ImageView iv)
