@@ -32,7 +32,7 @@ namespace Shared.Models.CaveatSG
             }
 
             Request.Size = PageSize;
-            Request.Page = ++CurrentPageNumber;
+            Request.Page = CurrentPageNumber = (Models.Count + PageSize - 1) / PageSize + 1;
 
             IsBusy = true;
             CaveatsResponse items = null;
@@ -71,6 +71,7 @@ namespace Shared.Models.CaveatSG
                     CanLoadMoreItems = false;
                 }
             }
+            IsBusy = false;
         }
     }
 }

@@ -34,7 +34,7 @@ namespace Shared.Models.FloorPlan
             }
             Request.Size = PageSize;
             TaskResult taskResult;
-            CurrentPageNumber++;
+            CurrentPageNumber = (Models.Count + PageSize - 1) / PageSize + 1;
             Request.Page = CurrentPageNumber;
             IsBusy = true;
             ListResponseFloorPlanBrochure items = null;
@@ -56,7 +56,7 @@ namespace Shared.Models.FloorPlan
                 });
                 CurrentPageValue = Models.Count;
             }
-            else if (!IsException)
+            else
             {
                 IsBusy = false;
             }

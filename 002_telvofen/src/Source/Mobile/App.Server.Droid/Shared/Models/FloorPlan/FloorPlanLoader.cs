@@ -30,7 +30,7 @@ namespace Shared.Models.FloorPlan
             }
             Request.Size = PageSize;
             TaskResult taskResult;
-            CurrentPageNumber++;
+            CurrentPageNumber = (Models.Count + PageSize - 1) / PageSize + 1;
             Request.Page = CurrentPageNumber;
             IsBusy = true;
             ListResponseFloorPlan items = null;
@@ -56,6 +56,7 @@ namespace Shared.Models.FloorPlan
             {
                 CanLoadMoreItems = false;
             }
+            IsBusy = false;
         }
     }
 }

@@ -31,7 +31,7 @@ namespace Shared.Models.HDBTransaction
             }
             Request.Size = PageSize;
             TaskResult taskResult;
-            CurrentPageNumber++;
+            CurrentPageNumber = (Models.Count + PageSize - 1) / PageSize + 1;
             Request.Page = CurrentPageNumber;
             Request.CheckCaptcha = CheckCaptcha;
             if (CheckCaptcha)
@@ -64,9 +64,10 @@ namespace Shared.Models.HDBTransaction
             else if(!IsException)
             {
                 CanLoadMoreItems = false;
-                ErrorMessage = item.MessageInfo;
-                SearchStatus = (HDBSearchStatus)item.istatus;
+                ErrorMessage = item?.MessageInfo;
+                SearchStatus = item == null ? SearchStatus : (HDBSearchStatus)item.istatus;
             }
+            IsBusy = false;
         }
     }
 }

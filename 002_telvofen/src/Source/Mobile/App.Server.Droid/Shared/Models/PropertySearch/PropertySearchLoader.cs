@@ -50,7 +50,7 @@ namespace Shared.Models.PropertySearch
                     PageSize = 10;
                 }
                 Request.Size = PageSize;
-                CurrentPageNumber++;
+                CurrentPageNumber = (Models.Count + PageSize - 1) / PageSize + 1;
                 Request.Page = CurrentPageNumber;
                 IsBusy = true;
                 ListingsResponse items = null;
@@ -76,6 +76,7 @@ namespace Shared.Models.PropertySearch
                 {
                     CanLoadMoreItems = false;
                 }
+                IsBusy = false;
             }
         }
 

@@ -29,7 +29,7 @@ namespace Shared.Models.Training
                 PageSize = 10;
             }
             Request.Size = PageSize;
-            Request.Page = ++CurrentPageNumber;
+            Request.Page = CurrentPageNumber = (Models.Count + PageSize - 1) / PageSize + 1;
             if (string.IsNullOrEmpty(Request.NRIC) && User.IsLogin)
             {
                 Request.NRIC = User.CurrentUser.LoginResponse.UserId;
@@ -57,6 +57,7 @@ namespace Shared.Models.Training
             {
                 CanLoadMoreItems = false;
             }
+            IsBusy = false;
         }
     }
 }
