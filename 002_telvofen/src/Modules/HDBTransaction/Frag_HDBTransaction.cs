@@ -25,7 +25,7 @@ namespace App.Droid.Modules.HDBTransaction
     {
         bool isLockStreet = true;
 
-        private static View view;
+        private View view;
         Common.Loading loading;
         ScrollView layoutContent;
 
@@ -436,11 +436,8 @@ namespace App.Droid.Modules.HDBTransaction
                 }
             }
 
-            if (!isException)
-            {
-                streetAdapter.SetData(listStreetName);
-                spStreetName.Invalidate();
-            }
+            streetAdapter.SetData(listStreetName);
+            spStreetName.Invalidate();
 
             progressStreetName.Visibility = ViewStates.Gone;
             spStreetName.Visibility = ViewStates.Visible;

@@ -24,7 +24,7 @@ namespace App.Droid.Modules.CaveatSG
 {
     public class Frag_CaveatSG : BaseCaveatSG
     {
-        private static View view;
+        private View view;
         private Spinner spDistrict;
         private Spinner spPropertyCat;
         private Spinner spPropertyType;

@@ -95,6 +95,10 @@ namespace App.Droid.Modules.CaveatSG
         {
             ShowLoading();
             await itemLoader.LoadMoreItemsAsync(itemLoader.PageSize);
+            if (!IsAdded)
+            {
+                return;
+            }
 
             if (itemLoader.IsException)
             {

@@ -28,11 +28,29 @@ namespace App.Droid.Modules.HDBTransaction
 		String _title = "Captcha Confirm";
 		String _message = "The same searching criteria, please confirm by give captcha";
 
+		public Frag_ConfimCaptcha()
+		{
+		}
+
 		public Frag_ConfimCaptcha(string title, string message, String captcha)
 		{
 			_captcha = captcha;
 			_title = title;
 			_message = message;
+			Arguments = new Bundle();
+			Arguments.PutString("captcha", captcha);
+			Arguments.PutString("title", title);
+			Arguments.PutString("message", message);
+		}
+
+		public override void OnCreate (Bundle savedInstanceState)
+		{
+			base.OnCreate (savedInstanceState);
+			if (Arguments != null) {
+				_captcha = Arguments.GetString ("captcha");
+				_title = Arguments.GetString ("title");
+				_message = Arguments.GetString ("message");
+			}
 		}
 
 		public override void OnActivityCreated (Bundle savedInstanceState)
