@@ -227,6 +227,8 @@ namespace App.Droid.Modules.Training
                 dialog.Dismiss();
                 itemLoader.Reset();
                 itemLoader.Models.Clear();
+                listViewContent.RemoveFooterView(progressFooter);
+                listViewContent.AddFooterView(progressFooter);
                 InitUI();
                 
                 if (!string.IsNullOrEmpty(text))

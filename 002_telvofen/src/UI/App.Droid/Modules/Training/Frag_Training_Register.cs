@@ -18,7 +18,7 @@ namespace App.Droid.Modules.Training
     public class Frag_Training_Register : Fragment
     {
         private View view;
-        private static decimal CourseId = 0;
+        private decimal CourseId = 0;
         private CPDCourseDTO course;
         private Loading loading;
 
@@ -41,13 +41,14 @@ namespace App.Droid.Modules.Training
             {
                 Arguments = new Bundle()
             };
-            CourseId = pCourseId;
+            frag.Arguments.PutString("CourseId", pCourseId.ToString());
             return frag;
         }
 
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            decimal.TryParse(Arguments?.GetString("CourseId"), out CourseId);
             SetStyle(StyleNoFrame, Android.Resource.Style.ThemeNoTitleBar);
         }
         public override void OnActivityCreated(Bundle savedInstanceState)
@@ -121,7 +122,7 @@ namespace App.Droid.Modules.Training
                     HelperControll.FindTextView(view, Resource.Id.Register_Fee).Text = GetFeeString(course.CourseFee == null ? 0 : course.CourseFee.Value);
                     HelperControll.FindTextView(view, Resource.Id.Register_Terms).TextFormatted = Html.FromHtml("<b>In adharence to CEA guidelines on CPD, we regret we are unable to award participants with CPD credits:</b><br /><font color='red'>+ If you attend the same CPD lesson in the same CPD cycle.</font><br /><font color ='red'>+ If you are more than 15 mins late for the course that you have registered for.</font><br /><b>We trust that we have your understanding and cooperation on this.</b>");
 
-                    if(course.CourseFee == 0)
+                    if((course.CourseFee ?? 0) == 0)
                     {
                         btnRegister.Text = "Register";
                     }
