@@ -97,6 +97,10 @@ namespace App.Droid.Modules.HDBTransaction
         {
             ShowLoading();
             await itemLoader.LoadMoreItemsAsync(itemLoader.PageSize);
+            if (!IsAdded)
+            {
+                return;
+            }
 
             if (itemLoader.IsException)
             {
