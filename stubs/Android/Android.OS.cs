@@ -29,6 +29,11 @@ namespace Android.OS
             values[key] = value;
         }
 
+        public void PutString(string key, string value)
+        {
+            values[key] = value;
+        }
+
         internal object Get(string key)
         {
             object value;

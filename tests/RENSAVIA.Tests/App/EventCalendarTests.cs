@@ -45,7 +45,7 @@ namespace RENSAVIA.Tests.App
             }
             foreach (var item in events)
             {
-                Assert.Contains("dateBackground: [cal_box_event_day] | txtDate: \"" + item.DurationFrom.Value.ToString("dd") + "\"", screen);
+                Assert.Contains("dateBackground: [cal_box_event_day] | txtDate: \"" + item.DurationFrom.Value.Day + "\"", screen);
             }
         }
 

@@ -45,6 +45,25 @@ namespace RENSAVIA.Tests.App
         }
 
         [Fact]
+        public void AMessageWithoutItsTimeIsListedAfterTheOthers()
+        {
+            var messages = app.Server.Services.GetRequiredService<ServerData>().Table<ClientApiNotification.PushMessage>("pushMessages");
+            lock (messages)
+            {
+                messages.Add(new ClientApiNotification.PushMessage { Id = 6101, UserNameReceived = "leader1", AgencyName = "Training",
+                    MessageText = "Office closed on Friday.", RequestTime = DateTime.MinValue, DisplayNameReceived = "TAN WEI MING" });
+                messages.Add(new ClientApiNotification.PushMessage { Id = 6102, UserNameReceived = "leader1", AgencyName = "Training",
+                    MessageText = "Quarterly review on Monday.", RequestTime = DateTime.Today, DisplayNameReceived = "TAN WEI MING" });
+            }
+
+            var screen = app.Run(app.NewPhone(), app.LogIn("leader1", "press Cancel", "tap btnNotification", "wait", "screen"));
+
+            var list = screen.Substring(screen.IndexOf("== NotificationClass =="));
+            Assert.Contains("Office closed on Friday.", list);
+            Assert.True(list.IndexOf("Quarterly review on Monday.") < list.IndexOf("Office closed on Friday."), list);
+        }
+
+        [Fact]
         public void ANewTokenIsRegisteredAtTheChatServerAndSavedForTheNextLogin()
         {
             var phone = app.NewPhone();

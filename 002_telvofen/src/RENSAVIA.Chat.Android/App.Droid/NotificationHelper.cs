@@ -185,7 +185,7 @@ namespace App.Droid
                         {
                             var entity = new NotificationEntity
                             {
-                                CreateDate = item.RequestTime == null ? DateTime.Now.ToString("dd-MM-yyyy HH:mm:ss") : item.RequestTime.Value.ToString("dd-MM-yyyy HH:mm:ss"),
+                                CreateDate = item.RequestTime == null ? DateTime.Now.ToString("dd-MM-yyyy HH:mm:ss", Commons.CultureInfo) : item.RequestTime.Value.ToString("dd-MM-yyyy HH:mm:ss", Commons.CultureInfo),
                                 Id = (int)item.Id,
                                 IsRead = item.IsSend,
                                 Text = item.MessageText,

@@ -29,7 +29,7 @@ namespace RENSAVIA.Shared.SQLite
         {
             try
             {
-                return db.Database.Table<NotificationEntity>().Where(x => x.UserName == userName);
+                return db.Database.Table<NotificationEntity>().Where(x => x.UserName == userName).ToList();
             }
             catch (SQLiteException ex)
             {

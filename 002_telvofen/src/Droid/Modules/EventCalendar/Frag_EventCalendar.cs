@@ -136,7 +136,7 @@ namespace App.Droid.Modules.EventCalendar
 
         private void ListViewResult_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            var eventData = eventModels[e.Position];
+            var eventData = adapterEvent[e.Position];
             ShowEventDetail(eventData);
         }
 
@@ -333,13 +333,13 @@ namespace App.Droid.Modules.EventCalendar
     #region Frag_EventCalendar_DialogDetail
     public class Frag_EventCalendar_DialogDetail : Android.Support.V4.App.DialogFragment
     {
-        private static EventCalendarModel item;
+        private EventCalendarModel item;
 
         public static Frag_EventCalendar_DialogDetail NewInstance(EventCalendarModel pItem)
         {
             var frag = new Frag_EventCalendar_DialogDetail();
             frag.Arguments = new Bundle();
-            item = pItem;
+            frag.Arguments.PutString("item", Newtonsoft.Json.JsonConvert.SerializeObject(pItem));
             return frag;
         }
 
@@ -367,6 +367,7 @@ namespace App.Droid.Modules.EventCalendar
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            item = Newtonsoft.Json.JsonConvert.DeserializeObject<EventCalendarModel>(Arguments.GetString("item"));
             View view = inflater.Inflate(Resource.Layout.popup_EventCalendarDetail, container, false);
             Dialog.Window.RequestFeature(WindowFeatures.NoTitle); //This hides the dialog title.
             HelperControll.FindTextView(view, Resource.Id.txtDescription).Text = item.Description;
@@ -460,7 +461,7 @@ namespace App.Droid.Modules.EventCalendar
 
 			vi.SetMinimumHeight(heightLayout / maxWeeknumber);
 
-			var gridvalue = dayString[position].Split('-')[2].Replace("^0*", "");
+			var gridvalue = dayString[position].Split('-')[2].TrimStart('0');
 			var selectedGridDate = dayString[position];
 
 			if (selectedGridDate.Length == 1)

@@ -10,13 +10,13 @@ namespace App.Droid.Modules.Notification
 {
     public class Notification_Detail : Android.Support.V4.App.DialogFragment
     {
-        private static NotificationModel model;
+        private NotificationModel model;
 
         public static Notification_Detail NewInstance(NotificationModel pModel)
         {
             Notification_Detail frag = new Notification_Detail();
             frag.Arguments = new Android.OS.Bundle();
-            model = pModel;
+            frag.Arguments.PutString("model", Newtonsoft.Json.JsonConvert.SerializeObject(pModel));
             return frag;
         }
 
@@ -42,6 +42,7 @@ namespace App.Droid.Modules.Notification
 
         public override Android.Views.View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
         {
+            model = Newtonsoft.Json.JsonConvert.DeserializeObject<NotificationModel>(Arguments.GetString("model"));
             View view = inflater.Inflate(Resource.Layout.notification_detail, container, false);
             this.Dialog.Window.RequestFeature(WindowFeatures.NoTitle);
 

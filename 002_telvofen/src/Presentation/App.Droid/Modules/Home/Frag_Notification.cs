@@ -13,6 +13,7 @@ namespace App.Droid.Modules.Home
         private const int AUTO_HIDE_DELAY = 3000;
 
         private TextView txtMessage;
+        private int shown;
 
         /// <summary>
         ///     When set, the next message hides by itself after a few seconds.
@@ -37,10 +38,11 @@ namespace App.Droid.Modules.Home
 
             txtMessage.Text = message;
             View.Visibility = ViewStates.Visible;
+            var current = ++shown;
             if (AutoHide)
             {
                 AutoHide = false;
-                new Handler().PostDelayed(Hide, AUTO_HIDE_DELAY);
+                new Handler().PostDelayed(() => { if (current == shown) Hide(); }, AUTO_HIDE_DELAY);
             }
         }
 

@@ -36,7 +36,7 @@ namespace Shared.Models.NotificationMessage
         {
             DateTime datetime;
             DateTime.TryParseExact(dateString, "dd-MM-yyyy HH:mm:ss", Commons.CultureInfo, System.Globalization.DateTimeStyles.None, out datetime);
-            return datetime.AddHours(-8).ToLocalTime();
+            return datetime == DateTime.MinValue ? datetime : datetime.AddHours(-8).ToLocalTime();
         }
 
     }
