@@ -296,7 +296,7 @@ namespace App.Droid.Modules.SnapAndPost
 
 					mAdapter.resultList = results.Values.ToArray<string>().ToList<string>();
 
-					mAdapter.NotifyDataSetInvalidated();
+					mAdapter.NotifyDataSetChanged();
 
 
 				}
@@ -304,7 +304,7 @@ namespace App.Droid.Modules.SnapAndPost
 				else
 				{
 					mAdapter.resultList = new List<string>();
-					mAdapter.NotifyDataSetChanged();
+					mAdapter.NotifyDataSetInvalidated();
 
 				}
 			}
