@@ -536,6 +536,7 @@ namespace App.Droid.Modules.PropertySearch
                 if (items.Count > 0)
                 {
                     gallery.Visibility = ViewStates.Visible;
+                    txtCountImage.Visibility = ViewStates.Visible;
                     LoadGalleryAsync();
                 }
             });
