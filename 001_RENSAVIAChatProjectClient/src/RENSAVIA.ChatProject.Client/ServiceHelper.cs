@@ -23,7 +23,7 @@ namespace RENSAVIA.ChatProject.Client
                     content = new StringContent("");
                 }
 
-                HttpResponseMessage result = new HttpResponseMessage();
+                HttpResponseMessage result;
                 try
                 {
                     result = await client.PostAsync(url, content);
@@ -34,9 +34,7 @@ namespace RENSAVIA.ChatProject.Client
                 }
                 if (result.IsSuccessStatusCode)
                 {
-                    var str = await result.Content.ReadAsStringAsync();
-                    var returnString = str;
-                    return returnString;
+                    return await result.Content.ReadAsStringAsync();
                 }
                 else
                 {
@@ -53,8 +51,7 @@ namespace RENSAVIA.ChatProject.Client
             try
             {
                 var response = await PostString(client, url, parameter, isJson);
-                var result = response.ToModel<T>();
-                return result;
+                return response.ToModel<T>();
             }
             catch (Exception)
             {
@@ -68,14 +65,11 @@ namespace RENSAVIA.ChatProject.Client
             {
                 try
                 {
-                    HttpResponseMessage result;
-                    result = await client.GetAsync(url);
+                    HttpResponseMessage result = await client.GetAsync(url);
 
                     if (result.IsSuccessStatusCode)
                     {
-                        var str = await result.Content.ReadAsStringAsync();
-                        var returnString = str;
-                        return returnString;
+                        return await result.Content.ReadAsStringAsync();
                     }
                     else
                     {
@@ -97,8 +91,7 @@ namespace RENSAVIA.ChatProject.Client
             try
             {
                 var response = await GetString(client, url);
-                var result = response.ToModel<T>();
-                return result;
+                return response.ToModel<T>();
             }
             catch (Exception)
             {
@@ -108,8 +101,7 @@ namespace RENSAVIA.ChatProject.Client
 
         private static T ToModel<T>(this string json)
         {
-            var result = JsonConvert.DeserializeObject<T>(json);
-            return result;
+            return JsonConvert.DeserializeObject<T>(json);
         }
     }
 }

@@ -35,21 +35,18 @@ namespace RENSAVIA.ChatProject.Client.SignalRClients
 
         public async Task<bool> RegisterDeviceAsync(RegisterDeviceModel model)
         {
-            var isSuccess = await _apiHelper.PostAsync<bool>(URL_REGISTER_DEVICE, model);
-            return isSuccess;
+            return await _apiHelper.PostAsync<bool>(URL_REGISTER_DEVICE, model);
 
         }
         public async Task<bool> UpdatedRegisterAsync(RegisterDeviceModel model)
         {
-            var isSuccess = await _apiHelper.PostAsync<bool>(URL_UPDATE_REGISTER, model);
-            return isSuccess;
+            return await _apiHelper.PostAsync<bool>(URL_UPDATE_REGISTER, model);
 
         }
 
         public async Task<bool> CreateOrUpdateDevice(RegisterDeviceModel model)
         {
-            var isSuccess = await _apiHelper.PostAsync<bool>(URL_CREATEORUPDATE_DEVICE, model);
-            return isSuccess;
+            return await _apiHelper.PostAsync<bool>(URL_CREATEORUPDATE_DEVICE, model);
 
         }
 
@@ -85,8 +82,8 @@ namespace RENSAVIA.ChatProject.Client.SignalRClients
           string userReceived, bool? isSend)
         {
             var strFrom = dateFrom == null ? "" : dateFrom.Value.ToString("dd-MM-yyyy HH:mm:ss fff");
-            var dateTo1 = dateTo == null ? "" : dateTo.Value.ToString("dd-MM-yyyy HH:mm:ss fff");
-            var url = string.Format(URL_GETALL_MESSAGE, strFrom, dateTo1, userSend, userReceived, isSend);
+            var strTo = dateTo == null ? "" : dateTo.Value.ToString("dd-MM-yyyy HH:mm:ss fff");
+            var url = string.Format(URL_GETALL_MESSAGE, strFrom, strTo, userSend, userReceived, isSend);
             var messagesText = await _apiHelper.PostAsync<IEnumerable<MessageTextModel>>(url);
             if (messagesText != null)
             {
@@ -112,20 +109,17 @@ namespace RENSAVIA.ChatProject.Client.SignalRClients
 
         public async Task<bool> AddMessageRecentAsync(MessageRecentModel model)
         {
-            var result = await _apiHelper.PostAsync<bool>(URL_ADD_MESSAGE_RECENT, model);
-            return result;
+            return await _apiHelper.PostAsync<bool>(URL_ADD_MESSAGE_RECENT, model);
         }
 
         public async Task<bool> AddUserToGroup(GroupModel model)
         {
-            var result = await _apiHelper.PostAsync<bool>(URL_ADD_USER_TO_GROUP, model);
-            return result;
+            return await _apiHelper.PostAsync<bool>(URL_ADD_USER_TO_GROUP, model);
         }
 
         public async Task<bool> DeleteUserFromGroup(GroupModel model)
         {
-            var result = await _apiHelper.PostAsync<bool>(URL_REMOVE_USER_FROM_GROUP, model);
-            return result;
+            return await _apiHelper.PostAsync<bool>(URL_REMOVE_USER_FROM_GROUP, model);
         }
 
         public async Task<IEnumerable<MessageRecentModel>> GetAllMessageRecentMissingByIdAsync(string userName, int messageId)

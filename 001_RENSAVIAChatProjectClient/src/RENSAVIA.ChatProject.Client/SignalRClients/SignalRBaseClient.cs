@@ -56,12 +56,12 @@ namespace RENSAVIA.ChatProject.Client.SignalRClients
 
 			_hubproxy.On<string>(RECEIVE_SEND_MESSAGE_TO_USER, (jsonModel) =>
 			{
-				ReceivedMessageUser((jsonModel));
+				ReceivedMessageUser(jsonModel);
 			});
 
 			_hubproxy.On<string>(RECEIVE_SEND_MESSAGE_TO_GROUP, (messageText) =>
 			{
-				ReceivedMessageGroup((messageText));
+				ReceivedMessageGroup(messageText);
 			});
 
 			_hubproxy.On<string, string>(RECEIVE_SEND_MESSAGE_TO_ALL, (userName, messageText) =>
