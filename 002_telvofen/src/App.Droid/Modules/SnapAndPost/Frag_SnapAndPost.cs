@@ -52,8 +52,8 @@ namespace App.Droid.Modules.SnapAndPost
         public override void OnActivityCreated(Bundle savedInstanceState)
         {
             base.OnActivityCreated(savedInstanceState);
-            SelectLeftMenu(9);
-            HomePage.LastSelectedSection = 9;
+            SelectLeftMenu((int)Shared.Menu.MenuEnum.SnapAndPost);
+            HomePage.LastSelectedSection = (int)Shared.Menu.MenuEnum.SnapAndPost;
             Activity.RequestedOrientation = ScreenOrientation.SensorPortrait;
         }
 
@@ -66,8 +66,7 @@ namespace App.Droid.Modules.SnapAndPost
 
         public static Frag_SnapAndPost NewInstance()
         {
-            var frag = new Frag_SnapAndPost { Arguments = new Bundle() };
-            return frag;
+            return new Frag_SnapAndPost { Arguments = new Bundle() };
         }
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
@@ -471,7 +470,7 @@ namespace App.Droid.Modules.SnapAndPost
                     detail.CEAReg = User.CurrentUser.LoginResponse.CeaNo;
                 }
                 var element = await TaskHelper.GetResult<CreateUpdateReponseListing>(
-                    (ServiceHelper.Service.AddListing(detail)));
+                    ServiceHelper.Service.AddListing(detail));
 
                 var result = element.GetResult<CreateUpdateReponseListing>();
                 if (!element.IsException)
@@ -483,8 +482,8 @@ namespace App.Droid.Modules.SnapAndPost
                             var item = new AddListingImage();
                             item.Listing_Id = result.Listing_Id;
                             item.photo = photo;
-                            var exception = (await TaskHelper.GetResult<bool>((ServiceHelper.Service.ListingImageAdd(item))));
-                            if (exception.IsException)
+                            var imageResult = await TaskHelper.GetResult<bool>(ServiceHelper.Service.ListingImageAdd(item));
+                            if (imageResult.IsException)
                             {
                                 XamarinLog.Logger.LogException(new System.Exception("Upload Image has problem"), Xamarin.Insights.Severity.Warning);
                                 AppLog.Log("Upload Image has problem");
@@ -545,7 +544,7 @@ namespace App.Droid.Modules.SnapAndPost
             var item = new AddListingImage();
             item.Listing_Id = listing_id;
             item.photo = photo;
-            await TaskHelper.GetResult<bool>((ServiceHelper.Service.ListingImageAdd(item)));
+            await TaskHelper.GetResult<bool>(ServiceHelper.Service.ListingImageAdd(item));
         }
 
         private async void DeleteFileAsync(List<Picture> pictures)

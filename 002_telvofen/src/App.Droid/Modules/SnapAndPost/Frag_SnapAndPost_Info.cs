@@ -1108,13 +1108,13 @@ namespace App.Droid.Modules.SnapAndPost
                 {
                     if (ServiceHelper.Service.NetworkAvailable(showMessageError: true))
                     {
-                        List<PropertyType_ListingSG> resultMech = null;
-                        resultMech = await TaskHelper.Get(ServiceHelper.Service.ListPropertyType(int.Parse(propCatId)));
+                        List<PropertyType_ListingSG> propertyTypes = null;
+                        propertyTypes = await TaskHelper.Get(ServiceHelper.Service.ListPropertyType(int.Parse(propCatId)));
                         listPropertyType = new List<SelectListItem2>();
                         listPropertyType.Add(new SelectListItem2("", GetString(Resource.String.select)));
-                        if (resultMech != null)
+                        if (propertyTypes != null)
                         {
-                            listPropertyType.AddRange(resultMech.Select(x => new SelectListItem2
+                            listPropertyType.AddRange(propertyTypes.Select(x => new SelectListItem2
                             {
                                 Key = x.PropTypeID.ToString(),
                                 Text = x.Name
@@ -1151,13 +1151,13 @@ namespace App.Droid.Modules.SnapAndPost
                 {
                     if (ServiceHelper.Service.NetworkAvailable(showMessageError: true))
                     {
-                        List<PropertyType_ListingSG> resultMech = null;
-                        resultMech = await TaskHelper.Get(ServiceHelper.Service.ListPropertyType(int.Parse(hdbCatId)));
+                        List<PropertyType_ListingSG> hdbTypes = null;
+                        hdbTypes = await TaskHelper.Get(ServiceHelper.Service.ListPropertyType(int.Parse(hdbCatId)));
                         listHDBType = new List<SelectListItem2>();
                         listHDBType.Add(new SelectListItem2("", GetString(Resource.String.select)));
-                        if (resultMech != null)
+                        if (hdbTypes != null)
                         {
-                            listHDBType.AddRange(resultMech.Select(x => new SelectListItem2
+                            listHDBType.AddRange(hdbTypes.Select(x => new SelectListItem2
                             {
                                 Key = x.PropTypeID.ToString(),
                                 Text = x.Name
@@ -1272,8 +1272,8 @@ namespace App.Droid.Modules.SnapAndPost
 
         private async System.Threading.Tasks.Task GetHDBEstate()
         {
-            List<EstateName> resultMech = null;
-            resultMech = await TaskHelper.Get(ServiceHelper.Service.EstatenamePS());
+            List<EstateName> estates = null;
+            estates = await TaskHelper.Get(ServiceHelper.Service.EstatenamePS());
             listHDBEstate = new List<SelectListItem2>();
             if (IsAdded)
             {
@@ -1283,9 +1283,9 @@ namespace App.Droid.Modules.SnapAndPost
                     Text = GetString(Resource.String.select)
                 });
             }
-            if (resultMech != null)
+            if (estates != null)
             {
-                listHDBEstate.AddRange(resultMech.Select(x => new SelectListItem2
+                listHDBEstate.AddRange(estates.Select(x => new SelectListItem2
                 {
                     Key = x.Code,
                     Text = x.Name

@@ -142,10 +142,10 @@ Marker marker;
 
             if (LocationHelper.CheckLocation(Activity))
             {
-                var late = FindMyLocation();
-                if (late != null)
+                var myLatLng = FindMyLocation();
+                if (myLatLng != null)
                 {
-                    latLng = late;
+                    latLng = myLatLng;
                     UpdateMarker();
                 }
             }
@@ -253,8 +253,7 @@ Marker marker;
                 return null;
             }
 
-            LatLng latLng = new LatLng(myLocation.Latitude, myLocation.Longitude);
-            return latLng;
+            return new LatLng(myLocation.Latitude, myLocation.Longitude);
         }
 
         public void OnMapReady(GoogleMap googleMap)
@@ -346,7 +345,7 @@ Marker marker;
 
             AddressRequest address = new AddressRequest();
             address.Address = strAdress;
-            locationResult = await TaskHelper.Get(((IPropertySearchService)ServiceHelper.Service).GetCoordinateByAddress(address));
+            locationResult = await TaskHelper.Get(ServiceHelper.Service.GetCoordinateByAddress(address));
 
             if (locationResult != null) return new List<double> { locationResult.Map_lat, locationResult.Map_long };
             return null;

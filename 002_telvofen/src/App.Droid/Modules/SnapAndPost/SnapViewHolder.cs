@@ -39,7 +39,7 @@ namespace App.Droid.Modules.SnapAndPost
 		Frag_SnapAndPost_Gallery parentGallery;
 		Frag_SnapAndPost_Summary parentSummary;
 		Animation anim;
-		List<int> nonono;
+		List<int> loadedPositions;
 		int mWidth;
 		public GalleryItemAdapter (Android.App.Activity context, List<Picture> items, Frag_SnapAndPost_Gallery parent, int width)
 		{
@@ -47,7 +47,7 @@ namespace App.Droid.Modules.SnapAndPost
 			this.items = items;
 			this.parentGallery = parent;
 			this.anim = AnimationUtils.LoadAnimation(context,Resource.Animation.alpha_img);
-			nonono = new List<int> ();
+			loadedPositions = new List<int> ();
 			mWidth = width;
 		}
 		public GalleryItemAdapter (Android.App.Activity context, List<Picture> items, Frag_SnapAndPost_Summary parent)
@@ -56,7 +56,7 @@ namespace App.Droid.Modules.SnapAndPost
 			this.items = items;
 			this.parentSummary = parent;
 			this.anim = AnimationUtils.LoadAnimation(context,Resource.Animation.alpha_img);
-			nonono = new List<int> ();
+			loadedPositions = new List<int> ();
 		}
 		public override int Count {
 			get {
@@ -100,8 +100,8 @@ namespace App.Droid.Modules.SnapAndPost
 				viewHolder = view.Tag as ViewHolderGallery;
 			}
 
-			if (!nonono.Any (x => x == position)) {
-				nonono.Add (position);
+			if (!loadedPositions.Any (x => x == position)) {
+				loadedPositions.Add (position);
 				SetBitmapAsync (viewHolder.ImageView, item);
 			} else if (viewHolder.Position != position) {
 				SetBitmapAsync (viewHolder.ImageView, item);
@@ -320,7 +320,7 @@ namespace App.Droid.Modules.SnapAndPost
 				try
 				{
 
-					var result = TaskHelper.Get(((IPropertySearchService)ServiceHelper.Service).GetAllAddressFromGoogle(keyName)).Result;
+					var result = TaskHelper.Get(ServiceHelper.Service.GetAllAddressFromGoogle(keyName)).Result;
 					if (result != null && result.Count > 0)
 					{
 						mAdapter.itemsResult = result;
@@ -348,7 +348,7 @@ namespace App.Droid.Modules.SnapAndPost
 		PostTypePublicEnum? mPostType;
         public override void OnResume()
         {
-            Dialog.Window.SetLayout(-1, -2);
+            Dialog.Window.SetLayout(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
             Dialog.Window.SetBackgroundDrawable(new ColorDrawable(Android.Graphics.Color.Transparent));
 			SetStyle((int)DialogFragmentStyle.NoFrame, Android.Resource.Style.Theme);
             base.OnResume();
