@@ -72,8 +72,7 @@ namespace App.Droid.Modules.CaveatSG
 
         public static Frag_CaveatSG NewInstance()
         {
-            var frag = new Frag_CaveatSG { Arguments = new Bundle() };
-            return frag;
+            return new Frag_CaveatSG { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -165,10 +164,10 @@ namespace App.Droid.Modules.CaveatSG
 
 		protected override void MenuSearch_Click<T>(object sender, T e)
 		{
-			var fragMainMenu = new Android.Widget.PopupMenu(new ContextThemeWrapper(Context, Resource.Style.PopupMenu_Style), btnMenuSearch);
-			fragMainMenu.MenuInflater.Inflate(Resource.Menu.search_name, fragMainMenu.Menu);
+			var popupMenu = new Android.Widget.PopupMenu(new ContextThemeWrapper(Context, Resource.Style.PopupMenu_Style), btnMenuSearch);
+			popupMenu.MenuInflater.Inflate(Resource.Menu.search_name, popupMenu.Menu);
 
-			fragMainMenu.MenuItemClick += (s, arg) =>
+			popupMenu.MenuItemClick += (s, arg) =>
 			{
 				switch (arg.Item.ItemId)
 				{
@@ -183,13 +182,13 @@ namespace App.Droid.Modules.CaveatSG
 			//Check option current
 			if (selectedSearchP)
 			{
-				fragMainMenu.Menu.FindItem(Resource.Id.menu_search_str_name).SetChecked(true);
+				popupMenu.Menu.FindItem(Resource.Id.menu_search_str_name).SetChecked(true);
 			}
 			else
 			{
-				fragMainMenu.Menu.FindItem(Resource.Id.menu_search_project_name).SetChecked(true);
+				popupMenu.Menu.FindItem(Resource.Id.menu_search_project_name).SetChecked(true);
 			}
-			fragMainMenu.Show();
+			popupMenu.Show();
 		}
 
 		protected override void PropertyCat_ItemSelected<T>(object sender, T e)
@@ -278,23 +277,23 @@ namespace App.Droid.Modules.CaveatSG
 
         protected override void ContactDateFrom_Click<T>(object sender, T e)
         {
-            dateTimePicker = new DatePickerDialog(Context, OnDateSet1, contactFromDate.Value.Year, contactFromDate.Value.Month - 1, contactFromDate.Value.Day);
+            dateTimePicker = new DatePickerDialog(Context, OnDateFromSet, contactFromDate.Value.Year, contactFromDate.Value.Month - 1, contactFromDate.Value.Day);
             dateTimePicker.Show();
         }
 
         protected override void ContactDateTo_Click<T>(object sender, T e)
         {
-            dateTimePicker = new DatePickerDialog(Context, OnDateSet2, contactToDate.Value.Year, contactToDate.Value.Month - 1, contactToDate.Value.Day);
+            dateTimePicker = new DatePickerDialog(Context, OnDateToSet, contactToDate.Value.Year, contactToDate.Value.Month - 1, contactToDate.Value.Day);
             dateTimePicker.Show();
         }
 
-        void OnDateSet1(object sender, DatePickerDialog.DateSetEventArgs e)
+        void OnDateFromSet(object sender, DatePickerDialog.DateSetEventArgs e)
         {
             contactFromDate = e.Date;
             UpdateDisplayDatetime(txtContactDateFrom, contactFromDate.Value);
         }
 
-        void OnDateSet2(object sender, DatePickerDialog.DateSetEventArgs e)
+        void OnDateToSet(object sender, DatePickerDialog.DateSetEventArgs e)
         {
             contactToDate = e.Date;
             UpdateDisplayDatetime(txtContactDateTo, contactToDate.Value);
@@ -592,7 +591,7 @@ namespace App.Droid.Modules.CaveatSG
         protected override void CreateTitle<T>(T view)
         {
             var titleView = new Title(this,
-              (View)(object)view,
+              view,
               Resource.Id.titlebarCaveat,
               showTitleBar: true,
               showMenu: true,

@@ -202,10 +202,10 @@ namespace App.Droid.Modules.PropertySearch
                 if (mMapFrag == null)
                 {
                     mMapFrag = new SupportMapFragment();
-                    var frag = ChildFragmentManager.BeginTransaction();
-                    if (IsAdded && frag != null)
+                    var fragTx = ChildFragmentManager.BeginTransaction();
+                    if (IsAdded && fragTx != null)
                     {
-                        frag.Add(Resource.Id.map, mMapFrag).Commit();
+                        fragTx.Add(Resource.Id.map, mMapFrag).Commit();
                         mMapFrag.GetMapAsync(this);
                     }
                 }
@@ -218,8 +218,8 @@ namespace App.Droid.Modules.PropertySearch
 
         protected override void SendSMSAgent_Click<T>(object sender, T e)
         {
-            var versionContact = "Dear {0}, My client is interested in {1} at {2} with size {3} SQFT for {4}. Please message me if the unit is still available. Thank you!{5}{6}";
-            var body = string.Format(versionContact, detail.AgentName, detail.Proj_Name, detail.St_Name
+            var bodyFormat = "Dear {0}, My client is interested in {1} at {2} with size {3} SQFT for {4}. Please message me if the unit is still available. Thank you!{5}{6}";
+            var body = string.Format(bodyFormat, detail.AgentName, detail.Proj_Name, detail.St_Name
                 , (detail.Flr_Area ?? 0).ToString("#,#"), detail.Ppty_For, User.IsLogin ? " " + User.CurrentUser.LoginResponse.UserName : "", User.IsLogin ? " " + User.CurrentUser.LoginResponse.Mobile : "");
             HelperControll.ConnectIntentSMS(Activity, detail.AgentMobile1, body);
         }
@@ -299,9 +299,9 @@ namespace App.Droid.Modules.PropertySearch
             HelperControll.FindTextView(view, Resource.Id.txtPropertyName).Text = GetProjectName(detail.Proj_Name, detail.St_Name, detail.District);
             // TextView cost, type
             HelperControll.FindTextView(view, Resource.Id.txtPropertyFor).Text = GetPropertyFor(detail.PropertyType, detail.Ppty_For);
-            HelperControll.FindTextView(view, Resource.Id.txtCost).Text = GetAskingPrice((double)(detail.AskingPrice ?? 0));
+            HelperControll.FindTextView(view, Resource.Id.txtCost).Text = GetAskingPrice(detail.AskingPrice ?? 0);
 
-            HelperControll.FindTextView(view, Resource.Id.txtSizePS).Text = GetAskingPricePSF((double)(detail.Flr_Area != null ? (detail.Flr_psf ?? 0) : (detail.Land_psf ?? 0)), detail.Ppty_For == "rent" ? "#,##.##" : "#,#");
+            HelperControll.FindTextView(view, Resource.Id.txtSizePS).Text = GetAskingPricePSF(detail.Flr_Area != null ? (detail.Flr_psf ?? 0) : (detail.Land_psf ?? 0), detail.Ppty_For == "rent" ? "#,##.##" : "#,#");
 
             //property type
             if (detail.PropertyType.ToLower().Contains("hdb"))
@@ -523,7 +523,7 @@ namespace App.Droid.Modules.PropertySearch
                 }
                 else
                 {
-                    items = await TaskHelper.Get(((IPropertySearchService)ServiceHelper.Service).GetPortalImages(detail.Listing_Id)); 
+                    items = await TaskHelper.Get(ServiceHelper.Service.GetPortalImages(detail.Listing_Id)); 
                 }                
             }
         }
@@ -549,10 +549,10 @@ namespace App.Droid.Modules.PropertySearch
 
         private void SetUpTitle(View view)
         {
-            var lp = GravityFlags.Left | GravityFlags.CenterVertical;
+            var titleGravity = GravityFlags.Left | GravityFlags.CenterVertical;
             var titleCenter = detail?.Proj_Name ?? detail?.St_Name;
             title = new Title(this, view, Resource.Id.title, true, true, false,
-                Resource.Drawable.header_back_button, 0, titleCenter, false, lp);
+                Resource.Drawable.header_back_button, 0, titleCenter, false, titleGravity);
             title.ButtonLeftClick += (s, a) =>
             {
                 Dismiss();

@@ -141,8 +141,8 @@ namespace App.Droid.Modules.PropertySearch
         {
             base.OnActivityCreated(savedInstanceState);
 
-            SelectLeftMenu(1);
-            HomePage.LastSelectedSection = 1;
+            SelectLeftMenu((int)Shared.Menu.MenuEnum.PropertySearch);
+            HomePage.LastSelectedSection = (int)Shared.Menu.MenuEnum.PropertySearch;
             this.Activity.RequestedOrientation = ScreenOrientation.SensorPortrait;
 
             InitUI();
