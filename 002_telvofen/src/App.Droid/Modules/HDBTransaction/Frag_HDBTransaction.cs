@@ -78,8 +78,7 @@ namespace App.Droid.Modules.HDBTransaction
 
         public static Frag_HDBTransaction NewInstance()
         {
-            var frag = new Frag_HDBTransaction { Arguments = new Bundle() };
-            return frag;
+            return new Frag_HDBTransaction { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -511,7 +510,7 @@ namespace App.Droid.Modules.HDBTransaction
 
         protected override void CreateTitle<T>(T view)
         {
-            new Common.Title(this, (View)(object)view, Resource.Id.layoutTitle, true, true, true, 0, 0, 
+            new Common.Title(this, view, Resource.Id.layoutTitle, true, true, true, 0, 0, 
                 GetString(Resource.String.filter_by), false, GravityFlags.Center);
         }
 

@@ -73,7 +73,7 @@ namespace App.Droid.Modules.Home
 
 		private void GetNotificationEachApp (ViewHolderListView viewHolder, int idMenu)
 		{
-			if (idMenu == 35) {
+			if (idMenu == (int)MenuEnum.NotificationUnRead) {
 				if (MenuHelper.MenuActivedIsBusy) {
 					MenuHelper.MenuActivedCompleted += (s, e) => {
 						GetNotificationEachApp (viewHolder, idMenu);

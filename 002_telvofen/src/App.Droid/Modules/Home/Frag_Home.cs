@@ -39,8 +39,8 @@ namespace App.Droid.Modules.Home
         public override void OnActivityCreated(Bundle savedInstanceState)
         {
             base.OnActivityCreated(savedInstanceState);
-            SelectLeftMenu(0);
-            HomePage.LastSelectedSection = 0;
+            SelectLeftMenu((int)MenuEnum.Home);
+            HomePage.LastSelectedSection = (int)MenuEnum.Home;
 
             Activity.RequestedOrientation = ScreenOrientation.SensorPortrait;
         }
@@ -57,8 +57,7 @@ namespace App.Droid.Modules.Home
         {
 
             base.OnCreateView(inflater, container, savedInstanceState);
-            int viewId = Resource.Layout.home_portrait;
-            View view = inflater.Inflate(viewId, null);
+            View view = inflater.Inflate(Resource.Layout.home_portrait, null);
 
             gridview = view.FindViewById<GridViewExtends>(Resource.Id.gridView);
             rLayout = view.FindViewById<View>(Resource.Id.innerLayout);

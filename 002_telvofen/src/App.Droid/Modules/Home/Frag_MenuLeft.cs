@@ -96,7 +96,7 @@ namespace App.Droid.Modules.Home
 
 			btnLogout.Click += (s, e) => LoginOrLogOut ();
 			if (savedInstanceState == null) {
-				int DefaultItemMenuLeft = HomePage.Sections.FindIndex (x => x.Id == 0);
+				int DefaultItemMenuLeft = HomePage.Sections.FindIndex (x => x.Id == (int)Shared.Menu.MenuEnum.Home);
 				if (DefaultItemMenuLeft == -1) {
 					DefaultItemMenuLeft = 0;
 				}
@@ -129,7 +129,7 @@ namespace App.Droid.Modules.Home
 			if (HomePage.LastSelectedSection == 1000) {
 				return;
 			}
-			HomePage.NagativeContent (new Shared.Menu.MenuItem () { Id = 20, IsRequiredLogin = true });
+			HomePage.NagativeContent (new Shared.Menu.MenuItem () { Id = (int)Shared.Menu.MenuEnum.Question, IsRequiredLogin = true });
 		}
 
 		public void ListItemClicked (int position)
@@ -192,12 +192,12 @@ namespace App.Droid.Modules.Home
 				Commons.DialogEventHandler LoginSuccess = null;
 
 				if (HomePage.LastSelectedSection == -1) {
-					HomePage.LastSelectedSection = 0;
+					HomePage.LastSelectedSection = (int)Shared.Menu.MenuEnum.Home;
 				}
 				int menuId = HomePage.LastSelectedSection;
-				if (menuId == 1) {
-					itemLogin = new Shared.Menu.MenuItem () { Id = 0, Name = "", IsRequiredLogin = true };
-				} else if (menuId == 0) {
+				if (menuId == (int)Shared.Menu.MenuEnum.PropertySearch) {
+					itemLogin = new Shared.Menu.MenuItem () { Id = (int)Shared.Menu.MenuEnum.Home, Name = "", IsRequiredLogin = true };
+				} else if (menuId == (int)Shared.Menu.MenuEnum.Home) {
 					itemLogin = new Shared.Menu.MenuItem () { Id = 999, Name = "", IsRequiredLogin = true };
 					LoginSuccess += (s, e) => {
 						Frag_Home.RefreshPage();
@@ -243,7 +243,7 @@ namespace App.Droid.Modules.Home
 
 		private void RefreshCurrentPage()
 		{
-			if (HomePage.LastSelectedSection == 0) {
+			if (HomePage.LastSelectedSection == (int)Shared.Menu.MenuEnum.Home) {
 				this.Activity.RunOnUiThread (() => {
 					Frag_Home.RefreshPage ();
 				});
@@ -435,7 +435,7 @@ namespace App.Droid.Modules.Home
 				if (userModel.Login.DeviceName.Length > 50) {
 					userModel.Login.DeviceName = userModel.Login.DeviceName.Substring (0, 50);
 				}
-				return Shared.Helper.TaskHelper.GetResult<UserResponse> (((Core.App.Service.IPropertySearchService)Shared.Helper.ServiceHelper.Service).UserLogin (userModel.Login)).Result;
+				return Shared.Helper.TaskHelper.GetResult<UserResponse> (Shared.Helper.ServiceHelper.Service.UserLogin (userModel.Login)).Result;
 			}
 
 			protected override void OnPostExecute (Shared.Commons.TaskResult result)

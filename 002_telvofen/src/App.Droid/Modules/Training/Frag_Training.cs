@@ -39,8 +39,8 @@ namespace App.Droid.Modules.Training
         {
             base.OnActivityCreated(savedInstanceState);
 
-            SelectLeftMenu(12);
-            HomePage.LastSelectedSection = 12;
+            SelectLeftMenu((int)Shared.Menu.MenuEnum.Training);
+            HomePage.LastSelectedSection = (int)Shared.Menu.MenuEnum.Training;
             Activity.RequestedOrientation = ScreenOrientation.SensorPortrait;
             InitUI();
         }
@@ -53,8 +53,7 @@ namespace App.Droid.Modules.Training
 
         public static Frag_Training NewInstance()
         {
-            var frag1 = new Frag_Training { Arguments = new Bundle() };
-            return frag1;
+            return new Frag_Training { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -219,10 +218,10 @@ namespace App.Droid.Modules.Training
 
         private void RegisterCourse(object sender, EventArgs e)
         {
-            decimal valu = 0;
-            decimal.TryParse((sender as Button).Tag.ToString(), out valu);
+            decimal courseId = 0;
+            decimal.TryParse((sender as Button).Tag.ToString(), out courseId);
 
-            Frag_Training_Register dialog = Frag_Training_Register.NewInstance(valu);
+            Frag_Training_Register dialog = Frag_Training_Register.NewInstance(courseId);
             dialog.RegisterSuccess += (s, text) => {
                 dialog.Dismiss();
                 itemLoader.Reset();
