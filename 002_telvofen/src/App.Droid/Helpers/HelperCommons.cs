@@ -462,7 +462,7 @@ namespace App.Droid.Helpers
             {
                 try
                 {
-                    result = await BitmapFactory.DecodeResourceAsync(Resources.System, 2130837663, options);
+                    result = await BitmapFactory.DecodeResourceAsync(Resources.System, Resource.Drawable.logo, options);
                 }
                 catch (System.Exception)
                 {
@@ -894,7 +894,7 @@ namespace App.Droid.Helpers
         {
             try
             {
-                return (ScreenType)System.Enum.Parse(typeof(ScreenType), $"{context.GetString(2131099667)}");
+                return (ScreenType)System.Enum.Parse(typeof(ScreenType), $"{context.GetString(Resource.String.screen_type)}");
             }
             catch
             {
@@ -915,7 +915,7 @@ namespace App.Droid.Helpers
         public static void ShowNotification(string title, string message, Context context, Intent intent, Type parentStack)
         {
             ShowNotification(title, message, 7, RingtoneManager.GetDefaultUri(RingtoneType.Notification)
-                , 2130837647, context, intent, parentStack);
+                , Resource.Drawable.ic_small_notification, context, intent, parentStack);
         }
 
         public static void ShowNotification(string title, string message, int badge, Android.Net.Uri sound, int smallIconResourceId
@@ -943,7 +943,7 @@ namespace App.Droid.Helpers
 
         public static ProgressDialog DialogWaiting(Context context)
         {
-            var dialog = new ProgressDialog(context, 2131296307);
+            var dialog = new ProgressDialog(context, Resource.Style.DialogTransparent);
             dialog.SetCancelable(false);
             dialog.SetProgressStyle(ProgressDialogStyle.Spinner);
             return dialog;

@@ -53,17 +53,16 @@ namespace App.Droid.Modules.EventCalendar
 		public override void OnActivityCreated(Bundle savedInstanceState)
 		{
 			base.OnActivityCreated(savedInstanceState);
-			SelectLeftMenu(11);
+			SelectLeftMenu((int)Shared.Menu.MenuEnum.EventCalendar);
 
-			HomePage.LastSelectedSection = 11; // Event Calendar
+			HomePage.LastSelectedSection = (int)Shared.Menu.MenuEnum.EventCalendar; // Event Calendar
 
 			Activity.RequestedOrientation = ScreenOrientation.SensorPortrait;
 		}
 
 		public static Frag_EventCalendar NewInstance()
 		{
-			var frag = new Frag_EventCalendar { Arguments = new Bundle() };
-			return frag;
+			return new Frag_EventCalendar { Arguments = new Bundle() };
 		}
 
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -456,7 +455,7 @@ namespace App.Droid.Modules.EventCalendar
 			}
 			else
 			{
-				holder = ((ViewHolderCalendar)(vi.Tag));
+				holder = (ViewHolderCalendar)vi.Tag;
 			}
 
 			vi.SetMinimumHeight(heightLayout / maxWeeknumber);
@@ -601,7 +600,7 @@ namespace App.Droid.Modules.EventCalendar
             }
 			else
 			{
-				holder = ((ViewHolderEvent)(view.Tag));
+				holder = (ViewHolderEvent)view.Tag;
 			}
 			
 			var item = items[position];

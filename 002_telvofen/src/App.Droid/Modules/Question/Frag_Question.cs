@@ -61,7 +61,7 @@ namespace App.Droid.Modules.Question
 		{
 			base.OnActivityCreated(savedInstanceState);
 			Activity.RequestedOrientation = Android.Content.PM.ScreenOrientation.SensorPortrait;
-			HomePage.LastSelectedSection = 20;
+			HomePage.LastSelectedSection = (int)Shared.Menu.MenuEnum.Question;
 		}
 
 
@@ -73,8 +73,7 @@ namespace App.Droid.Modules.Question
 		}
 		public static Frag_Question NewInstance()
 		{
-			var frag1 = new Frag_Question { Arguments = new Bundle() };
-			return frag1;
+			return new Frag_Question { Arguments = new Bundle() };
 		}
 		Android.Widget.TextView textErrorLoad;
 		public App.Droid.Modules.Common.Loading loading;
@@ -195,7 +194,7 @@ namespace App.Droid.Modules.Question
 		{
 			if (view != null)
 			{
-				new Title(this, (View)(object)view, Resource.Id.layoutTitle, true, true, true,
+				new Title(this, view, Resource.Id.layoutTitle, true, true, true,
 					0, 0, GetString(Resource.String.title_help), false, GravityFlags.Center);
 			}
 		}
