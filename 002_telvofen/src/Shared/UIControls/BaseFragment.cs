@@ -13,9 +13,9 @@ namespace Shared.UIControls
     {
         protected SemaphoreSlim slimLock = new SemaphoreSlim(1);
 
-        public void SelectLeftMenu(int positionSelected)
+        public void SelectLeftMenu(int menuId)
         {
-            int indexSelect = HomePage.Sections.FindIndex(x => x.Id == positionSelected);
+            int indexSelect = HomePage.Sections.FindIndex(x => x.Id == menuId);
             if (indexSelect > -1)
             {
                 HomePage.LeftMenu.ListView.SetItemChecked(indexSelect, true);
