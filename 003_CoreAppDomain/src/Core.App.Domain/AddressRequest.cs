@@ -32,7 +32,7 @@ namespace Core.App.Domain
         public string Map_Lat { get; set; }
         public string Map_Long { get; set; }
     }
-    [ApiAttribute("Get Position Current Service")]
+    [Api("Get Position Current Service")]
     public class GetPostalFromPosition
     {
         public string Map_Lat { get; set; }

@@ -205,11 +205,11 @@ namespace Core.App.Domain
             Name = name;
         }
 
-        public static List<Core.App.Domain.BankPropertyType> InitialObject
+        public static List<BankPropertyType> InitialObject
         {
             get
             {
-                var lstProperty = new List<Core.App.Domain.BankPropertyType>();
+                var lstProperty = new List<BankPropertyType>();
                 lstProperty.Add(new BankPropertyType("Apartment/Condo", "APT/CDO"));
                 lstProperty.Add(new BankPropertyType("Landed", "Landed"));
                 lstProperty.Add(new BankPropertyType("Project U/C", "Project U/C"));
@@ -262,11 +262,11 @@ namespace Core.App.Domain
             Text = text;
         }
 
-        public static List<Core.App.Domain.StrataCaveat> InitialObject
+        public static List<StrataCaveat> InitialObject
         {
             get
             {
-                var lstStrata = new List<Core.App.Domain.StrataCaveat>();
+                var lstStrata = new List<StrataCaveat>();
                 lstStrata.Add(new StrataCaveat("APT", "Apartment"));
                 lstStrata.Add(new StrataCaveat("CDO", "Condominium"));
                 lstStrata.Add(new StrataCaveat("ECO", "Executive Condo"));
@@ -294,11 +294,11 @@ namespace Core.App.Domain
             Name = name;
         }
 
-        public static List<Core.App.Domain.LandedCaveat> InitialObject
+        public static List<LandedCaveat> InitialObject
         {
             get
             {
-                var lstLanded = new List<Core.App.Domain.LandedCaveat>();
+                var lstLanded = new List<LandedCaveat>();
 
                 lstLanded.Add(new LandedCaveat("SHOP", "Shop"));
                 lstLanded.Add(new LandedCaveat("SHSE", "Shophouse"));
@@ -333,11 +333,11 @@ namespace Core.App.Domain
             Id = id;
         }
 
-        public static List<Core.App.Domain.LandedCaveatUpdate> InitialObject
+        public static List<LandedCaveatUpdate> InitialObject
         {
             get
             {
-                var lstLanded = new List<Core.App.Domain.LandedCaveatUpdate>();
+                var lstLanded = new List<LandedCaveatUpdate>();
                 lstLanded.Add(new LandedCaveatUpdate("APT,CDO,ECO,CL-DET,CL-SD,CL-TER", "All", 1));
                 lstLanded.Add(new LandedCaveatUpdate("APT", "Apartment", 1));
                 lstLanded.Add(new LandedCaveatUpdate("CDO", "Condominium", 1));
@@ -369,7 +369,7 @@ namespace Core.App.Domain
             }
         }
 
-        public static List<Core.App.Domain.LandedCaveatUpdate> getPropertyTypeCaveat(int CodeId)
+        public static List<LandedCaveatUpdate> getPropertyTypeCaveat(int CodeId)
         {
             return InitialObject.Where(x => x.Id == CodeId).ToList();
         }
@@ -390,11 +390,11 @@ namespace Core.App.Domain
             IsChecked = ischecked;
         }
 
-        public static List<Core.App.Domain.District> InitialObject
+        public static List<District> InitialObject
         {
             get
             {
-                var lstDistrict = new List<Core.App.Domain.District>();
+                var lstDistrict = new List<District>();
                 lstDistrict.Add(new District("01", "01 Raffles Place, Marina, Cecil", false));
                 lstDistrict.Add(new District("02", "02 Tangjong Pagar, Chinatown", false));
                 lstDistrict.Add(new District("03", "03 Tiong Bahru, Alexandra, Queenstown", false));
@@ -441,11 +441,11 @@ namespace Core.App.Domain
             Name = name;
         }
 
-        public static List<Core.App.Domain.PropertyTypeCaveat> InitialObject
+        public static List<PropertyTypeCaveat> InitialObject
         {
             get
             {
-                var lstProperty = new List<Core.App.Domain.PropertyTypeCaveat>();
+                var lstProperty = new List<PropertyTypeCaveat>();
                 lstProperty.Add(new PropertyTypeCaveat(1, "Strata Residential"));
                 lstProperty.Add(new PropertyTypeCaveat(2, "Landed Residential"));
                 lstProperty.Add(new PropertyTypeCaveat(3, "Commercial/Industrial"));
@@ -680,11 +680,11 @@ namespace Core.App.Domain
             Name = name;
         }
 
-        public static List<Core.App.Domain.SortingType> InitialObject
+        public static List<SortingType> InitialObject
         {
             get
             {
-                var lstSortingType = new List<Core.App.Domain.SortingType>();
+                var lstSortingType = new List<SortingType>();
                 lstSortingType.Add(new SortingType("", "All"));
                 lstSortingType.Add(new SortingType("DateDESC", "Date(new to old)"));
                 lstSortingType.Add(new SortingType("Date", "Date(old to new)"));

@@ -2,7 +2,7 @@ using ServiceStack;
 
 namespace Core.App.Domain
 {
-    [ApiAttribute("Listing Image Service Description")]
+    [Api("Listing Image Service Description")]
     public class GetImageListingImage
     {
         public int Id { get; set; }

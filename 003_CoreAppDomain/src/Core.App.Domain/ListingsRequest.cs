@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using ServiceStack;
 namespace Core.App.Domain
 {
-    [ApiAttribute("CRUD Listing Service Description")]
+    [Api("CRUD Listing Service Description")]
     public class CreateUpdateReponseListing : IReturn<CreateUpdateReponseListing>
     {
         public decimal Listing_Id { get; set; }
@@ -113,7 +113,7 @@ namespace Core.App.Domain
         public string AgentEmail { get; set; }
     }
 
-    [ApiAttribute]
+    [Api]
     public class DeleteListing
     {
         

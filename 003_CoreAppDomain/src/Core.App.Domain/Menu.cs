@@ -38,9 +38,7 @@ namespace Core.App.Domain
                 lstMenu.Add(new Menu(10, "About Us", "icon_aboutus", "icon_aboutus_left", 11));
                 lstMenu.Add(new Menu(11, "Project FloorPlans", "icon_floorlan", "icon_floorplan_left", 12));
 
-                var lstSort = lstMenu.OrderBy(x => x.OrderNo);
-
-                return lstSort.ToList();
+                return lstMenu.OrderBy(x => x.OrderNo).ToList();
             }
         }
 
@@ -61,9 +59,7 @@ namespace Core.App.Domain
                 lstMenu.Add(new Menu(9, "Facebook", "icon_facebook", "icon_facebook_left", 10));
                 lstMenu.Add(new Menu(10, "About Us", "icon_aboutus", "icon_aboutus_left", 11));
 
-                var lstSort = lstMenu.OrderBy(x => x.OrderNo);
-
-                return lstSort.ToList();
+                return lstMenu.OrderBy(x => x.OrderNo).ToList();
             }
         }
 
@@ -85,9 +81,7 @@ namespace Core.App.Domain
                 lstMenu.Add(new Menu(11, "Project FloorPlans", "icon_floorlan", "icon_floorplan_left", 12));
                 lstMenu.Add(new Menu(12, "Global Project", "icon_floorlan", "icon_floorplan_left", 13));
 
-                var lstSort = lstMenu.OrderBy(x => x.OrderNo);
-
-                return lstSort.ToList();
+                return lstMenu.OrderBy(x => x.OrderNo).ToList();
             }
         }
     }
