@@ -26,8 +26,6 @@ namespace Core.App.Service
            
             try
             {
-                List<GetAllCourseByNRICResponse> items = null;
-
                 var request = new GetCourseByNRICRequest()
                 {
                     nric = _nric
@@ -35,9 +33,7 @@ namespace Core.App.Service
                 };
 
 
-                items = await _service.GetAsync(request);
-
-                return await Task.Run(() => items);
+                return await _service.GetAsync(request);
                 
 
             }
@@ -53,8 +49,6 @@ namespace Core.App.Service
             try
 
             {
-                ResponseResult item = null;
-
                 var request = new CourseRegsiterRequest()
                 {
                      course_id = _course_id, 
@@ -62,9 +56,7 @@ namespace Core.App.Service
                 };
 
 
-                item = await _service.PostAsync<ResponseResult>(request);
-
-                return await Task.Run(() => item);
+                return await _service.PostAsync<ResponseResult>(request);
             }
             catch (Exception ex)
             {
@@ -84,9 +76,7 @@ namespace Core.App.Service
                 };
 
 
-                CPDCourseDTO items = await _service.GetAsync(request);
-
-                return items;
+                return await _service.GetAsync(request);
             }
 
 
@@ -108,9 +98,7 @@ namespace Core.App.Service
                 };
 
 
-                GetTotalFreeCourseAgent items = await _service.PostAsync<GetTotalFreeCourseAgent>("cpdcourse/fee", request);
-
-                return items;
+                return await _service.PostAsync<GetTotalFreeCourseAgent>("cpdcourse/fee", request);
 
 
             }
@@ -133,9 +121,7 @@ namespace Core.App.Service
                 };
 
 
-                bool items = await _service.GetAsync(request);
-
-                return items;
+                return await _service.GetAsync(request);
 
 
             }

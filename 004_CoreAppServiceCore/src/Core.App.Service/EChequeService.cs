@@ -22,43 +22,31 @@ namespace Core.App.Service
         public async Task<TotalOutstandingInvoiceResponse> GetOutstandingInvoice(OutstandingInvoiceRequest request)
         {
             
-            var strContent = string.Empty;
-            var _service = new JsonServiceClient("http://ws.example/api/")
+            var client = new JsonServiceClient("http://ws.example/api/")
               {
                   UserName = "<username>",
                   Password = "<password>"
               };
-            var _stringRevert = await _service.PostAsync<string>("echeque/getoutstandinginvoice", request);
+            var strContent = await client.PostAsync<string>("echeque/getoutstandinginvoice", request);
 
-            strContent = _stringRevert;
-
-            var items = JsonSerializer.DeserializeFromString<TotalOutstandingInvoiceResponse>(strContent);
-
-
-            var response = await Task.Run(() => items);
-            return response;
+            return JsonSerializer.DeserializeFromString<TotalOutstandingInvoiceResponse>(strContent);
         }
 
         public   async Task<string> EChequSubmissionAdd(EChequeAddResquest request)
         {
-            var _service = new JsonServiceClient("http://ws.example/api/")
+            var client = new JsonServiceClient("http://ws.example/api/")
             {
                 UserName = "<username>",
                 Password = "<password>"
             };
-            var _stringRevert = await _service.PostAsync<string>("echeque/add", request);
-            var strContent = _stringRevert;
+            var strContent = await client.PostAsync<string>("echeque/add", request);
             var _result = JsonSerializer.DeserializeFromString<string>(strContent);
             if (string.Compare(_result, "OK") == 0)
             {
-                var sucess = await Task.Run(() => string.Empty);
-                var response = sucess;
-                return response;
+                return string.Empty;
             }else
             {
-                var error = await Task.Run(() => "System Error");
-                var response = error;
-                return response;
+                return "System Error";
             }
 
             
@@ -67,7 +55,7 @@ namespace Core.App.Service
         public async Task<string> EChequSubmissionAdd_Update(EChequeAddResquest request)
         {
             var _vesion = await EcheqVersion();
-            var _service = new JsonServiceClient("http://ws.example/api/")
+            var client = new JsonServiceClient("http://ws.example/api/")
             {
                 UserName = "<username>",
                 Password = "<password>"
@@ -79,20 +67,15 @@ namespace Core.App.Service
             {
                 request.ECheques.IsBeta = false;
             }
-            var _stringRevert = await _service.PostAsync<string>("echeque/add", request);
-            var strContent = _stringRevert;
+            var strContent = await client.PostAsync<string>("echeque/add", request);
             var _result = JsonSerializer.DeserializeFromString<string>(strContent);
             if (string.Compare(_result, "OK") == 0)
             {
-                var sucess = await Task.Run(() => string.Empty);
-                var response = sucess;
-                return response;
+                return string.Empty;
             }
             else
             {
-                var error = await Task.Run(() => "System Error");
-                var response = error;
-                return response;
+                return "System Error";
             }
 
 
@@ -102,13 +85,7 @@ namespace Core.App.Service
         public async Task<string> EcheqVersion()
         {
             
-                string _vesion = null;
-                var retrive = await _service.GetAsync<string>(new ECheqVersion());
-                _vesion = retrive;
-
-                var _response = await Task.Run(() => _vesion);
-
-                return _response;
+                return await _service.GetAsync<string>(new ECheqVersion());
                 
 
            
@@ -116,9 +93,7 @@ namespace Core.App.Service
 
             public async Task<List<BankingList>> GetAllBank()
             {
-                var bank = await _service.GetAsync(new BankingList());
-
-                return bank;
+                return await _service.GetAsync(new BankingList());
             }
 
         
