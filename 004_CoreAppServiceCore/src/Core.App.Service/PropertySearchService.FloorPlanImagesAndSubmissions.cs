@@ -33,8 +33,7 @@ namespace Core.App.Service
 
         public async Task<List<decimal>> GetListingsImages(decimal listingID)
         {
-            var items = await this._service.GetAsync<List<decimal>>("listings/" + listingID + "/image/all");
-            return await Task.Run(() => { return items; });
+            return await this._service.GetAsync<List<decimal>>("listings/" + listingID + "/image/all");
         }
         public async Task<object> DownloadListingImages(byte[] image)
         {

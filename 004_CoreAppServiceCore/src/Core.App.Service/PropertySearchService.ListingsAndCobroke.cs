@@ -48,10 +48,7 @@ namespace Core.App.Service
 				return null;
 			}
 
-			return await Task.Run(() =>
-			{
-				return coordinates;
-			});
+			return coordinates;
 		}
 
 		public async Task<bool> AddListingImage(AddListingImage request)
@@ -71,18 +68,12 @@ namespace Core.App.Service
 
 		public async Task<List<ExCobrokeFilter>> GetStatus()
 		{
-			List<ExCobrokeFilter> items;
 			JsonServiceClient client = new JsonServiceClient("https://status.example/ecb/");
 
 			client.UserName = "YOUR_USERNAME";
 			client.Password = "YOUR_PASSWORD";
 
-			items = await client.GetAsync<List<ExCobrokeFilter>>("api/getstatus");
-
-			return await Task.Run(() =>
-			{
-				return items;
-			});
+			return await client.GetAsync<List<ExCobrokeFilter>>("api/getstatus");
 		}
 
 

@@ -11,61 +11,43 @@ namespace Core.App.Service
     {
         public async Task<HDBResultUpdate> SearchHDBUpdate(HDBRequestUpdate critial)
         {
-            HDBResultUpdate items = null;
-            items = await _service.PostAsync<HDBResultUpdate>("hdbtransaction/searchUpdate", critial);
-
-            return await Task.Run(() => items);
+            return await _service.PostAsync<HDBResultUpdate>("hdbtransaction/searchUpdate", critial);
         }
         public async Task<HDBTransactionsResponse> SearchHDBTransact(HDBTransactionRequest critial)
         {
-            HDBTransactionsResponse items = null;
-            items = await _service.PostAsync<HDBTransactionsResponse>("hdbtransaction/search", critial);
-            return items;
+            return await _service.PostAsync<HDBTransactionsResponse>("hdbtransaction/search", critial);
         }
 
         public async Task<AgentsResponse> SearchAgentsFilter(AgentRequest critial)
         {
-            AgentsResponse items = null;
             try
             {
-                items = await _service.PostAsync<AgentsResponse>("agent/search", critial);
+                return await _service.PostAsync<AgentsResponse>("agent/search", critial);
             }
             catch (Exception ex)
             {
                 throw;
             }
-
-
-            return items;
         }
 
         public async Task<List<AgentDivision>> GetAgentDivision()
         {
-            List<AgentDivision> items = null;
-            items = await _service.GetAsync<List<AgentDivision>>("agent/division");
-            return items;
+            return await _service.GetAsync<List<AgentDivision>>("agent/division");
         }
 
         public async Task<EventsResponse> SearchEvent(EventRequest critial)
         {
-            EventsResponse items = null;
-            items = await _service.PostAsync<EventsResponse>("event/search", critial);
-            return items;
+            return await _service.PostAsync<EventsResponse>("event/search", critial);
         }
 
         public async Task<UserResponse> Login(UserLogin critial)
         {
             critial.SessionId = Guid.NewGuid().ToString();
-            UserResponse items = null;
-            items = await _service.PostAsync<UserResponse>("user/login", critial);
-            return items;
+            return await _service.PostAsync<UserResponse>("user/login", critial);
         }
         public async Task<UserRegisterResponse> Register(UserRegisterRequest critial)
         {
-            UserRegisterResponse items = null;
-            items = await _service.PostAsync<UserRegisterResponse>("user/register", critial);
-
-            return items;
+            return await _service.PostAsync<UserRegisterResponse>("user/register", critial);
         }
 
         public async Task<bool> GetIdentityStatus(string nricno)
@@ -82,17 +64,12 @@ namespace Core.App.Service
 
         public async Task<CaveatsResponse> SearchCaveatsFilter(CaveatRequest2 critial)
         {
-            CaveatsResponse items = null;
-            items = await _service.PostAsync<CaveatsResponse>("caveat/search", critial);
-
-            return items;
+            return await _service.PostAsync<CaveatsResponse>("caveat/search", critial);
         }
 
         public async Task<List<CreateListingImage>> GetPropertyImages(decimal Id)
         {
-            List<CreateListingImage> item = null;
-            item = await _service.GetAsync<List<CreateListingImage>>("listings/find/" + Id + "/images");
-            return item;
+            return await _service.GetAsync<List<CreateListingImage>>("listings/find/" + Id + "/images");
         }
 
         public async Task<CreateUpdateReponseListing> UpdatePropertyListing(CreateUpdateReponseListing listingInternal)

@@ -11,29 +11,29 @@ namespace Core.App.Service
     {
         public async Task<bool> SMS_Send(string _msg, string strMobile, string _strApps, string _strSenderName)
         {
-            string strMobile_2 = "65" + strMobile.Trim();
+            string strMobileWithCountryCode = "65" + strMobile.Trim();
             string strFirst = strMobile.Substring(0, 2);
             if (strFirst == "84" || strFirst == "65")
             {
-                strMobile_2 = strMobile.Trim();
+                strMobileWithCountryCode = strMobile.Trim();
             }
             try
             {
-                var _service = new JsonServiceClient("https://sms.gateway.example/sbv2api/");
-                _service.UserName = "<username>";
-                _service.Password = "<password>";
+                var client = new JsonServiceClient("https://sms.gateway.example/sbv2api/");
+                client.UserName = "<username>";
+                client.Password = "<password>";
                 var item = new SMSEncriptDTORequest
                 {
                     Apps = _strApps,
                     SenderName = _strSenderName,
-                    MobileNo = strMobile_2,
+                    MobileNo = strMobileWithCountryCode,
                     CreatedDate = Convert.ToDateTime(DateTime.Now.ToString("dd-MMM-yyyy HH:mm:ss")),
                     Message = _msg,
                     Status = false,
                     PushNotification = false
                 };
-                var _result = await _service.PostAsync<string>("api/AppsSMSLogs", item);
-                return !string.IsNullOrEmpty(_result) ? true : false;
+                var _result = await client.PostAsync<string>("api/AppsSMSLogs", item);
+                return !string.IsNullOrEmpty(_result);
 
             }
             catch (Exception ex)
@@ -45,7 +45,6 @@ namespace Core.App.Service
         public async Task<ExTransactionResponse> GetExTransactionPortal(ExTransactionSearch critial)
         {
 
-            ExTransactionResponse response = null;
             critial.NameApp = string.IsNullOrEmpty(critial.NameApp) ? "RALRARIO" : "ALTEMEX";
             critial.Status = critial.Status.HasValue ? critial.Status : 0;
             critial.Page = critial.Page.HasValue ? critial.Page : 1;
@@ -59,14 +58,12 @@ namespace Core.App.Service
             urlParamater = string.Format(urlParamater,
             critial.CEARegNo?.Trim().UrlEncode(), critial.Status.Value.ToString(), critial.NameApp, critial.SubDateFrom.Trim().UrlEncode(), critial.SubDateTo.Trim().UrlEncode(), critial.Page.Value.ToString(),
                 critial.Size.Value.ToString());
-            var _service = new JsonServiceClient("https://portal.gateway.example/ecb/");
-            _service.UserName = "<username>";
-            _service.Password = "<password>";
+            var client = new JsonServiceClient("https://portal.gateway.example/ecb/");
+            client.UserName = "<username>";
+            client.Password = "<password>";
             try
             {
-                var reponse = await _service.GetAsync<ExTransactionResponse>(urlParamater);
-                response = reponse;
-                return await Task.Run(() => response);
+                return await client.GetAsync<ExTransactionResponse>(urlParamater);
             }
             catch (System.Exception ex)
             {
@@ -75,39 +72,35 @@ namespace Core.App.Service
         }
         public async Task<ExTransactionResponse> GetExTransactionAsynModify(ExTransactionSearch critial)
         {
-            var items = await _service.PostAsync<ExTransactionResponse>("excobroke/search", critial);
-            return await Task.Run(() => items);
+            return await _service.PostAsync<ExTransactionResponse>("excobroke/search", critial);
         }
 
         public async Task<List<string>> GetProjectList(AutoProjectName request)
         {
-            var items = await _service.PostAsync<List<string>>(new AutoProjectName
+            return await _service.PostAsync<List<string>>(new AutoProjectName
             {
                 keyname = request.keyname,
                 Page = request.Page,
                 Size = request.Size
             });
-            return items;
         }
 
         public async Task<List<string>> GetStreetList(AutoStreetName request)
         {
-            var items = await _service.PostAsync<List<string>>(new AutoStreetName
+            return await _service.PostAsync<List<string>>(new AutoStreetName
             {
                 keyname = request.keyname,
                 Page = request.Page,
                 Size = request.Size
             });
-            return items;
         }
         public async Task<bool> CheckExpiredAppVersion(string osType, string version)
         {
-            bool expired = await _service.PostAsync<bool>(new AppProperty
+            return await _service.PostAsync<bool>(new AppProperty
             {
                 osType = osType,
                 version = version
             });
-            return expired;
         }
 
         public async Task<List<ResponseAddressGoolge>> GetAddressGoolgeMap(string address)
@@ -119,7 +112,7 @@ namespace Core.App.Service
             string _Map_Long = string.Empty;
             var _listAddress = new List<ResponseAddressGoolge>();
             var clientApi = new JsonServiceClient("https://maps.googleapis.com/maps/");
-            var data = await clientApi.GetAsync<string>("api/geocode/json?address=" + Uri.EscapeDataString(address ?? string.Empty) + "" + "");
+            var data = await clientApi.GetAsync<string>("api/geocode/json?address=" + Uri.EscapeDataString(address ?? string.Empty));
             var jsonObjects = JsonObject.Parse(data).ArrayObjects("results");
             foreach (var itemFilter in jsonObjects)
             {
@@ -146,26 +139,23 @@ namespace Core.App.Service
                     });
                 }
             }
-            var data_post = await Task.Run(() => _listAddress.OrderBy(x => x.Address).ToList());
-            return (data_post);
+            return _listAddress.OrderBy(x => x.Address).ToList();
         }
 
         public async Task<string> GetLatestVersionAppMobile(string nametab)
         {
-            var data = await _service.GetAsync<string>(new FinancialCalculator()
+            return await _service.GetAsync<string>(new FinancialCalculator()
             {
                 NameTab = nametab
             });
-            return (data);
         }
 
         public async Task<object> GetPageByName(string name)
         {
-            var data = await _service.GetAsync<object>(new PageRequest()
+            return await _service.GetAsync<object>(new PageRequest()
             {
                 name = name
             });
-            return (data);
         }
     }
 }

@@ -113,19 +113,19 @@ namespace Core.App.Service
         public async Task<object> ConvertImageByBrocureID(byte[] image)
         {
             string url = _service.BaseUri + "brochures/image";
-            return await (url.PostBytesToUrlAsync(image, contentType: MimeTypes.ImageJpg));
+            return await url.PostBytesToUrlAsync(image, contentType: MimeTypes.ImageJpg);
         }
 
         public async Task<object> ConvertImageByBrocureID(byte[] image, int width)
         {
             string url = _service.BaseUri + "brochures/image/" + width;
-            return await (url.PostBytesToUrlAsync(image, contentType: MimeTypes.ImageJpg));
+            return await url.PostBytesToUrlAsync(image, contentType: MimeTypes.ImageJpg);
         }
 
         public async Task<object> ConvertImageByBrocureID(byte[] image, int width, int height)
         {
             string url = _service.BaseUri + "brochures/image/" + width + "/" + height;
-            return await (url.PostBytesToUrlAsync(image, contentType: MimeTypes.ImageJpg));
+            return await url.PostBytesToUrlAsync(image, contentType: MimeTypes.ImageJpg);
         }
 
         public async Task<List<AmsTransaction>> GetListAmsTransaction(AmsTransactionByNRIC critial)
@@ -202,9 +202,9 @@ namespace Core.App.Service
 
         public async Task<List<GetStreetName>> StreetNameListByDistrict(string district)
         {
-            List<string> obj = new List<string>();
-            obj.Add(district);
-            return _service.Post<List<GetStreetName>>("streetbydistrict", obj);
+            List<string> districts = new List<string>();
+            districts.Add(district);
+            return _service.Post<List<GetStreetName>>("streetbydistrict", districts);
         }
 
         public async Task<List<ExCobrokeFilter>> ListExFilter()
@@ -243,13 +243,13 @@ namespace Core.App.Service
 
         public async Task<ExTransactionResponse> ListExTransaction(ExTransactionSearch critial)
         {
-            string url = "excobroke/transaction?page=" + critial.page + "&submittedType=" + critial.submittedType + "&anBusinessDistrict=" + critial.anBusinessDistrict + "&txtSearch=" + critial.txtSearch.UrlEncode() + "&sortByType=" + critial.sortByType + "";
+            string url = "excobroke/transaction?page=" + critial.page + "&submittedType=" + critial.submittedType + "&anBusinessDistrict=" + critial.anBusinessDistrict + "&txtSearch=" + critial.txtSearch.UrlEncode() + "&sortByType=" + critial.sortByType;
             return _service.Get<ExTransactionResponse>(url);
         }
 
         public async Task<ExTransactionResponse> ListExTransactionTemp(ExTransactionSearch critial)
         {
-            string url = "excobroke/transaction?page=" + critial.page + "&txtSearch=" + critial.txtSearch.UrlEncode() + "";
+            string url = "excobroke/transaction?page=" + critial.page + "&txtSearch=" + critial.txtSearch.UrlEncode();
             return _service.Get<ExTransactionResponse>(url);
         }
 

@@ -175,7 +175,7 @@ namespace Core.App.Service
         public async Task<MIHModuleDisableDTO> GetModuleMIH()
         {
 
-            return await _service.GetAsync<MIHModuleDisableDTO>("sec/getModuleDisable"); ;
+            return await _service.GetAsync<MIHModuleDisableDTO>("sec/getModuleDisable");
 
         }
 

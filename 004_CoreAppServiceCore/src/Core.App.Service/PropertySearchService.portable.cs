@@ -11,7 +11,7 @@ namespace Core.App.Service
 	public partial class PropertySearchService:IPropertySearchService
 	{
 		#region Setting Push Notification New Code
-		public async System.Threading.Tasks.Task<bool> SendMessasge(int idMsg, string UserNameReceived, string agencyName, NotifyRequestEnum eStatus)
+		public async Task<bool> SendMessasge(int idMsg, string UserNameReceived, string agencyName, NotifyRequestEnum eStatus)
 		{
 			PushNotifyRequest request = new PushNotifyRequest();
 			request.UserNameSend = "";
@@ -31,30 +31,17 @@ namespace Core.App.Service
 			else if (eStatus == NotifyRequestEnum.SA_Rejected)
 				request.Status = 1;// reject;
 
-			var result = await _service.PostAsync<bool>("pushnotify", request);
-
-			var results = await Task.Run<bool>(() =>
-			{
-				return result;
-			});
-
-			return results;
+			return await _service.PostAsync<bool>("pushnotify", request);
 		}
 		#endregion
 		#region Setting Push Notification
-		public async System.Threading.Tasks.Task<int> GetPushNotifyCount(string UserNameReceived, string agencyName
+		public async Task<int> GetPushNotifyCount(string UserNameReceived, string agencyName
 			, int? page = null, int? size = null, bool isRead = false)
 		{
-			var items = new List<PushNotifySelectResponse>();
-			items = await this.PushNotifyGetAllMessage(UserNameReceived, agencyName, NotifyRequestEnum.All, null, page ?? 0, size ?? 0);
+			var items = await this.PushNotifyGetAllMessage(UserNameReceived, agencyName, NotifyRequestEnum.All, null, page ?? 0, size ?? 0);
 			if (items != null && items.Count > 0)
 			{
-				var results = await Task.Run<int>(() =>
-				{
-					return items.Count(x => x.IsSend == isRead);
-				});
-
-				return results;
+				return items.Count(x => x.IsSend == isRead);
 			}
 
 			return 0;
@@ -65,8 +52,7 @@ namespace Core.App.Service
 		{
 			try
 			{
-				var result = await _service.PostAsync<bool>(new ActiveMenuAppResquest { MenuName = menuName });
-				return result;
+				return await _service.PostAsync<bool>(new ActiveMenuAppResquest { MenuName = menuName });
 			}
 			catch (Exception ex)
 			{
@@ -79,16 +65,8 @@ namespace Core.App.Service
 		{
 
 			
-			var type = await _service.GetAsync<string>(new GetPropTransReportType{ type = (int)intType });
-			var result = type;
-			var items = JsonSerializer.DeserializeFromString<List<PropertyTypeDTO>>(result);
-			var results = await Task.Run<List<PropertyTypeDTO>>(() =>
-			{
-				return items;
-			});
-
-
-			return results;
+			var json = await _service.GetAsync<string>(new GetPropTransReportType{ type = (int)intType });
+			return JsonSerializer.DeserializeFromString<List<PropertyTypeDTO>>(json);
 		}
 		#endregion
 
@@ -96,16 +74,8 @@ namespace Core.App.Service
 		public async Task<CenturyTransactionResponse> GetTransaction(TransactionVOfficeRequest request)
 		{
 
-			var json = "";
-			var result = await _service.PostAsync<string>("transvoffice", request);
-			var resultR = result;
-			var items = JsonSerializer.DeserializeFromString<CenturyTransactionResponse>(resultR);
-			var results = await Task.Run<CenturyTransactionResponse>(() =>
-			{
-				return items;
-			});
-
-			return results;
+			var json = await _service.PostAsync<string>("transvoffice", request);
+			return JsonSerializer.DeserializeFromString<CenturyTransactionResponse>(json);
 		}
 		#endregion
 
@@ -115,8 +85,7 @@ namespace Core.App.Service
 			try
 			{
 				var changePassword = new ChangeAndForgetPassword { NRICNo = nric_no, OldPassword = oldpassword, NewPassword = newpassword };
-				var activation_success = await _service.PostAsync<int>(changePassword);
-				return activation_success;
+				return await _service.PostAsync<int>(changePassword);
 			}
 			catch (Exception ex)
 			{
@@ -128,9 +97,8 @@ namespace Core.App.Service
 		{
 			try
 			{
-				var forget_password = new ChangeAndForgetPassword { NRICNo = nric_no, OldPassword = "", NewPassword = "" };
-				var forget_password_success = await _service.PutAsync<int>(forget_password);
-				return forget_password_success;
+				var forgetPassword = new ChangeAndForgetPassword { NRICNo = nric_no, OldPassword = "", NewPassword = "" };
+				return await _service.PutAsync<int>(forgetPassword);
 			}
 			catch (Exception ex)
 			{
@@ -142,14 +110,9 @@ namespace Core.App.Service
 		#region CPD Training
 		private List<CPDCourseDTOC21> items = new List<CPDCourseDTOC21>();
 
-		public async System.Threading.Tasks.Task<List<CPDCourseDTOC21>> getListEvent()
+		public async Task<List<CPDCourseDTOC21>> getListEvent()
 		{
-			var results = await Task.Run<List<CPDCourseDTOC21>>(() =>
-			{
-				return items;
-			});
-
-			return results;
+			return items;
 		}
 		#endregion
 	}
